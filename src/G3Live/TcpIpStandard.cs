@@ -4,7 +4,6 @@ namespace G3Live
 	using System.Runtime.InteropServices;
 	using System.Timers;
 	using System.Windows.Forms;
-	using Common;
 	using System.Net.Sockets;
 
 	/// <summary>

@@ -1,4 +1,3 @@
-using C1.C1Report;
 using C1.Win.C1Chart;
 using C1.Win.C1FlexGrid;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Utils = Utilities.Utilities;
 
 namespace SiteAnalyzer
 {
@@ -332,7 +331,7 @@ namespace SiteAnalyzer
             // The trimmed text, not the parsed value, is what gets stored and compared.
             String stime = edTimeOffset.Text.Trim();
 
-            v = Utilities.Utilities.ParseTime(stime);
+            v = Utils.ParseTime(stime);
             // ParseTime reports failure as Int32.MaxValue. The stored offset is then left as it
             // was.
             if (v == Int32.MaxValue)

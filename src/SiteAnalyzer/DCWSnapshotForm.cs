@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using C1.C1Report;
 using C1.Win.C1Chart;
 using CalreRen;
 

@@ -2,12 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.IO;
-
-using C1.Win.C1Report;
 using C1.C1Zip;
 using C1.Win.C1Chart;
 using ExcelLibrary.SpreadSheet;
-using ExcelLibrary.BinaryDrawingFormat;
 using System.Timers;
 
 namespace SiteAnalyzer

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.IO;
 using Microsoft.Win32;
 using ExcelLibrary.SpreadSheet;
-using ExcelLibrary.BinaryFileFormat;
 using C1.Win.C1Chart;
 
 namespace SiteAnalyzer

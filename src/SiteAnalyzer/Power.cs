@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Globalization;
 using System.IO;
-using RMSFile;
 using C1.Win.C1Chart;
 
 namespace SiteAnalyzer

@@ -7,14 +7,9 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Excel;
-using C1.C1PrintDocument.TextLayout;
 using C1.C1Preview.Export;
 using C1.C1Preview;
 using C1.Win.C1Chart;
-using RMSFuncLib;
-using ManageLargeFile;
-using DllTransferDataObj;
 
 namespace SiteAnalyzer
 {

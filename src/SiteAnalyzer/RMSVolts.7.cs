@@ -1,9 +1,6 @@
-using Cytebex.SharedCode;
 using C1.Win.C1Chart;
-using ZENLARIXObjectManager;
 using System;
 using System.Collections.Generic;
-using Util;
 
 namespace SiteAnalyzer
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using C1.C1Report;
 
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;

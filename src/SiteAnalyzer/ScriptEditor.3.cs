@@ -7,9 +7,6 @@ namespace SiteAnalyzer
     using System.Windows.Forms;
     using C1.Win.C1Chart;
     using C1.Win.C1FlexGrid;
-    using DataAccess;
-    using ReportCommon;
-    using ProgressForms;
     using ScriptReportDefs;
 
     /// <summary>

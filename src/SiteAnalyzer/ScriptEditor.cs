@@ -9,8 +9,6 @@ using System.IO;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using C1.Win.C1Chart;
-
-using C1.C1Report;
 using System.Diagnostics.Eventing.Reader;
 using System.Security.Cryptography;
 

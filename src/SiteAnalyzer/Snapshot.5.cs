@@ -8,8 +8,6 @@ using Microsoft.Win32;
 using C1.Win.C1Chart;
 using C1.Win.C1List;
 using C1.C1Preview;
-using U_ComLib;
-using WaveformReaderLib;
 
 namespace SiteAnalyzer
 {

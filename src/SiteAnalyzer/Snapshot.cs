@@ -11,7 +11,6 @@ using System.Data.OleDb;
 using System.IO;
 using System.Collections.Generic;
 using CalreRen;
-using RxMSutil;
 
 namespace SiteAnalyzer
 {

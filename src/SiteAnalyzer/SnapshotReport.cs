@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using C1.C1Preview;
 using Microsoft.Win32;
 using C1.Win.C1Chart;
-using U_Analysis;
 using AlignHorzEnum = C1.C1Preview.AlignHorzEnum;
 using Unit = C1.C1Preview.Unit;
 using UnitTypeEnum = C1.C1Preview.UnitTypeEnum;

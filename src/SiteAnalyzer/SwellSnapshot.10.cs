@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
-using C1.C1Report;
 using System.Runtime.InteropServices;
 
 namespace SiteAnalyzer

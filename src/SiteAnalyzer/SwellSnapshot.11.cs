@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using C1.Win.C1Chart;
 
-using SiteData;
-
 namespace SiteAnalyzer
 {
     /// <summary>

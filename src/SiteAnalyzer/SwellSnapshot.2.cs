@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Bridelor;
 using C1.C1Preview;
 using C1.Win.C1Chart;
 

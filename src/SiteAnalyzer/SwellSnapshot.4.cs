@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using C1.Win.C1Chart;
-using ExcelLibrary.CompoundDocumentFormat;
 using C1.Win.C1List;
 
 namespace SiteAnalyzer

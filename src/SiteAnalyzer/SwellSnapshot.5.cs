@@ -5,9 +5,6 @@ using System.Drawing.Printing;
 
 
 using ExcelLibrary.SpreadSheet;
-using ExcelLibrary.BinaryFileFormat;
-
-using C1.Win.C1Report;
 using C1.Win.C1SpellChecker;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1List;

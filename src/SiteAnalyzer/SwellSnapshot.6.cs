@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using slifo;
 using System.Collections.Generic;
 using C1.Win.C1Chart;
 

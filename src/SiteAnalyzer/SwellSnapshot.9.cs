@@ -3,8 +3,6 @@ using Microsoft.Win32;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using C1.Win.C1Report;
-using C1.C1Report;
 using C1.Win.C1Chart;
 using C1.Win.C1List;
 

@@ -8,7 +8,6 @@ using System.IO;
 using System.Drawing.Printing;
 using System.Collections.Generic;
 using ExcelLibrary.SpreadSheet;
-using ExcelLibrary.CompoundDocumentFormat;
 using C1.Win.C1Chart;
 using C1.Win.C1List;
 using Microsoft.Win32;

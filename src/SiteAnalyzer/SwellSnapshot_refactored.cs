@@ -4,11 +4,9 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using C1.C1Report;
 using C1.Win.C1Chart;
 using ExcelLibrary.SpreadSheet;
 using ExcelLibrary;
-using ExcelLibrary.CompoundDocumentFormat;
 using C1.Win.C1List;
 using C1.Win.C1SpellChecker;
 

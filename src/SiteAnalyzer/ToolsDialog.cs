@@ -7,10 +7,9 @@ using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Chart;
-using C1.Win.C1Report;
 using C1.C1Preview;
 
-using SiteAnalyzer.SitePrep;
+using SitePrep;
 
 namespace SiteAnalyzer
 {

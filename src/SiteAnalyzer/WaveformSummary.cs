@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.C1Preview;
 using ExcelLibrary.SpreadSheet;
-using ExcelLibrary.CompoundDocumentFormat;
 
 namespace SiteAnalyzer
 {

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using C1.Win.C1Chart;
-using C1.Win.C1Chart.Interaction;
-using C1.Win.C1Zip;
 using CalreRen;
 
 namespace SiteAnalyzer {

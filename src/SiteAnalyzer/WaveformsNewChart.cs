@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CalreRen;
 using C1.Win.C1Chart;
-using C1.C1Report;
 using C1.Win.C1List;
 
 namespace SiteAnalyzer 

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using SiteAnalyzer;
+using G3Live;
 
 namespace SitePrep
 {
