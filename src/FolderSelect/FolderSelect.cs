@@ -287,8 +287,17 @@ namespace FolderSelect
             bool flag=false;
 
             // Major version 6 or later uses the Explorer-style dialog reached through internal
-            // Windows Forms members. Earlier systems use the native PromptDir library.
-            if (Environment.OSVersion.Version.Major >= 6)
+            // Windows Forms members. Earlier systems use the native PromptDir library. Neither
+            // exists outside Windows (Mono), where the Windows Forms folder browser is used.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                FolderBrowserDialog fbd = new FolderBrowserDialog();
+                fbd.SelectedPath = InitialDirectory;
+                flag = (fbd.ShowDialog() == DialogResult.OK);
+                if (flag)
+                    ofd.FileName = fbd.SelectedPath;
+            }
+            else if (Environment.OSVersion.Version.Major >= 6)
             {
                 // Load the Jalrono MRU for the selection dialog
                 LoadRxMRU();

@@ -28,6 +28,15 @@ namespace SitePrep
 		/// </summary>
 		public const int V1_LOG_ENTRY_SIZE = 16;						/* log entry size */
 
+		[StructLayout(LayoutKind.Sequential, Pack=1)]
+		public struct ACFreqLogEntryType
+		{
+			public uint logdate;	// utime_t
+			public float avgval;
+			public float minval;
+			public float maxval;
+		};
+
 		/// <summary>
 		/// Converts the specified binary file to an ASCII file of the same name. 
 		/// </summary>

@@ -11,6 +11,15 @@ namespace SitePrep
 	/// </summary>
 	internal class AirPressLogFile
 	{
+		[StructLayout(LayoutKind.Sequential, Pack=1)]
+		public struct PerAPLogEntryType
+		{
+			public uint logdate;	// utime_t
+			public float minval;
+			public float maxval;
+			public float avgval;
+		};
+
 		/// <summary>
 		/// Converts the specified binary file to an ASCII file of the same name. 
 		/// </summary>

@@ -18,6 +18,10 @@ namespace SitePrep
 		public string m_Model = "";
 		public string m_PeriphNote = "";
 
+		public const int RETURN_SUCCESS = 0;
+		public const int FILE_OPEN_ERROR = -1;
+		public const int FILE_NOTFOUND_ERROR = -2;
+
 		public string GetModel()
 		{
 			return this.m_Model;
