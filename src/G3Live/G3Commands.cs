@@ -33,6 +33,8 @@ namespace G3Live
         public enum ReturnCodes
         {
             OK = 0,
+            Code_OK = OK,
+            SUCCESS = OK,
             CONNECT_FAILED = -1,
             READ_FAILED = -2,
             WRITE_FAILED = -3,
@@ -2806,8 +2808,8 @@ namespace G3Live
             int chan = 0;
             int idx = 0;
             retstat = 0;
-            data = new float[MSG_GAINTEST.NUM_CHANNELS][];
-            for (int i = 0; i < MSG_GAINTEST.NUM_CHANNELS; i++)
+            data = new float[GET_GAINTEST_MSG.NUM_CHANNELS][];
+            for (int i = 0; i < GET_GAINTEST_MSG.NUM_CHANNELS; i++)
             {
                 data[i] = new float[256];
             }
@@ -2850,12 +2852,12 @@ namespace G3Live
                 for (int i = 0; i < val; i++)
                 {
                     // Values past NUM_VALS columns are read but not stored.
-                    if (idx < MSG_GAINTEST.NUM_VALS)
+                    if (idx < GET_GAINTEST_MSG.NUM_VALS)
                     {
                         data[chan][idx] = gtmsg.vals[i];
 
                         chan++;
-                        if (chan > (MSG_GAINTEST.NUM_CHANNELS - 2)) //Don't use row 15 (0xff) its bogus.
+                        if (chan > (GET_GAINTEST_MSG.NUM_CHANNELS - 2)) //Don't use row 15 (0xff) its bogus.
                         {
                             chan = 0;
                             idx++;

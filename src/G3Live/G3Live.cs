@@ -33,6 +33,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_PERIPHCONFIG
     {
+        public const int NUM_PERIPHS = 100;
         public Int32 retstat;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 100)]
         public PeriphConfigStruct[] pconfig;
@@ -44,6 +45,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_PERIPHNOTES
     {
+        public const int NUM_PERIPHS = 100;
         public Int32 retstat;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 100)]
         public MSG_PERIPHNOTETYPE[] pnotes;
@@ -63,6 +65,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_PERIPHNOTETYPE
     {
+        public const int SIZE = 36;
         public uint pid;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         public string note;
@@ -134,6 +137,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_READ_ADS
     {
+        public const int NUM_ADS_16 = 32;
         public UInt16 retstat;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
         public UInt16[] vals;
@@ -145,6 +149,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_READ_ADS2
     {
+        public const int NUM_ADS_32 = 15;
         public Int32 retstat;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
         public Int32[] vals;
@@ -169,6 +174,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_READ_CAL_ADS
     {
+        public const int NUM_ADS_16 = 16;
         public UInt16 retstat;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
         public UInt16[] vals;
@@ -177,6 +183,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_READ_CAL_ADS2
     {
+        public const int NUM_ADS_32 = 15;
         public Int32 retstat;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
         public Int32[] vals;
@@ -279,6 +286,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct MSG_READ_SYSLOG_RESP
     {
+        public const int LOGRECORD_MSIZE = 64;
         public UInt32 idx;
         public IntPtr data;
     }
@@ -599,6 +607,7 @@ namespace G3Live
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct PeriphConfigStruct
     {
+        public const int SIZE = 8;
         public UInt32 pid;
         public Int32 ptype;
     }

@@ -630,6 +630,8 @@ namespace G3Live
 	[StructLayout(LayoutKind.Sequential, Pack = 1)]
 	public struct GET_GAINTEST_MSG
 	{
+		public const int NUM_CHANNELS = 16;
+		public const int NUM_VALS = 256;
 		public int buffidx;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4096)]
 		public float[] vals;

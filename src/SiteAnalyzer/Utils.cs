@@ -26,6 +26,9 @@ namespace SiteAnalyzer {
     public const int   FILEIO_RETRY_WAIT = 100;       // ms
     public const int   FILEIO_RETRY_SHORTWAIT = 10;   // ms
     public const float SQRT3 = 1.73205081f;
+    public const int   SYNC_OK = 0;
+    public const int   SYNC_BAD = 1;                  // local copy is of another site
+    public const int   FILE_MISSING = 2;
 
     //****************************************************************************
     public static DateTime Time_T2DateTime(uint time_t) {
