@@ -2942,7 +2942,7 @@ namespace SiteAnalyzer
 		{
 			if (MainForm.m_DispWatermark)
 			{
-				e.Graphics.DrawImage(MainForm.Get().DaldeNo, e.ClipRectangle);
+				e.Graphics.DrawImage(MainForm.Get().RxWatermark, e.ClipRectangle);
 			}
 			if (!m_ZoomActive)
 				return;
@@ -3012,7 +3012,7 @@ namespace SiteAnalyzer
 				string str = GetToolTipString(0, groupidx, seriesidx);
 				ChartDataSeries ser = c1Chart1.ChartGroups[0].ChartData.SeriesList[groupidx];
 				m_c1Chart1Annot.SetLastToolTip(0, seriesidx, str, 0, ser);
-				bool doit = m_c1Chart1Annot.DropTooltip(curctlpos.X, curctlpos.Y);
+				m_c1Chart1Annot.DropTooltip(curctlpos.X, curctlpos.Y);
 			}
 		}
 
@@ -3410,10 +3410,10 @@ namespace SiteAnalyzer
 				footer.Children.Add(docrt8);
 			}
 
-			var rt8 = new RenderText("Copyright © 1996 LansaTec, Inc.",
+			var rt10 = new RenderText("Copyright © 1996 LansaTec, Inc.",
 				new Font("Microsoft Sans Serif", 10.0F, (System.Drawing.FontStyle.Regular)), AlignHorzEnum.Left);
-			rt8.Y = "prev.bottom";
-			footer.Children.Add(rt8);
+			rt10.Y = "prev.bottom";
+			footer.Children.Add(rt10);
 
 			RenderArea charts = new RenderArea();
 			charts.Name = "Charts";

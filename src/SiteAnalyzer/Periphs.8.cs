@@ -243,7 +243,7 @@ namespace SiteAnalyzer {
         string strtt = GetToolTipString(0, groupidx, seriesidx);
         ChartDataSeries ch = c1Chart1.ChartGroups[0].ChartData.SeriesList[groupidx];
 
-        GetActiveAnnotations().SetLastToolTip(0, seriesidx, strtt, (float)0, ch);
+        GetActiveAnnotations().SetLastToolTip(0, seriesidx, strtt, 0, ch);
         GetActiveAnnotations().DropTooltip(p.X, p.Y);
       }
     }

@@ -7,7 +7,7 @@ namespace SiteAnalyzer
     using System.Windows.Forms;
     using C1.Win.C1Chart;
     using C1.Win.C1FlexGrid;
-    using ScriptReportDefs;
+    using static ScriptReportDefs;
 
     /// <summary>
     /// Report Script Editor
@@ -693,7 +693,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+            THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
             page.channels.Clear();
             for (int i = 0; i < m_THDCheckBoxes.Count; ++i)
             {
@@ -815,7 +815,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+            THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
             page.voltyaxisauto = this.chkTHDVoltYAuto.Checked;
 
             if (cmbLinkPages.Checked)
@@ -841,7 +841,7 @@ namespace SiteAnalyzer
 
             try
             {
-                THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+                THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
                 page.voltyaxismin = this.edTHDVoltYMin.Text;
 
                 if (cmbLinkPages.Checked)
@@ -872,7 +872,7 @@ namespace SiteAnalyzer
 
             try
             {
-                THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+                THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
                 page.voltyaxismax = this.edTHDVoltYMax.Text;
 
                 if (cmbLinkPages.Checked)
@@ -901,7 +901,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+            THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
             page.curryaxisauto = this.chkTHDCurrYAuto.Checked;
 
             if (cmbLinkPages.Checked)
@@ -927,7 +927,7 @@ namespace SiteAnalyzer
 
             try
             {
-                THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+                THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
                 page.curryaxismin = this.edTHDCurrYMin.Text;
 
                 if (cmbLinkPages.Checked)
@@ -960,7 +960,7 @@ namespace SiteAnalyzer
 
             try
             {
-                THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+                THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
                 page.curryaxismax = this.edTHDCurrYMax.Text;
 
                 if (cmbLinkPages.Checked)
@@ -984,7 +984,7 @@ namespace SiteAnalyzer
         /// <param name="e"></param>
         private void butRMS_Click(object sender, EventArgs e)
         {
-            THDPage page = (THDPage)this.m_ReportScript.pagelist[m_Idx];
+            THDPage page = (THDPage)m_ReportScript.pagelist[m_Idx];
             // Each click flips the mode. The flag is saved on the page but the controls are not
             // refilled, only redrawn.
             page.rmsmode = !page.rmsmode;
@@ -1339,7 +1339,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
             // Channels are rebuilt in checkbox order, with box i mapping to channel i + 1. No
             // checked box leaves the list empty.
             page.channels.Clear();
@@ -1379,7 +1379,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
             page.colorcoded = chkCBEMA_ColorCoded.Checked;
 
             if (cmbLinkPages.Checked)
@@ -1400,7 +1400,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
             page.filtersubsags = chkCBEMA_FilterSubCycle.Checked;
 
             if (cmbLinkPages.Checked)
@@ -1421,7 +1421,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
             page.zoomfull = chkCBEMAZoomFull.Checked;
 
             // Only DrawForm is called, without FillPageConfig, so the page controls are not
@@ -1448,7 +1448,7 @@ namespace SiteAnalyzer
 
             // Unlike the power fields, the zoom value is not cleared first, so a blank or invalid
             // entry keeps the page's previous value while the box shows the new text.
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
 
             try
             {
@@ -1485,7 +1485,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
 
             try
             {
@@ -1520,7 +1520,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
 
             try
             {
@@ -1555,7 +1555,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
 
             try
             {
@@ -1590,7 +1590,7 @@ namespace SiteAnalyzer
                 return;
             }
 
-            ITICBEMAPage page = (ITICBEMAPage)this.m_ReportScript.pagelist[m_Idx];
+            ITICBEMAPage page = (ITICBEMAPage)m_ReportScript.pagelist[m_Idx];
             page.charttype = this.cmbCBEMAChartType.Text;
 
             if (cmbLinkPages.Checked)

@@ -694,7 +694,7 @@ namespace SiteAnalyzer {
 					float min = float.MaxValue;
 					float max = float.MinValue;
 					bool ret = false;
-					if (allowYAutoAdjust && this.m_DCVEnable)
+					if (allowYAutoAdjust && m_DCVEnable)
 					{
 						ret = YAxisRangeMenu.GetRangeValues(m_AxisRanges[0], dcvMin, dcvMax, ref min, ref max);
 					}
@@ -714,7 +714,7 @@ namespace SiteAnalyzer {
 				}
 				if (this.m_AxisRanges[0].auto | auto)
 				{
-					if (allowYAutoAdjust && this.m_DCVEnable)
+					if (allowYAutoAdjust && m_DCVEnable)
 					{
 						// The DC auto range pads 10% of the span on each side. Values from 100 to
 						// 120 give an axis from 98 to 122.
@@ -738,7 +738,7 @@ namespace SiteAnalyzer {
 					float min = float.MaxValue;
 					float max = float.MinValue;
 					bool ret = false;
-					if (allDCOn && this.m_DCAEnable)
+					if (allDCOn && m_DCAEnable)
 					{
 						ret = YAxisRangeMenu.GetRangeValues(m_AxisRanges[1], allMinVal, allMaxVal, ref min, ref max);
 					}
@@ -761,7 +761,7 @@ namespace SiteAnalyzer {
 				}
 				if (this.m_AxisRanges[1].auto | auto)
 				{
-					if (allDCOn && this.m_DCAEnable)
+					if (allDCOn && m_DCAEnable)
 					{
 						float yrng = allMaxVal - allMinVal;
 						downrange = allMinVal - (yrng * .1f);

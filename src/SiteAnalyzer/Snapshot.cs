@@ -25,9 +25,8 @@ namespace SiteAnalyzer
         protected string m_EPAVersion;
         protected int m_FileVer;
         protected string m_Model;
-        enum InfoTypeEnum { NONE, PF, KVAR, KW, KVA, RMS, VIMBALANCE, IIMBALANCE, PHASESEQUENCE, HARMONICS, CRESTFACTOR, L2L, DCVRIPPLE };
         private InfoTypeEnum m_DisplayType = InfoTypeEnum.NONE;
-        private UserControl1.PowerSourceType m_PowerSource = UserControl1.PowerSourceType.THREE_WYE;
+        private UserControl1.PowerSourceType m_PowerSource = UserControl1.PowerSourceType.WYE;
         private int m_SymmCompMode = 0;
         private int m_SymmChans = 0;
         /// <summary>

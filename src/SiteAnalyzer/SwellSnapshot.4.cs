@@ -123,7 +123,7 @@ namespace SiteAnalyzer
         /// </summary>
         void UpdateRegionLists()
         {
-            RegionsFile.File rf = MainForm.Get().m_RegionManager;
+            ColorRegionListManager rf = MainForm.Get().m_RegionManager;
 
             rf.GetList(RegionsFile.ChartID.WC_RMS, ref m_RMSRegionList);
             rf.GetList(RegionsFile.ChartID.WC_ACFreq, ref m_VFreqRegionList);

@@ -410,7 +410,7 @@ namespace SiteAnalyzer
             // Maps a time to an index by linear interpolation across the whole point-count range.
             // It assumes VPtCt is evenly spaced and increasing. Example: VPtCt from 0 to 100 with
             // 1000 points maps 25 to index 250.
-            float totsiz = m_WD.VPtCt[m_WD.VPtCt.Length - 1] - m_WD.VPtCt[0];
+            double totsiz = m_WD.VPtCt[m_WD.VPtCt.Length - 1] - m_WD.VPtCt[0];
             // A single-point array gives totsiz 0, so the division has no finite result.
             return (int)(((double)(datx - m_WD.VPtCt[0]) / totsiz) * m_WD.VPtCt.Length);
         }

@@ -272,7 +272,7 @@ namespace SiteAnalyzer
         private void PrintChart1_PaintPlotArea(object sender, PaintEventArgs e) {
             // The rectangle is drawn on the first print chart except when only the top chart is
             // displayed.
-            if (m_DisplayType != InfoTypeEnum.TopChart) {
+            if (m_DisplayType != InfoTypeEnum.NONE) {
                 DrawChart1Rectangle(m_PrintChart1, e.Graphics);
             }
         }

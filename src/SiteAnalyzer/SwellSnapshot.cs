@@ -92,7 +92,6 @@ namespace SiteAnalyzer
         //************************************************************
         //************* SwellSnapshots file indexing *****************
         //************************************************************
-        static List<SnapshotsID> m_SnapshotsList;
         int m_SnapshotID;
         bool m_IgnoreInvCurr;
 
