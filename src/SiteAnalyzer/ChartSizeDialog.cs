@@ -6,6 +6,11 @@ using System.Windows.Forms;
 namespace SiteAnalyzer
 {
 	/// <summary>
+	/// Redraws the calling view's chart at the size the dialog holds.
+	/// </summary>
+	public delegate void RedrawChart();
+
+	/// <summary>
 	/// m_RedrawChartFunc must be set before the form loads, because loading always calls it.
 	/// </summary>
 	public class ChartSizeDialog : Form

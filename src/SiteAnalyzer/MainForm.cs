@@ -109,6 +109,10 @@ namespace SiteAnalyzer
         public static bool m_FNAlways = false;
         public static bool m_FNAlwaysMerge = false;
 
+        /// <summary>
+        /// Voltage channel slots; slot i holds channel number i + 1.
+        /// </summary>
+        public enum VCHAN { L1TOL2, L2TOL3, L3TOL1, L1TON, L2TON, L3TON, L1TOG, L2TOG, L3TOG, NTOG };
         static string[] VChanLabels = { "", "L1->L2", "L3->L1", "L1->N", "L1->G", "L2->L3", "L2->N", "L2->G", "L3->N", "L3->G", "N->G", "DCV" };
         static string[] CChanLabels = { "", "L1 Current", "L2 Current", "L3 Current", "N Current", "G Current", "Residual", "DC Current" };
         static string[] CShortChanLabels = { "", "L1", "L2", "L3", "Neu", "Gnd" };

@@ -43,6 +43,16 @@ namespace SiteAnalyzer
 						DA=6,
 						DW=7
 						}
+		/// <summary>
+		/// Slots of PeriphLogEntry.vals for a TH unit: temperature, humidity and their spread over
+		/// the last hour (FillTempHumChart reads vals[0..3] in this order).
+		/// </summary>
+		public enum RMS_COLOR { TEMP = 0, HUM = 1, HPLOTTMP = 2, HPLOTHUM = 3 }
+		/// <summary>
+		/// Slots of PeriphLogEntry.vals for an AP unit, in the order its log stores them (shown as
+		/// Min, Max and Avg).
+		/// </summary>
+		public enum AP_COLOR { D0P3M = 0, D0P5M = 1, D1M = 2 }
 
 		//=========================
 		private class ZoomLoc

@@ -96,6 +96,10 @@ namespace SiteAnalyzer
 			POWER,
 			SYMM_COMP
 		}
+		/// <summary>
+		/// Indexes of a chart definition's powchans flags (three AC frequency/power channels).
+		/// </summary>
+		public enum PowAnglesType { FREQ_AB = 0, FREQ_BC = 1, FREQ_CD = 2 }
 		public class SnapshotsID
 		{
 			public uint eventid;

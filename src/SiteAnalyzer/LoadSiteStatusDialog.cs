@@ -1,0 +1,202 @@
+using System;
+using System.Windows.Forms;
+
+namespace SiteAnalyzer
+{
+	/// <summary>
+	/// Progress of a site load. UserControl1.LoadSite starts LoadSiteThread and then shows this
+	/// dialog modally; the worker reports through SetLoadStatus/SetProgress, polls Canceled()
+	/// between stages and closes the dialog with LoadComplete. The worker may report before the
+	/// dialog is shown, so the calls set the controls directly until its window exists.
+	/// </summary>
+	public class LoadSiteStatusDialog : Form
+	{
+		private System.ComponentModel.IContainer components = null;
+		private Label labHeading;
+		private Label labStatus;
+		private ProgressBar prgProgress;
+		private Button butCancel;
+
+		/// <summary>
+		/// Set by the Cancel button on the UI thread, read by the worker between stages.
+		/// </summary>
+		private volatile bool m_Canceled = false;
+		private bool m_Complete = false;
+
+		public LoadSiteStatusDialog()
+		{
+			InitializeComponent();
+
+			prgProgress.Minimum = 0;
+			prgProgress.Maximum = 100;
+			prgProgress.Value = 0;
+		}
+
+		public bool Canceled()
+		{
+			return m_Canceled;
+		}
+
+		//This is a delegate (function pointer) to the actual status setting call.
+		//It's used when status needs to be set from a thread
+		private delegate void SetLoadStatusCallback(string str);
+
+		public void SetLoadStatus(string str)
+		{
+			if (labStatus.InvokeRequired)
+			{
+				//It's on a different thread, so use Invoke
+				SetLoadStatusCallback d = new SetLoadStatusCallback(SetLoadStatus);
+				this.Invoke(d, new object[] { str });
+			}
+			else
+			{
+				labStatus.Text = str;
+			}
+		}
+
+		//This is a delegate (function pointer) to the actual set progress
+		//call. It is used when progress needs to be set from a thread
+		private delegate void SetProgressCallback(int val);
+
+		/// <summary>
+		/// val is a percentage, 0 to 100.
+		/// </summary>
+		public void SetProgress(int val)
+		{
+			if (prgProgress.InvokeRequired)
+			{
+				//It's on a different thread, so use Invoke
+				SetProgressCallback d = new SetProgressCallback(SetProgress);
+				this.Invoke(d, new object[] { val });
+			}
+			else
+			{
+				prgProgress.Value = val;
+			}
+		}
+
+		//This is a delegate (function pointer) to the actual load complete
+		//call. It is used when the dialog needs to be closed from a thread
+		private delegate void LoadCompleteCallback(int result);
+
+		/// <summary>
+		/// Called once by the worker when it is done, whatever the outcome; LoadSite reads the
+		/// outcome from Canceled() and its own failure flag. A dialog not shown yet closes itself
+		/// as soon as it loads.
+		/// </summary>
+		public void LoadComplete(int result)
+		{
+			lock (this)
+			{
+				m_Complete = true;
+				if (!IsHandleCreated)
+					return;
+			}
+			if (this.InvokeRequired)
+			{
+				LoadCompleteCallback d = new LoadCompleteCallback(LoadComplete);
+				this.Invoke(d, new object[] { result });
+			}
+			else
+			{
+				this.Close();
+			}
+		}
+
+		private void LoadSiteStatusDialog_Load(object sender, EventArgs e)
+		{
+			lock (this)
+			{
+				if (m_Complete)
+					BeginInvoke(new MethodInvoker(Close));
+			}
+		}
+
+		private void butCancel_Click(object sender, EventArgs e)
+		{
+			// This only raises the flag. The worker stops at its next check and then closes the
+			// dialog, so the views are never filled while it still runs.
+			m_Canceled = true;
+			labStatus.Text = "Load Canceled. Please wait...";
+			butCancel.Enabled = false;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Windows Form Designer generated code
+
+		private void InitializeComponent()
+		{
+			this.labHeading = new System.Windows.Forms.Label();
+			this.labStatus = new System.Windows.Forms.Label();
+			this.prgProgress = new System.Windows.Forms.ProgressBar();
+			this.butCancel = new System.Windows.Forms.Button();
+			this.SuspendLayout();
+			// 
+			// labHeading
+			// 
+			this.labHeading.Font = new System.Drawing.Font("Microsoft Sans Serif", 20F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.labHeading.Location = new System.Drawing.Point(12, 12);
+			this.labHeading.Name = "labHeading";
+			this.labHeading.Size = new System.Drawing.Size(392, 31);
+			this.labHeading.TabIndex = 0;
+			this.labHeading.Text = "Loading Site...";
+			this.labHeading.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			// 
+			// labStatus
+			// 
+			this.labStatus.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.labStatus.Location = new System.Drawing.Point(15, 51);
+			this.labStatus.Name = "labStatus";
+			this.labStatus.Size = new System.Drawing.Size(391, 20);
+			this.labStatus.TabIndex = 1;
+			// 
+			// prgProgress
+			// 
+			this.prgProgress.Location = new System.Drawing.Point(15, 77);
+			this.prgProgress.Name = "prgProgress";
+			this.prgProgress.Size = new System.Drawing.Size(391, 22);
+			this.prgProgress.TabIndex = 2;
+			// 
+			// butCancel
+			// 
+			this.butCancel.Location = new System.Drawing.Point(171, 113);
+			this.butCancel.Name = "butCancel";
+			this.butCancel.Size = new System.Drawing.Size(75, 23);
+			this.butCancel.TabIndex = 3;
+			this.butCancel.Text = "Cancel";
+			this.butCancel.UseVisualStyleBackColor = true;
+			this.butCancel.Click += new System.EventHandler(this.butCancel_Click);
+			// 
+			// LoadSiteStatusDialog
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.ClientSize = new System.Drawing.Size(420, 148);
+			this.ControlBox = false;
+			this.Controls.Add(this.butCancel);
+			this.Controls.Add(this.prgProgress);
+			this.Controls.Add(this.labStatus);
+			this.Controls.Add(this.labHeading);
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "LoadSiteStatusDialog";
+			this.ShowInTaskbar = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.Text = "Load Site";
+			this.Load += new System.EventHandler(this.LoadSiteStatusDialog_Load);
+			this.ResumeLayout(false);
+
+		}
+
+		#endregion
+	}
+}
