@@ -153,7 +153,7 @@ namespace SiteAnalyzer {
             gridImages.DataSource = m_LinkedImagesTable;
             gridImages.AllowEditing = true;
             gridImages.AllowDragging = AllowDraggingEnum.None;
-            gridImages.BorderStyle = BorderStyleEnum.FixedSingle;
+            gridImages.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
             gridImages.Rows[0].Visible = true;
             Font font = new Font(gridImages.Cols[0].StyleDisplay.Font, FontStyle.Bold);
