@@ -106,6 +106,11 @@ namespace C1.C1Preview
 		{
 			Style.TextAlignHorz = align;
 		}
+
+		public RenderText(string text, AlignHorzEnum align) : this(text)
+		{
+			Style.TextAlignHorz = align;
+		}
 	}
 
 	public class RenderImage : RenderObject
