@@ -1178,7 +1178,8 @@ namespace SiteAnalyzer
         {
             // 260 characters is the buffer SHGetFolderPath expects for a path.
             StringBuilder sb = new StringBuilder(260);
-            SHGetFolderPath(IntPtr.Zero, 0x1C, IntPtr.Zero, 0, sb);  // CSIDL_LOCAL_APPDATA
+            // CSIDL_LOCAL_APPDATA, read through the BCL so that it is found outside Windows too.
+            sb.Append(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
             // The folder is created on every call. CreateDirectory does nothing when it already
             // exists.
             string str = sb.ToString() + "\\" + Application.CompanyName + "\\" + Application.ProductName;
