@@ -2262,7 +2262,7 @@ namespace SiteAnalyzer
 
             DateTime dt = DateTime.FromOADate(x);
 
-            MainForm.Get().EventLogForm.GoToDateTime(dt, UserControl1.LOGEVENTTYPE.BIT);
+            MainForm.Get().EventLogForm.GoToDateTime(dt, 5);
         }
 
         /// <summary>

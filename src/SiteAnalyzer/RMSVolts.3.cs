@@ -913,8 +913,8 @@ namespace SiteAnalyzer
                 return;
             }
             DateTime dt = DateTime.FromOADate(x);
-            // Opens the event log at the clicked time, on the SAG results.
-            MainForm.Get().EventLogForm.GoToDateTime(dt, EventLogDialog.sfResultID.SAG);
+            // Opens the event log at the clicked time.
+            MainForm.Get().EventLogForm.GoToDateTime(dt, 5);
         }
         // ************************************************************************
         private string GetToolTipString(int seriesidx, int pointidx)

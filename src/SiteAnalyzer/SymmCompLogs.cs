@@ -1787,8 +1787,7 @@ namespace SiteAnalyzer
 		}
 
 		/// <summary>
-		/// Double-clicking inside the plot area opens the event log at that time, in the
-		/// symmetrical-components imbalance column.
+		/// Double-clicking inside the plot area opens the event log at that time.
 		/// </summary>
 		private void c1Chart1_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
@@ -1801,7 +1800,7 @@ namespace SiteAnalyzer
 			if (c1Chart1.ChartGroups[0].CoordToDataCoord(e.X, 0, ref chartx, ref charty))
 			{
 				DateTime dtTime = DateTime.FromOADate(chartx);
-				MainForm.Get().EventLogForm.GoToDateTime(dtTime, EventLogForm.ColIdx.IMB_SYMCOMP);
+				MainForm.Get().EventLogForm.GoToDateTime(dtTime, 5);
 			}
 		}
 

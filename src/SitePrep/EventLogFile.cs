@@ -2527,7 +2527,7 @@ namespace SitePrep
         /// The numeric values are the stored event type codes, and ToBinary writes them as
         /// literals. Reordering or inserting members changes how existing files are read.
         /// </summary>
-        private enum EventType
+        public enum EventType
         {
             EVT_HF_VOLT_SENS = 0x00, //Volt Sens HF Transients Channels or Channels 1 - 6
             EVT_HF_TRANSIENT,
