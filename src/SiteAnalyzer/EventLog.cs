@@ -586,18 +586,18 @@ namespace SiteAnalyzer
 
         private void DrawForm()
         {
+            // Each control is placed once per paint: moving one twice would repaint without end.
             Rectangle r = this.DisplayRectangle;
             Rectangle cr = this.ClientRectangle;
-            label1.Location = new Point(r.Left + 12, r.Top + 8);
-            gridEvents.Location = new Point(r.Left + 12, label1.Location.Y + label1.Height + 8);
-            int height = cr.Height - (gridEvents.Location.Y - r.Top) - grpZoomSettings.Height - 24;
+            int height = cr.Height - (label1.Height + 16) - grpZoomSettings.Height - 24;
             if (height < 300)
                 height = 300;
             int width = cr.Width - 24;
             if (width < 400)
                 width = 400;
+            label1.Location = new Point(r.Left + 12 + (width - label1.Width) / 2, r.Top + 8);
+            gridEvents.Location = new Point(r.Left + 12, r.Top + 8 + label1.Height + 8);
             gridEvents.Size = new Size(width, height);
-            label1.Location = new Point(gridEvents.Location.X + (gridEvents.Width - label1.Width) / 2, label1.Location.Y);
             grpZoomSettings.Location = new Point(gridEvents.Location.X + (gridEvents.Width - grpZoomSettings.Width) / 2,
                 gridEvents.Location.Y + gridEvents.Height + 8);
         }

@@ -316,6 +316,8 @@ namespace SiteAnalyzer
                 }
             }
             float diff = max - min;
+            // A flat trace still gets a span to pad.
+            if (diff <= 0) diff = Math.Max(Math.Abs(max), 1.0F);
             ch.ChartArea.AxisY.SetMinMax(min - diff * 0.1F, max + diff * 0.1F);
         }
         private void DrawForm()

@@ -628,6 +628,8 @@ namespace SiteAnalyzer
                 }
             }
             float diff = chmax - chmin;
+            // A flat trace still gets a span to pad.
+            if (diff <= 0) diff = Math.Max(Math.Abs(chmax), 1.0F);
             float low = chmin - diff * 0.1F;
             if (low < 0.0F) low = 0.0F;
             axis.SetMinMax(low, chmax + diff * 0.1F);
