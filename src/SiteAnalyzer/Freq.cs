@@ -1611,12 +1611,12 @@ namespace SiteAnalyzer
         /// </summary>
         private bool GetStartEnd()
         {
-            string fpath = UserControl1.GetSitePath() + "\\FREQ1.log";
+            string fpath = UserControl1.GetSitePath() + "\\Freq1.log";
             if (System.IO.File.Exists(fpath))
             {
                 return GetStartEndASCII(fpath);
             }
-            fpath = UserControl1.GetSitePath() + "\\FREQ1.lgd";
+            fpath = UserControl1.GetSitePath() + "\\Freq1.lgd";
             if (System.IO.File.Exists(fpath))
             {
                 return GetStartEndBinary(fpath);

@@ -1475,7 +1475,7 @@ namespace SiteAnalyzer
 			int chnum = 1;
 			// The date range comes from channel 1 alone. StartDate = DateTime.MaxValue means no
 			// range, and the fills check for it.
-			string fname = UserControl1.GetSitePath() + "\\POWERC" + chnum.ToString() + ".log";
+			string fname = UserControl1.GetSitePath() + "\\PowerC" + chnum.ToString() + ".log";
 			StartDate = DateTime.MaxValue;
 			EndDate = DateTime.MinValue;
 
@@ -1485,7 +1485,7 @@ namespace SiteAnalyzer
 			}
 			else
 			{
-				fname = UserControl1.GetSitePath() + "\\POWERC" + chnum.ToString() + ".lgd";
+				fname = UserControl1.GetSitePath() + "\\PowerC" + chnum.ToString() + ".lgd";
 				if (File.Exists(fname))
 					return GetStartEndBinary(fname);
 			}

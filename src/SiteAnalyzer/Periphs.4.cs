@@ -391,7 +391,7 @@ namespace SiteAnalyzer
             if (flag > 0)
             {
                 int n = 1;
-                if (fname.Substring((fname.LastIndexOf('\\') + 1)).ToLower().StartsWith("perdx"))
+                if (Path.GetFileName(fname).ToLower().StartsWith("perdx"))
                 {
                     n = 10;
                 }

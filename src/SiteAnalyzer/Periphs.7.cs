@@ -46,7 +46,7 @@ namespace SiteAnalyzer
 			List<string> files = new List<string>();
 			foreach (string inputfile in files_en)
 			{
-				string infile = inputfile.Substring(inputfile.LastIndexOf('\\') + 1);
+				string infile = Path.GetFileName(inputfile);
 
 				if ((infile != PERIPHNOTES_FNAME) && ((infile.ToLower().StartsWith("per"))))
 				{
@@ -68,7 +68,7 @@ namespace SiteAnalyzer
 
 			foreach (string infile in files)
 			{
-				string inname = infile.Substring(infile.LastIndexOf('\\') + 1);
+				string inname = Path.GetFileName(infile);
 
 				string pidStr = "";
 				string pnote = "";

@@ -617,7 +617,7 @@ namespace SiteAnalyzer
 			string [] files = Directory.GetFiles(UserControl1.GetSitePath(), "*.RxScript");
 			foreach(string fname in files)
 			{
-				string s = fname.Substring(fname.LastIndexOf('\\')+1);
+				string s = Path.GetFileName(fname);
 				s = s.Substring(0,s.Length-9);		// remove extension
 				cmbScriptFiles.Items.Add(s);
 			}
@@ -669,7 +669,7 @@ namespace SiteAnalyzer
 			ReportScriptFile.Save(fname, m_ReportScript);
 
 			FillCmbScriptFiles();
-			string s = fname.Substring(fname.LastIndexOf('\\')+1);
+			string s = Path.GetFileName(fname);
 			s = s.Substring(0,s.Length-9);		// remove extension
 			cmbScriptFiles.Text = s;
 		}

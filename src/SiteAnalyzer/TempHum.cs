@@ -793,7 +793,7 @@ namespace SiteAnalyzer
 
 			foreach(string s in Directory.GetFiles(sitedir))
 			{
-				string fname = s.Substring(s.LastIndexOf('\\')+1);
+				string fname = Path.GetFileName(s);
 				if (fname.ToLower().StartsWith("perth"))
 				{
 					// The id is the text between "perth" and the first dot, e.g. "Perth12.lgd"

@@ -551,7 +551,7 @@ namespace SiteAnalyzer
                     // Keeps the name after the last backslash, e.g. "D:\Data\Event.lgd" gives
                     // "Event.lgd". The list shows the original case; the lower-case copy is used
                     // only for matching.
-                    string spath = s.Substring(s.LastIndexOf('\\') + 1);
+                    string spath = Path.GetFileName(s);
                     string spatho = spath.ToLower();
 
                     // These three are never listed. Every other filter below applies only outside

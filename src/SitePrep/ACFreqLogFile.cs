@@ -443,7 +443,7 @@ namespace SitePrep
 		public static bool ToBinary(string fpath)
 		{
 			for(int ii = 1; ii <= 10; ii++) {
-				string fname = "FREQ" + ii.ToString() + ".log";
+				string fname = "Freq" + ii.ToString() + ".log";
 				if (FileToBinary(fpath, ref fname) < -1)
 					return false;
 			}
@@ -464,7 +464,7 @@ namespace SitePrep
 			// Only FREQ1 to FREQ3 are split, unlike the ten channels converted; the first negative
 			// result stops the loop and is returned.
 			for(int ii = 1; ii <= 3; ii++) {
-				string fname = "FREQ" + ii.ToString() + ".lgd";
+				string fname = "Freq" + ii.ToString() + ".lgd";
 				// The record size comes from the marshalled size of ACFreqLogEntryType, so that
 				// struct has to match the binary entry layout.
 				int RecordSize = Marshal.SizeOf(typeof(ACFreqLogEntryType));

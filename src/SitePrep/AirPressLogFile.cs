@@ -170,7 +170,7 @@ namespace SitePrep
 		{
 			String[] files = Directory.GetFiles(destpath);
 			foreach(string path in files) {
-				string fname = path.Substring(path.LastIndexOf('\\') + 1);
+				string fname = Path.GetFileName(path);
 				// Peripheral files are found by a "perap" name prefix, case-insensitive, in the
 				// same folder as AIRPRESS.
 				if(fname.ToLower().StartsWith("perap")) {
@@ -190,7 +190,7 @@ namespace SitePrep
 		{
 			String[] files = Directory.GetFiles(destpath);
 			foreach(string path in files) {
-				string fname = path.Substring(path.LastIndexOf('\\') + 1);
+				string fname = Path.GetFileName(path);
 				if(fname.ToLower().StartsWith("perap")) {
 					if(fname.ToLower().EndsWith("lgd") && FileToASCII(destpath, ref fname) < 0)
 						return false;
@@ -347,7 +347,7 @@ namespace SitePrep
 		{
 			String[] files = Directory.GetFiles(srcpath);
 			foreach(string path in files) {
-				string fname = path.Substring(path.LastIndexOf('\\') + 1);
+				string fname = Path.GetFileName(path);
 				if(fname.ToLower().StartsWith("perap")) {
 					if(fname.ToLower().EndsWith("lgd")) {
 						int RecordSize = Marshal.SizeOf(typeof(PerAPLogEntryType));

@@ -314,7 +314,7 @@ namespace SitePrep
 		{
 			foreach (string fle in Directory.GetFiles(destpath))
 			{
-				string fname = fle.Substring(fle.LastIndexOf('\\') + 1);
+				string fname = Path.GetFileName(fle);
 				if (fname.ToLower().StartsWith("perda") && fname.ToLower().EndsWith("lgd"))
 				{
 					// The first failure stops the loop. Files converted before it stay converted.
@@ -330,7 +330,7 @@ namespace SitePrep
 		{
 			foreach (string fle in Directory.GetFiles(destpath))
 			{
-				string fname = fle.Substring(fle.LastIndexOf('\\') + 1);
+				string fname = Path.GetFileName(fle);
 				if (fname.ToLower().StartsWith("perda") && fname.ToLower().EndsWith("log"))
 				{
 					if (PeriphFileToBinary(destpath, ref fname) < 0)
@@ -631,7 +631,7 @@ namespace SitePrep
 		{
 			foreach (string fle in Directory.GetFiles(srcpath))
 			{
-				string fname = fle.Substring(fle.LastIndexOf('\\') + 1);
+				string fname = Path.GetFileName(fle);
 				if (fname.ToLower().StartsWith("perda") && fname.ToLower().EndsWith("lgd"))
 				{
 					// With Pack=1 the entry is 4 + 3×4 = 16 bytes. That is the record size

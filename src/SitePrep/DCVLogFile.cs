@@ -510,7 +510,7 @@ namespace SitePrep
 
 			foreach (string Filenm in Filenms)
 			{
-				string fnm = Filenm.Substring(Filenm.LastIndexOf('\\')+1);
+				string fnm = Path.GetFileName(Filenm);
 
 				if (fnm.ToLower().StartsWith("perdc") && fnm.ToLower().EndsWith("lgd"))
 				{
@@ -535,7 +535,7 @@ namespace SitePrep
 			string[] Filenms = Directory.GetFiles(destpath);
 			foreach (string Filenm in Filenms)
 			{
-				string fnm = Filenm.Substring(Filenm.LastIndexOf('\\')+1);
+				string fnm = Path.GetFileName(Filenm);
 				if (fnm.ToLower().StartsWith("perdc") || fnm.ToLower().StartsWith("perdx"))
 				{
 					if (fnm.ToLower().EndsWith("log") == true)
@@ -1203,7 +1203,7 @@ namespace SitePrep
 
 			foreach (string Filenm in Filenms)
 			{
-				string fname = Filenm.Substring(Filenm.LastIndexOf('\\')+1);
+				string fname = Path.GetFileName(Filenm);
 				if (fname.ToLower().StartsWith("perdc") && fname.ToLower().EndsWith("lgd"))
 				{
 					// Marshal.SizeOf gives 16 here only because of Pack=1 on PerDCLogEntryType.

@@ -204,7 +204,7 @@ namespace SitePrep
             string[] strs = Directory.GetFiles(destpath);
             foreach (string fullfilename in strs)
             {
-                string filename = fullfilename.Substring(fullfilename.LastIndexOf('\\') + 1);
+                string filename = Path.GetFileName(fullfilename);
                 if (filename.ToLower().StartsWith("perdw") && filename.ToLower().EndsWith("lgd"))
                 { //is perdw dat file?
                     //convert to ascii
@@ -374,7 +374,7 @@ namespace SitePrep
             string[] strs = Directory.GetFiles(destpath);
             foreach (string fullfilename in strs)
             {
-                string filename = fullfilename.Substring(fullfilename.LastIndexOf('\\') + 1);
+                string filename = Path.GetFileName(fullfilename);
                 if (filename.ToLower().StartsWith("perdw") && filename.ToLower().EndsWith("log"))
                 { //is perdw dat file?
                     //convert to binary
@@ -543,7 +543,7 @@ namespace SitePrep
             string[] strs = Directory.GetFiles(srcpath);
             foreach (string fullfilename in strs)
             {
-                string filename = fullfilename.Substring(fullfilename.LastIndexOf('\\') + 1);
+                string filename = Path.GetFileName(fullfilename);
                 if (filename.ToLower().StartsWith("perdw") && filename.ToLower().EndsWith("lgd"))
                 { //is perdw dat file?
                     //split the files

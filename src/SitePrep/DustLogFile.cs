@@ -163,7 +163,7 @@ namespace SitePrep
             string[] strs = Directory.GetFiles(destpath);
             foreach (string fullfilename in strs)
             {
-                string filename = fullfilename.Substring(fullfilename.LastIndexOf('\\') + 1);
+                string filename = Path.GetFileName(fullfilename);
 				// Matches "perdu*log" case-insensitively and stops at the first failed file.
 				if (filename.ToLower().StartsWith("perdu") && filename.ToLower().EndsWith("log"))
 				{ //is perdu dat file?
@@ -180,7 +180,7 @@ namespace SitePrep
             string[] strs = Directory.GetFiles(destpath);
             foreach (string fullfilename in strs)
             {
-                string filename = fullfilename.Substring(fullfilename.LastIndexOf('\\') + 1);
+                string filename = Path.GetFileName(fullfilename);
                 if (filename.ToLower().StartsWith("perdu") && filename.ToLower().EndsWith("lgd"))
                 { //is perdu dat file?
                     //convert to ascii
@@ -348,7 +348,7 @@ namespace SitePrep
             string[] strs = Directory.GetFiles(srcpath);
             foreach (string fullfilename in strs)
             {
-                string filename = fullfilename.Substring(fullfilename.LastIndexOf('\\') + 1);
+                string filename = Path.GetFileName(fullfilename);
                 if (filename.ToLower().StartsWith("perdu") && filename.ToLower().EndsWith("lgd"))
                 { //is perdu dat file?
                     //split the files

@@ -143,7 +143,7 @@ namespace SitePrep
         {
             foreach (string fpath in Directory.GetFiles(destpath))
             {
-                string text = fpath.Substring(fpath.LastIndexOf('\\') + 1);
+                string text = Path.GetFileName(fpath);
                 if (text.ToLower().StartsWith("perht") && text.ToLower().EndsWith("log"))
                 {
                     if (FileToBinary(destpath, ref text) < 0)
@@ -159,7 +159,7 @@ namespace SitePrep
         {
             foreach (string fpath in Directory.GetFiles(destpath))
             {
-                string text = fpath.Substring(fpath.LastIndexOf('\\') + 1);
+                string text = Path.GetFileName(fpath);
                 if (text.ToLower().StartsWith("perht") && text.ToLower().EndsWith("lgd"))
                 {
                     if (FileToASCII(destpath, ref text) < 0)
@@ -303,7 +303,7 @@ namespace SitePrep
         {
             foreach (string fpath in Directory.GetFiles(srcpath))
             {
-                string text = fpath.Substring(fpath.LastIndexOf('\\') + 1);
+                string text = Path.GetFileName(fpath);
                 if (text.ToLower().StartsWith("perht") && text.ToLower().EndsWith("lgd"))
                 {
                     // 4 + 4 = 8 bytes per record.

@@ -216,7 +216,7 @@ namespace SitePrep
 			// convert .lgd files to .log, return false on error
 			for (int i = 1; i <= 9; i++)
 			{
-				string bfn = "POWERC" + i.ToString() + ".lgd";
+				string bfn = "PowerC" + i.ToString() + ".lgd";
 				if (FileToASCII(fpath, ref bfn) < -1)
 				{
 					return false;
@@ -438,7 +438,7 @@ namespace SitePrep
 			// convert .log files to .lgd, return false on error
 			for (int i = 1; i <= 9; i++)
 			{
-				string fname = "POWERC" + i.ToString() + ".log";
+				string fname = "PowerC" + i.ToString() + ".log";
 				if (FileToBinary(fpath, ref fname) < -1)
 				{
 					return false;

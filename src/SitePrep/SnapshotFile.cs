@@ -1333,7 +1333,7 @@ namespace SitePrep
 			float[][] currvals, bool dcamps, bool dcvolts)
 		{
 			//parse off filename
-			string fname = fpath.Substring(fpath.LastIndexOf('\\')+1);
+			string fname = Path.GetFileName(fpath);
 
 			// The header is written first and the samples are appended after it.
 			if (fh.WriteASCIIHeader(fpath, fname) < 0)
@@ -1411,7 +1411,7 @@ namespace SitePrep
 			float[][] currvals, bool dcamps, bool dcvolts)
 		{
 			//parse off filename
-			string fname = fpath.Substring(fpath.LastIndexOf('\\')+1);
+			string fname = Path.GetFileName(fpath);
 
 			StreamWriter textfile = null;
 			try

@@ -645,7 +645,7 @@ internal class TempHumLogFile {
                 // Converts every file whose name starts with "perth" and ends with "lgd", in any
                 // case, and stops at the first that fails.
                 foreach (string fullpath in Directory.GetFiles(destpath)) {
-                        string fname = fullpath.Substring(fullpath.LastIndexOf('\\') + 1);
+                        string fname = Path.GetFileName(fullpath);
                         // Matches on the name only, so the ".lgd" extension check has no dot.
                         if (fname.ToLower().StartsWith("perth") && fname.ToLower().EndsWith("lgd")) {
                                 if (PeriphFileToASCII(destpath, ref fname) < 0)
@@ -658,7 +658,7 @@ internal class TempHumLogFile {
         // Conversion -- all files
         public static bool PeriphToBinary(string destpath) {  // Directory where the files are placed
                 foreach (string fullpath in Directory.GetFiles(destpath)) {
-                        string fname = fullpath.Substring(fullpath.LastIndexOf('\\') + 1);
+                        string fname = Path.GetFileName(fullpath);
                         if (fname.ToLower().StartsWith("perth") && fname.ToLower().EndsWith("log")) {
                                 if (PeriphFileToBinary(destpath, ref fname) < 0)
                                         return (false);
@@ -1223,7 +1223,7 @@ internal class TempHumLogFile {
 
         public static int SplitLogFiles(string srcpath, string destpath, DateTime dtstart, DateTime dtend) {
                 foreach (string fullpath in Directory.GetFiles(srcpath)) {
-			string fname = fullpath.Substring(fullpath.LastIndexOf('\\') + 1);
+			string fname = Path.GetFileName(fullpath);
                         if (fname.ToLower().StartsWith("perth") && fname.ToLower().EndsWith("lgd")) {
                                 // With Pack = 1 the entry is 4 + 4 + 4 = 12 bytes, matching what
                                 // PeriphFileToBinary writes for each data or log interval entry.
