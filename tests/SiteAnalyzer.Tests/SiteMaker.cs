@@ -16,7 +16,7 @@ namespace SiteAnalyzer.Tests
     /// min = avg - 1 and max = avg + 1 (written min, max, avg) and b per file as below. Events,
     /// snapshots, HF data, field note and setup follow the Events table.
     /// </summary>
-    public static class SiteMaker
+    static class SiteMaker
     {
         public static readonly DateTime Start = new DateTime(2024, 3, 1);
         public const int Interval = 3600;
@@ -30,16 +30,17 @@ namespace SiteAnalyzer.Tests
         public const uint EvStart = 1, EvACFreq = 2, EvNominal = 3, EvSag = 4, EvSurge = 5, EvTrans1 = 6,
             EvTrans2 = 7, EvSnapshot = 8, EvSwell = 9, EvDCW = 10, EvCurrSurge = 11, EvStop = 12;
 
-        /// <summary>One Event.lgd record; Chan is 0-based as stored, Type an EventLogFile.EventType code.</summary>
+        /// <summary>One Event.lgd record; Chan is 0-based as stored.</summary>
         public class Event
         {
             public uint Id, Ms;
-            public int Type, Chan;
+            public EventLogFile.EventType Type;
+            public int Chan;
             public DateTime Time;
             public int[] Args;
             public float ShapeAvg, ShapePeak;
 
-            public Event(uint id, int type, int secs, uint ms, int chan, int a0, int a1, int a2, int a3, float shapeavg = 0, float shapepeak = 0)
+            public Event(uint id, EventLogFile.EventType type, int secs, uint ms, int chan, int a0, int a1, int a2, int a3, float shapeavg = 0, float shapepeak = 0)
             {
                 Id = id; Type = type; Time = Start.AddSeconds(secs); Ms = ms; Chan = chan;
                 Args = new int[] { a0, a1, a2, a3 }; ShapeAvg = shapeavg; ShapePeak = shapepeak;
@@ -48,18 +49,18 @@ namespace SiteAnalyzer.Tests
 
         public static readonly Event[] Events =
         {
-            new Event(EvStart, 15, 0, 0, 0, 0, 0, 0, 0),                        // EVT_START, snapshot in ES1.lgd
-            new Event(EvACFreq, 9, 0, 0, 0, 60000, 0, 0, 0),                    // EVT_MASTER_ACFREQ, 60.000 Hz
-            new Event(EvNominal, 2, 0, 0, 0, 120000, 0, 0, 0),                  // EVT_RMS_NOMINAL, chan 1, 120 V
-            new Event(EvSag, 3, 2 * 3600, 250, 0, 96000, 150, 120000, 0),       // EVT_RMS_VOLT_SAG, chan 1: 96 V, 150, nominal 120 V
-            new Event(EvSurge, 4, 4 * 3600, 500, 1, 138000, 80, 120000, 0),     // EVT_RMS_VOLT_SURGE, chan 2: 138 V, 80, nominal 120 V
-            new Event(EvTrans1, 1, 6 * 3600, 125, 0, 400, 50, 90, 120000, 1.5f, 2.5f),   // EVT_HF_TRANSIENT, chan 1: peak 400, dur 50, 90 deg, nominal 120 V
-            new Event(EvTrans2, 1, 8 * 3600, 750, 2, -300, 30, 270, 120000, 0.5f, 1.0f), // EVT_HF_TRANSIENT, chan 3
-            new Event(EvSnapshot, 12, 10 * 3600, 0, 0, 0, 0, 0, 0),             // EVT_SNAPSHOT, in Snapshots.lgd
-            new Event(EvSwell, 13, 12 * 3600, 0, 0, 0, 0, 0, 0),                // EVT_SWELL_SNAPSHOT, in SwellSnapshots.lgd
-            new Event(EvDCW, 38, 14 * 3600, 0, 0, 1, 0, 0, 0),                  // EVT_DCW_SNAPSHOT, periph 1, in DCWSnapshots.lgd
-            new Event(EvCurrSurge, 25, 16 * 3600, 0, 0, 50000, 100, 10000, 0),  // EVT_RMS_CURR_SURGE, chan 1: 50 A, 100, nominal 10 A
-            new Event(EvStop, 16, 24 * 3600 - 1, 0, 0, 0, 0, 0, 0),             // EVT_STOP
+            new Event(EvStart, EventLogFile.EventType.EVT_START, 0, 0, 0, 0, 0, 0, 0),                 // snapshot in ES1.lgd
+            new Event(EvACFreq, EventLogFile.EventType.EVT_MASTER_ACFREQ, 0, 0, 0, 60000, 0, 0, 0),    // 60.000 Hz
+            new Event(EvNominal, EventLogFile.EventType.EVT_RMS_NOMINAL, 0, 0, 0, 120000, 0, 0, 0),    // chan 1, 120 V
+            new Event(EvSag, EventLogFile.EventType.EVT_RMS_VOLT_SAG, 2 * 3600, 250, 0, 96000, 150, 120000, 0),     // chan 1: 96 V, 150 ms, nominal 120 V
+            new Event(EvSurge, EventLogFile.EventType.EVT_RMS_VOLT_SURGE, 4 * 3600, 500, 1, 138000, 80, 120000, 0), // chan 2: 138 V, 80 ms
+            new Event(EvTrans1, EventLogFile.EventType.EVT_HF_TRANSIENT, 6 * 3600, 125, 0, 400, 50, 90, 120000, 1.5f, 2.5f),   // chan 1: peak 400, dur 50, 90 deg
+            new Event(EvTrans2, EventLogFile.EventType.EVT_HF_TRANSIENT, 8 * 3600, 750, 2, -300, 30, 270, 120000, 0.5f, 1.0f), // chan 3
+            new Event(EvSnapshot, EventLogFile.EventType.EVT_SNAPSHOT, 10 * 3600, 0, 0, 0, 0, 0, 0),  // in Snapshots.lgd
+            new Event(EvSwell, EventLogFile.EventType.EVT_SWELL_SNAPSHOT, 12 * 3600, 0, 0, 0, 0, 0, 0), // in SwellSnapshots.lgd
+            new Event(EvDCW, EventLogFile.EventType.EVT_DCW_SNAPSHOT, 14 * 3600, 0, 0, 1, 0, 0, 0),   // periph 1, in DCWSnapshots.lgd
+            new Event(EvCurrSurge, EventLogFile.EventType.EVT_RMS_CURR_SURGE, 16 * 3600, 0, 0, 50000, 100, 10000, 0), // chan 1: 50 A, 100 ms, nominal 10 A
+            new Event(EvStop, EventLogFile.EventType.EVT_STOP, 24 * 3600 - 1, 0, 0, 0, 0, 0, 0),
         };
 
         public static float Avg(float b, int chan, int rec) { return b + chan + rec / 10f; }
@@ -252,7 +253,7 @@ namespace SiteAnalyzer.Tests
                     bw.Write(T(e.Time));
                     bw.Write(e.Ms);
                     bw.Write(e.Id);
-                    bw.Write(e.Type);
+                    bw.Write((int)e.Type);
                     bw.Write(e.Chan);
                     foreach (int a in e.Args)
                         bw.Write(a);
@@ -337,7 +338,7 @@ namespace SiteAnalyzer.Tests
             }
             foreach (Event e in Events)
             {
-                if (e.Type != 1)
+                if (e.Type != EventLogFile.EventType.EVT_HF_TRANSIENT)
                     continue;
                 HFDataFile.HFEHDataType hd = new HFDataFile.HFEHDataType();
                 hd.EventID = (int)e.Id;
