@@ -265,9 +265,9 @@ namespace SiteAnalyzer.Tests
 
         /// <summary>
         /// From the 0x1234 marker on: version 3, SPC, rows of 15 samples (Sample times gain), then the
-        /// pre-buffer time in ms. Returns the byte count the index files give for it.
+        /// pre-buffer time in ms; 6 + cycles * SPC * 60 + 4 bytes, the size the index files give.
         /// </summary>
-        static uint Wave(BinaryWriter bw, int cycles, float prebuff, Func<int, float> gain)
+        static void Wave(BinaryWriter bw, int cycles, float prebuff, Func<int, float> gain)
         {
             bw.Write((short)SnapshotFile.SNAPSHOT_MARKER);
             bw.Write((short)3);
@@ -276,7 +276,6 @@ namespace SiteAnalyzer.Tests
                 for (int k = 0; k < 15; k++)
                     bw.Write(Sample(k, n) * gain(n));
             bw.Write(prebuff);
-            return (uint)(6 + cycles * SPC * 60 + 4);
         }
 
         /// <summary>
@@ -313,11 +312,8 @@ namespace SiteAnalyzer.Tests
             {
                 bw.Write(1);
                 bw.Write(evid);
-                long pos = bw.BaseStream.Position;
-                bw.Write(0u);
-                uint size = Wave(bw, cycles, prebuff, gain);
-                bw.Seek((int)pos, SeekOrigin.Begin);
-                bw.Write(size);
+                bw.Write((uint)(6 + cycles * SPC * 60 + 4));
+                Wave(bw, cycles, prebuff, gain);
             }
         }
 
