@@ -1,6 +1,7 @@
 // Stands in for ComponentOne's C1Chart (C1.Win.C1Chart, C1.Win.C1ChartBase), which cannot be had
 // here: the chart control with its header, legend, tooltip and events, written from the program's
-// calls. It lays out, paints and maps its own data; PropBag text is kept but not read.
+// calls. It lays out, paints and maps its own data. PropBag is read in this stand-in's own small
+// form (below), not the vendor's.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -43,6 +44,7 @@ namespace C1.Win.C1Chart
         int updating;
         bool layoutOk, loaded;
         int tipGroup = -1, tipSeries = -1, tipPoint = -1;
+        string propBag;
 
         public C1Chart()
         {
@@ -60,7 +62,25 @@ namespace C1.Win.C1Chart
         public Legend Legend { get; }
         public ChartToolTip ToolTip { get; } = new ChartToolTip();
         public object DataSource { get; set; }
-        public string PropBag { get; set; }
+
+        // The series each chart group starts with, as "Group<index>=<count>" items separated by ';'
+        // or white space (e.g. "Group0=2"): the initial layout the views index before adding any.
+        public string PropBag
+        {
+            get { return propBag; }
+            set
+            {
+                propBag = value;
+                foreach (string item in (value ?? "").Split(new[] { ';', ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] kv = item.Substring("Group".Length).Split('=');
+                    ChartDataSeriesCollection list = ChartGroups[int.Parse(kv[0])].ChartData.SeriesList;
+                    list.Clear();
+                    for (int n = int.Parse(kv[1]); n > 0; n--)
+                        list.Add(new ChartDataSeries());
+                }
+            }
+        }
 
         public event EventHandler Load;
         public event ShowTooltipEventHandler ShowTooltip;

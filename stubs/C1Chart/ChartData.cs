@@ -1,5 +1,6 @@
-// Stands in for ComponentOne's C1Chart (C1.Win.C1Chart), which cannot be had here: chart groups,
-// their data series and styles, and the mapping between data values and pixels.
+// Stands in for ComponentOne's C1Chart (C1.Win.C1Chart), which cannot be had here: chart groups
+// (drawn as lines and symbols, or as bars), their data series and styles, and the mapping between
+// data values and pixels.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -119,6 +120,11 @@ namespace C1.Win.C1Chart
         internal void Draw(Graphics g)
         {
             Axis.Map mx = chart.ChartArea.AxisX.GetMap(), my = YAxis.GetMap();
+            if (ChartType == Chart2DTypeEnum.Bar)
+            {
+                DrawBars(g, mx, my);
+                return;
+            }
             var run = new List<PointF>();
             foreach (ChartDataSeries s in ChartData.SeriesList.list)
             {
@@ -152,6 +158,38 @@ namespace C1.Win.C1Chart
                         run.Add(pts[i]);
                 s.SymbolStyle.Draw(g, run);
                 run.Clear();
+            }
+        }
+
+        // Bars rise from 0 (or the nearer end of the Y axis) in the series' line colour; the shown
+        // series stand side by side in a cluster 80% as wide as the closest step between x values.
+        void DrawBars(Graphics g, Axis.Map mx, Axis.Map my)
+        {
+            var shown = ChartData.SeriesList.list.FindAll(s => s.Display != SeriesDisplayEnum.Hide);
+            double step = double.MaxValue;
+            foreach (ChartDataSeries s in shown)
+                for (int i = 1; i < s.Length; i++)
+                {
+                    double d = Math.Abs(s.XAt(i) - s.XAt(i - 1));
+                    if (d > 0)
+                        step = Math.Min(step, d);
+                }
+            if (step == double.MaxValue)
+                step = 1;
+            double width = Math.Abs(mx.Pix(step) - mx.Pix(0)) * 0.8 / Math.Max(1, shown.Count);
+            float y0 = Axis.Clamp(my.Pix(Math.Max(YAxis.Min, Math.Min(YAxis.Max, 0))));
+            for (int k = 0; k < shown.Count; k++)
+            {
+                ChartDataSeries s = shown[k];
+                using (Brush b = new SolidBrush(s.LineStyle.Color))
+                    for (int i = 0; i < s.Length; i++)
+                    {
+                        double xv = s.XAt(i), yv = s.Y.vals[i];
+                        if (ChartDataArray.Hole(xv) || ChartDataArray.Hole(yv))
+                            continue;
+                        float left = Axis.Clamp(mx.Pix(xv) + (k - shown.Count / 2.0) * width), y = Axis.Clamp(my.Pix(yv));
+                        g.FillRectangle(b, left, Math.Min(y, y0), (float)width, Math.Abs(y - y0));
+                    }
             }
         }
     }
