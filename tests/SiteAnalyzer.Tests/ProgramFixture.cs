@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SiteAnalyzer.Tests
+{
+    /// <summary>
+    /// Starts the program once for all UI tests: MainForm runs its own message loop on a UI thread,
+    /// as Program.Main runs it, and a site made by SiteMaker is loaded through UserControl1.LoadSite.
+    /// Message boxes the program shows are recorded and closed, so a test can read what it said.
+    /// </summary>
+    public class ProgramFixture : IDisposable
+    {
+        public MainForm Main;
+        public string SitePath;
+        public readonly List<string> Messages = new List<string>();
+        readonly Thread m_UIThread;
+
+        public ProgramFixture()
+        {
+            SitePath = NewFolder("site");
+            SiteMaker.Make(SitePath);
+
+            ManualResetEvent shown = new ManualResetEvent(false);
+            m_UIThread = new Thread(() =>
+            {
+                MainForm.SetCulture();
+                Main = new MainForm();
+                Main.Shown += (s, e) => shown.Set();
+                System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
+                closer.Tick += (s, e) => CloseMessageBoxes();
+                closer.Start();
+                Application.Run(Main);
+            });
+            m_UIThread.SetApartmentState(ApartmentState.STA);
+            m_UIThread.IsBackground = true;
+            m_UIThread.Start();
+            shown.WaitOne();
+            LoadSite(SitePath);
+        }
+
+        public static string NewFolder(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sa-" + name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>Runs f on the UI thread and returns its result.</summary>
+        public T Ui<T>(Func<T> f)
+        {
+            return (T)Main.Invoke(f);
+        }
+
+        public void Ui(Action a)
+        {
+            Main.Invoke(a);
+        }
+
+        /// <summary>The site load of the Load Site button, once its folder is chosen.</summary>
+        public void LoadSite(string path)
+        {
+            Ui(() => typeof(UserControl1).GetMethod("LoadSite", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Main.UserControls, new object[] { path }));
+        }
+
+        void CloseMessageBoxes()
+        {
+            foreach (Form f in new List<Form>(EnumForms()))
+            {
+                if (f.GetType().Name.Contains("MessageBox"))
+                {
+                    string text = "";
+                    foreach (Control c in f.Controls)
+                        text += c.Text + " ";
+                    lock (Messages)
+                        Messages.Add(f.Text + ": " + text);
+                    f.Close();
+                }
+            }
+        }
+
+        static IEnumerable<Form> EnumForms()
+        {
+            foreach (Form f in Application.OpenForms)
+                yield return f;
+        }
+
+        public void Dispose()
+        {
+            try { Ui(() => Main.Close()); } catch (Exception) { }
+        }
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+}
