@@ -2144,7 +2144,7 @@ namespace SiteAnalyzer
 			// Captures the whole panel, so titles, chart and values grid end up in one image.
 			Rectangle rect = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
 			Bitmap bm = new Bitmap(rect.Width, rect.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(bm, new System.Drawing.Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, bm, new System.Drawing.Rectangle(0, 0, panel1.Width, panel1.Height));
 			butCapture.SaveBitmap(bm, e.SavingType);
 		}
 

@@ -557,7 +557,7 @@ namespace SiteAnalyzer {
             // bnds supplies only the size. The panel is drawn at the bitmap origin, so its
             // location does not matter.
             Bitmap bmp = new Bitmap(bnds.Width, bnds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(bmp, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bmp, new Rectangle(0, 0, panel1.Width, panel1.Height));
             butCapture.SaveBitmap(bmp, e.SavingType);
         }
 

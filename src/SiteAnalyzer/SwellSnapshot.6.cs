@@ -466,7 +466,7 @@ namespace SiteAnalyzer
             Bitmap bitmap = new Bitmap(rect.Width, rect.Height,
                                         System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
-            panel1.DrawToBitmap(bitmap, new Rectangle(0, 0, rect.Width, rect.Height));
+            Utils.DrawToBitmap(panel1, bitmap, new Rectangle(0, 0, rect.Width, rect.Height));
 
             butCapture.SaveBitmap(bitmap, e.SavingType);
 		}

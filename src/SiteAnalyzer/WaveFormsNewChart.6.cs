@@ -81,7 +81,7 @@ namespace SiteAnalyzer
 			// 0,0. Only the height is trimmed, which cuts the empty area off the bottom of the
 			// panel.
 			Bitmap bmp = new Bitmap(rect.Width, rect.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(bmp, new Rectangle(0, 0, rect.Width, rect.Height));
+			Utils.DrawToBitmap(panel1, bmp, new Rectangle(0, 0, rect.Width, rect.Height));
 			butCapture.SaveBitmap(bmp, e.SavingType);
 		}
 

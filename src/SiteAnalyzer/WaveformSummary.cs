@@ -2015,15 +2015,16 @@ namespace SiteAnalyzer
         {
             colorder = new int[m_WaveformFields.Length];
             string origin = MainForm.ProgKey + "\\WaveformSummary\\Columns";
-            // If the Columns key is missing, the identity order 0..22 is written and returned.
+            // If the Columns key or any column value is missing, the identity order 0..22 is written
+            // and returned.
             // Column names share this key with the checkbox values, so field names must not match
             // any checkbox value name.
-            if (Microsoft.Win32.Registry.GetValue(origin, m_WaveformFields[0].field, "") != null)
+            if (Microsoft.Win32.Registry.GetValue(origin, m_WaveformFields[0].field, null) != null)
             {
                 bool nodata = false;
                 for (int i = 0; i < m_WaveformFields.Length; i++)
                 {
-                    if (Microsoft.Win32.Registry.GetValue(origin, m_WaveformFields[i].field, "") == null)
+                    if (Microsoft.Win32.Registry.GetValue(origin, m_WaveformFields[i].field, null) == null)
                     {
                         nodata = true;
                         break;

@@ -23,7 +23,7 @@ namespace SiteAnalyzer
             ch.ChartArea.AxisX.GridMajor.Visible = true;
             ch.ChartArea.AxisX.GridMajor.Thickness = 1;
             ch.ChartArea.AxisX.GridMajor.Pattern = LinePatternEnum.Dot;
-            ch.ChartArea.AxisX.AnnoFormat = FormatEnum.DefaultDateTime;
+            ch.ChartArea.AxisX.AnnoFormat = FormatEnum.Float;
             ch.ChartArea.AxisY.AutoMax = true;
             ch.ChartArea.AxisY.AutoMin = true;
             ch.ChartArea.AxisY.AutoMax = true;

@@ -222,14 +222,33 @@ namespace C1.Win.C1List
             get { return DataSource is DataTable ? ((DataTable)DataSource).DefaultView : DataSource as DataView; }
         }
 
+        // Between BeginInit and EndInit the list is bound and formatted: a selection change waits
+        // for EndInit, so the handler sees the finished columns and ValueMember.
+        bool initializing, changedInInit;
+
         public void BeginInit()
         {
+            initializing = true;
             BeginUpdate();
         }
 
         public void EndInit()
         {
             EndUpdate();
+            initializing = false;
+            if (changedInInit)
+            {
+                changedInInit = false;
+                OnSelectedValueChanged(EventArgs.Empty);
+            }
+        }
+
+        protected override void OnSelectedValueChanged(EventArgs e)
+        {
+            if (initializing)
+                changedInInit = true;
+            else
+                base.OnSelectedValueChanged(e);
         }
 
         // Keeps the present columns when the list is bound again.
