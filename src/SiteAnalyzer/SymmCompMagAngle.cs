@@ -1056,7 +1056,7 @@ namespace SiteAnalyzer
                                 if ( compress )
                                     SymmCompLogs.CompVal(t1[k], t0b, ref nextavgtime[k], compressionfactor,
                                         ref dtlist[k], ref symmcompvals[k],
-                                        ref symmcompmax[k], ref symmcompmin[k], ref maxtime[k], ref mintime[k]);
+                                        ref symmcompmin[k], ref symmcompmax[k], ref mintime[k], ref maxtime[k]);
                                 else
                                 {
                                     dtlist[k].Add(t0b);
@@ -1089,7 +1089,7 @@ namespace SiteAnalyzer
                     {
                         if (m_Enabled[k/2] && compress)
                             SymmCompLogs.CompVal(float.MaxValue, t0b, ref nextavgtime[k] , compressionfactor, ref dtlist[k], ref symmcompvals[k],
-                                ref symmcompmax[k], ref symmcompmin[k], ref maxtime[k], ref mintime[k]);
+                                ref symmcompmin[k], ref symmcompmax[k], ref mintime[k], ref maxtime[k]);
                     }
                     stop = true;
                 }
@@ -1332,8 +1332,8 @@ namespace SiteAnalyzer
                                         SymmCompLogs.CompVal(val[k], dt0, ref nextavgtime[k],
                                             compressionfactor, ref dtlist[k], 
                                             ref symmcompvals[k],
-                                            ref symmcompmax[k], ref symmcompmin[k],
-                                            ref maxtime[k], ref mintime[k]);
+                                            ref symmcompmin[k], ref symmcompmax[k],
+                                            ref mintime[k], ref maxtime[k]);
                                     }
                                 }
                             }
@@ -1379,7 +1379,7 @@ namespace SiteAnalyzer
                                 {
                                     SymmCompLogs.CompVal(val[k], dt0, ref nextavgtime[k], compressionfactor,
                                         ref dtlist[k], ref symmcompvals[k],
-                                        ref symmcompmax[k], ref symmcompmin[k], ref maxtime[k], ref mintime[k]);
+                                        ref symmcompmin[k], ref symmcompmax[k], ref mintime[k], ref maxtime[k]);
                                 }
                             }
                         }
