@@ -322,6 +322,7 @@ namespace SiteAnalyzer
 			c1Chart1.ChartArea.AxisY.ForeColor = Color.Black;
 			c1Chart1.ChartArea.AxisY2.Font = f;
 			c1Chart1.ChartArea.AxisY2.ForeColor = Color.Black;
+			c1Chart1.Legend.Visible = true;
 		}
 		//**************
 		private string GetExportFile()
