@@ -1772,7 +1772,7 @@ namespace SiteAnalyzer
         {
             Rectangle r12 = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
             Bitmap nb12 = new Bitmap(r12.Width, r12.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(nb12,
+            Utils.DrawToBitmap(panel1, nb12,
                 new Rectangle(0, 0, panel1.Width, panel1.Height));
             butCapture.SaveBitmap(nb12, e.SavingType);
         }

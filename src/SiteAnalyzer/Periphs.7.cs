@@ -41,6 +41,8 @@ namespace SiteAnalyzer
 
 			string path = UserControl1.GetSitePath();
 			string[] files_en = Directory.GetFiles(path);
+			// In name order as Windows lists them; the order decides which item shows first.
+			Array.Sort(files_en, StringComparer.OrdinalIgnoreCase);
 
 			// Reducing the list to only Perx.log for continued ease.
 			List<string> files = new List<string>();
@@ -525,7 +527,7 @@ namespace SiteAnalyzer
 			// The capture covers the whole panel, so the heading and date labels are saved along
 			// with the chart.
 			Bitmap bmap = new Bitmap(srcbnds.Width, srcbnds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(bmap, new Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, bmap, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
 			butCapture.SaveBitmap(bmap, e.SavingType);
 		}

@@ -1007,7 +1007,7 @@ namespace SiteAnalyzer
         private void butCapture_Click(object sender, PictureButton.PictureButtonEventArgs e)
         {
             Bitmap nb = new Bitmap(panel1.Width, panel1.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(nb, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, nb, new Rectangle(0, 0, panel1.Width, panel1.Height));
             butCapture.SaveBitmap(nb, e.SavingType);
         }
         private void butCapture_SaveTypeChanged(object sender, PictureButton.PictureButtonEventArgs e)
@@ -1411,7 +1411,7 @@ namespace SiteAnalyzer
             Application.DoEvents();
 
             Bitmap bitmap1 = new Bitmap(panel1.Width, panel1.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(bitmap1, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bitmap1, new Rectangle(0, 0, panel1.Width, panel1.Height));
             string fpath = GetScriptFPath(rs, thdpage.fname, ".png");
             int ntries = 0;
             while (true)

@@ -52,6 +52,20 @@ namespace SiteAnalyzer
             m_Chart = chart;
             FillChart = f;
             m_Y2Active = false;
+            // Under Mono the menu's text boxes never get LostFocus, and once the strip is cleared
+            // they throw when painted: their values are taken and they are disposed on closing.
+            strip.Closed -= Menu_Closed;
+            strip.Closed += Menu_Closed;
+        }
+
+        private void Menu_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+        {
+            if (m_edMin == null || m_edMin.IsDisposed)
+                return;
+            YAxisMin_LostFocus(m_edMin, e);
+            YAxisMax_LostFocus(m_edMax, e);
+            m_edMin.Dispose();
+            m_edMax.Dispose();
         }
 
         public void SetValues(int yidx, AxisRange ar, RangeList rangelist)
