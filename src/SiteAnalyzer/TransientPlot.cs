@@ -857,15 +857,15 @@ namespace SiteAnalyzer
 		private void FillChart()
 		{
             m_FillRequest = true;
-            if (Form.ActiveForm == null)
+            if (MdiParent == null)
             {
                 return;
             }
-            if (ActiveForm.ActiveMdiChild == null)
+            if (MdiParent.ActiveMdiChild == null)
             {
                 return;
             }
-            if (ActiveForm.ActiveMdiChild.Name != this.Name)
+            if (MdiParent.ActiveMdiChild.Name != this.Name)
             {
                 return;
             }
@@ -1702,7 +1702,7 @@ namespace SiteAnalyzer
 
             bm = new Bitmap(rect.Width, rect.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
-            panel1.DrawToBitmap(bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
             butCapture.SaveBitmap(bm, e.SavingType);
         }
