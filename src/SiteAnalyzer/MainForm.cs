@@ -324,6 +324,8 @@ namespace SiteAnalyzer
             this.WaveformsNewChartForm.MdiParent = this;
             this.WaveformsNewChartForm.Visible = false;
             this.WaveformsNewChartForm.Dock = DockStyle.Fill;
+            // The views' channel boxes start as the channel selection, all enabled.
+            RefreshVChans();
 
             // Registry.GetValue returns null only when the key itself is missing. In that case
             // zeros are written, and zero means "no saved size", so the designer size is kept.
