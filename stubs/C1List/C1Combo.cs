@@ -199,7 +199,9 @@ namespace C1.Win.C1List
             set { Cursor = value; }
         }
 
-        // Setting the text selects the item showing it; "" clears the selection.
+        // Setting the text selects the item showing it, raising SelectedValueChanged even when it
+        // was already selected (the views set the text after swapping the list unseen); "" clears
+        // the selection.
         public override string Text
         {
             get { return base.Text; }
@@ -210,6 +212,8 @@ namespace C1.Win.C1List
                 {
                     if (SelectedIndex != i)
                         SelectedIndex = i;
+                    else if (i >= 0)
+                        OnSelectedValueChanged(EventArgs.Empty);
                     base.Text = value ?? "";
                 }
                 else if (!LimitToList)
@@ -222,14 +226,33 @@ namespace C1.Win.C1List
             get { return DataSource is DataTable ? ((DataTable)DataSource).DefaultView : DataSource as DataView; }
         }
 
+        // Between BeginInit and EndInit the list is bound and formatted: a selection change waits
+        // for EndInit, so the handler sees the finished columns and ValueMember.
+        bool initializing, changedInInit;
+
         public void BeginInit()
         {
+            initializing = true;
             BeginUpdate();
         }
 
         public void EndInit()
         {
             EndUpdate();
+            initializing = false;
+            if (changedInInit)
+            {
+                changedInInit = false;
+                OnSelectedValueChanged(EventArgs.Empty);
+            }
+        }
+
+        protected override void OnSelectedValueChanged(EventArgs e)
+        {
+            if (initializing)
+                changedInInit = true;
+            else
+                base.OnSelectedValueChanged(e);
         }
 
         // Keeps the present columns when the list is bound again.
