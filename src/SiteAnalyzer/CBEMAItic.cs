@@ -1167,7 +1167,7 @@ namespace SiteAnalyzer
             Bitmap bm = new Bitmap(bitmapsize.Width, bitmapsize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // Captures the whole panel, so the title and date lines are in the image along with
             // the chart.
-            panel1.DrawToBitmap(bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
             butCapture.SaveBitmap(bm, e.SavingType);
         }
@@ -1792,7 +1792,7 @@ namespace SiteAnalyzer
 
             System.Drawing.Rectangle bitmapsize = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
             Bitmap bm = new Bitmap(bitmapsize.Width, bitmapsize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
             string ofname = cbemapage.fname;
 

@@ -2334,7 +2334,7 @@ namespace SiteAnalyzer
             // column.
             Rectangle clientArea = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
             Bitmap bitmap = new Bitmap(clientArea.Width, clientArea.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(bitmap, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bitmap, new Rectangle(0, 0, panel1.Width, panel1.Height));
             butCapture.SaveBitmap(bitmap, e.SavingType);
         }
 
