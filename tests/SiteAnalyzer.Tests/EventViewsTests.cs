@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using C1.Win.C1Chart;
+using SitePrep;
+using Xunit;
+
+namespace SiteAnalyzer.Tests
+{
+    /// <summary>
+    /// Event Log, ITI (CBEMA), Transient Plot, Transients (with FreqAnalysis) and Field Notes on the
+    /// fixture's SiteMaker site, then the rules they rest on.
+    /// </summary>
+    [Collection("Program")]
+    public class EventViewsTests
+    {
+        readonly ProgramFixture p;
+        public EventViewsTests(ProgramFixture p) { this.p = p; }
+
+        static SiteMaker.Event Ev(uint id) { return Array.Find(SiteMaker.Events, e => e.Id == id); }
+
+        static object F(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Click(object o, string handler)
+        {
+            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        static ChartDataSeries Series(object view, string chart, int group, int series)
+        {
+            return ((C1Chart)F(view, chart)).ChartGroups[group].ChartData.SeriesList[series];
+        }
+
+        static double Y(ChartDataSeries s, int i) { return Convert.ToDouble(s.Y[i]); }
+
+        /// <summary>Loads a copy of the fixture's site, changed by prep, runs check, then loads the fixture's site again.</summary>
+        void OnCopy(Action<string> prep, Action check)
+        {
+            string dir = ProgramFixture.NewFolder("events");
+            foreach (string f in Directory.GetFiles(p.SitePath))
+                if (Path.GetFileName(f) != "SiteFolder.Lock")
+                    File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            prep(dir);
+            try
+            {
+                p.LoadSite(dir);
+                p.Ui(check);
+            }
+            finally
+            {
+                p.LoadSite(p.SitePath);
+            }
+        }
+
+        [Fact]
+        public void EventLogListsEventsWithTypesChannelsAndParams()
+        {
+            DataTable t = p.Ui(() => MainForm.GetDataTable("EventLogTable"));
+            // The Master AC Freq record is a marker, not an event: the other 11 are listed.
+            Assert.Equal(SiteMaker.Events.Length - 1, t.Rows.Count);
+            Assert.Empty(t.Select("EventID = " + SiteMaker.EvACFreq));
+            DataRow sag = t.Select("EventID = " + SiteMaker.EvSag)[0];
+            Assert.Equal("RMS Sag", sag["EventType"]);
+            Assert.Equal("L1->L2", sag["Channel"]);
+            Assert.Equal(0.25f, (float)sag["TimeStampMS"]);
+            Assert.Equal(new object[] { 96f, 150f, 120f, 80f }, new[] { sag["Param1"], sag["Param2"], sag["Param3"], sag["PeakPerc"] });
+            DataRow tr = t.Select("EventID = " + SiteMaker.EvTrans2)[0];
+            Assert.Equal("Transient", tr["EventType"]);
+            Assert.Equal("L1->N", tr["Channel"]);
+            Assert.Equal(new object[] { -300f, 30f, 270f, 120f, 0.5f, 1.0f }, new[] { tr["Param1"], tr["Param2"], tr["Param3"], tr["Param4"], tr["Shape"], tr["PeakShape"] });
+            Assert.Equal(-300 / (120 * Math.Sqrt(2)) * 100, (float)tr["PeakPerc"], 3);
+            Assert.Equal("L1 Current", t.Select("EventID = " + SiteMaker.EvCurrSurge)[0]["Channel"]);
+        }
+
+        [Fact]
+        public void CBEMAPlotsSagsSurgesAndTransientsByDurationAndPercentOfNominal()
+        {
+            ChartDataSeries s = p.Ui(() =>
+            {
+                p.Main.CBEMAIticForm.FillForm();
+                return Series(p.Main.CBEMAIticForm, "c1Chart1", 0, 0);
+            });
+            // Time order: sag, surge, then the two transients (duration in microseconds).
+            Assert.Equal(4, s.X.Length);
+            Assert.Equal(new double[] { 0.15, 80, 0.08, 115, 50e-6, 30e-6 },
+                new double[] { Convert.ToDouble(s.X[0]), Y(s, 0), Convert.ToDouble(s.X[1]), Y(s, 1), Convert.ToDouble(s.X[2]), Convert.ToDouble(s.X[3]) }, new Tol(1e-5));
+        }
+
+        [Fact]
+        public void TransientPlotShowsEachTransientsPeakPercentOnItsChannel()
+        {
+            ChartDataSeries[] s = p.Ui(() =>
+            {
+                Click(p.Main.UserControls, "TransientPlot_Click");
+                return new[] { Series(p.Main.TransientPlotForm, "c1Chart1", 0, 0), Series(p.Main.TransientPlotForm, "c1Chart1", 0, 2) };
+            });
+            // Colour coded: one series per voltage channel, at the event's time.
+            Assert.Equal(Ev(SiteMaker.EvTrans1).Time, (DateTime)s[0].X[0]);
+            Assert.Equal(400 / (120 * Math.Sqrt(2)) * 100, Y(s[0], 0), 3);
+            Assert.Equal(Ev(SiteMaker.EvTrans2).Time, (DateTime)s[1].X[0]);
+            Assert.Equal(-300 / (120 * Math.Sqrt(2)) * 100, Y(s[1], 0), 3);
+        }
+
+        /// <summary>HF samples of event 6: 400 falling to 0 at sample 50; LF: 170 sin plus 200 from sample 64 (90 degrees).</summary>
+        void AssertTransient6Drawn()
+        {
+            p.Main.TransientForm.SetEventID((int)SiteMaker.EvTrans1);
+            ChartDataSeries hf = Series(p.Main.TransientForm, "c1Chart1", 0, 0);
+            ChartDataSeries lf = Series(p.Main.TransientForm, "c1Chart2", 0, 0);
+            Assert.Equal(500, hf.Y.Length);
+            Assert.Equal(new double[] { 400, 200, 0 }, new[] { Y(hf, 0), Y(hf, 25), Y(hf, 50) });
+            Assert.Equal(512, lf.Y.Length);
+            Assert.Equal(170 + 200, Y(lf, 64), 3);
+        }
+
+        [Fact]
+        public void TransientsDrawsTheEventsSamplesFromHFEH()
+        {
+            p.Ui(AssertTransient6Drawn);
+        }
+
+        [Fact]
+        public void TransientsReadsTheSamplesFromHFDataFilesZipAlone()
+        {
+            OnCopy(dir =>
+            {
+                string zipdir = Path.Combine(dir, "zip");
+                Directory.CreateDirectory(zipdir);
+                foreach (string f in new[] { "HFEH.dat", "HFEL.dat", "HFEC.dat" })
+                    File.Move(Path.Combine(dir, f), Path.Combine(zipdir, f));
+                ZipFile.CreateFromDirectory(zipdir, Path.Combine(dir, "HFDataFiles.zip"));
+                Directory.Delete(zipdir, true);
+            }, AssertTransient6Drawn);
+        }
+
+        [Fact]
+        public void FreqAnalysisOfTheLFWaveformPeaksAtTheLineFrequency()
+        {
+            ChartDataSeries s = p.Ui(() =>
+            {
+                p.Main.TransientForm.SetEventID((int)SiteMaker.EvTrans1);
+                Click(p.Main.TransientForm, "butFreqVolts_Click");
+                return Series(p.Main.FreqAnalysisForm, "c1Chart2", 0, 0);
+            });
+            int peak = 1;
+            for (int k = 1; k < s.Y.Length; k++)
+                if (Y(s, k) > Y(s, peak))
+                    peak = k;
+            Assert.Equal(60.0, Convert.ToDouble(s.X[peak]), 3);
+        }
+
+        [Fact]
+        public void FieldNoteSetAndDeletedIsReadBackFromFieldNotesLgd()
+        {
+            string fpath = Path.Combine(p.SitePath, FieldNotes.FIELDNOTES_FNAME);
+            Func<List<FieldNotesLogFile.FieldNote>> read = () =>
+            {
+                List<FieldNotesLogFile.FieldNote> list = new List<FieldNotesLogFile.FieldNote>();
+                FileHeader fh = new FileHeader();
+                Assert.True(FieldNotesLogFile.ImportFieldNotes(fpath, ref fh, list));
+                return list;
+            };
+            DateTime dt = Ev(SiteMaker.EvTrans1).Time;
+            int before = read().Count;
+            p.Ui(() => p.Main.FieldNotesForm.SetFieldNote((int)SiteMaker.EvTrans1, dt, "Note on the transient"));
+            List<FieldNotesLogFile.FieldNote> notes = read();
+            Assert.Equal(before + 1, notes.Count);
+            Assert.Contains(notes, n => n.evid == SiteMaker.EvTrans1 && n.dt == dt && n.fieldnote == "Note on the transient");
+            Assert.Equal("Note on the transient", p.Ui(() => p.Main.FieldNotesForm.GetFieldNote((int)SiteMaker.EvTrans1)));
+
+            p.Ui(() =>
+            {
+                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)F(p.Main.FieldNotesForm, "gridFieldNotes");
+                for (int r = 1; r < grid.Rows.Count - 1; r++)
+                    if (Convert.ToInt32(grid.Rows[r]["EventID"]) == SiteMaker.EvTrans1)
+                        grid.Row = r;
+                Click(p.Main.FieldNotesForm, "butDelete_Click");
+            });
+            notes = read();
+            Assert.Equal(before, notes.Count);
+            Assert.DoesNotContain(notes, n => n.evid == SiteMaker.EvTrans1);
+        }
+
+        [Fact]
+        public void DateFilterKeepsEventsFromItsStartOnIncludingThatSecond()
+        {
+            EventLog ev = p.Main.EventLogForm;
+            try
+            {
+                // The surge at 04:00:00.500 is stored at 04:00:00: it is kept from 04:00:00 on.
+                int n = p.Ui(() =>
+                {
+                    ev.SetStartEndDateTime(Ev(SiteMaker.EvSurge).Time, Ev(SiteMaker.EvStop).Time, true);
+                    return ((DataView)F(ev, "EVTDataView")).Count;
+                });
+                Assert.Equal(Array.FindAll(SiteMaker.Events, e => e.Id >= SiteMaker.EvSurge).Length, n);
+            }
+            finally
+            {
+                p.Ui(() => ((System.Windows.Forms.CheckBox)F(ev, "chkDateTimeFilter")).Checked = false);
+            }
+        }
+
+        [Fact]
+        public void GoToDateTimeSelectsTheNearestEventCountingItsMilliseconds()
+        {
+            // 07:00:00.400 is 3600.275 s after event 6 (06:00:00.125) and 3600.35 s before event 7 (08:00:00.750).
+            int id = p.Ui(() =>
+            {
+                EventLog ev = p.Main.EventLogForm;
+                ev.GoToDateTime(SiteMaker.Start.AddHours(7).AddMilliseconds(400), 0);
+                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)F(ev, "gridEvents");
+                return Convert.ToInt32(grid.Rows[grid.Row]["EventID"]);
+            });
+            Assert.Equal((int)SiteMaker.EvTrans1, id);
+        }
+
+        [Fact]
+        public void GetACFreqIsSixtyUntilTheMasterACFreqEventThenItsValue()
+        {
+            OnCopy(dir =>
+            {
+                // The Master AC Freq record (the second after the header) moved to 12:00 with 50.000 Hz.
+                string fpath = Path.Combine(dir, EventLog.EVENTLOG_FNAME);
+                byte[] b = File.ReadAllBytes(fpath);
+                int rec = b.Length - (SiteMaker.Events.Length - 1) * 44;
+                BitConverter.GetBytes(Utils.DateTime2Time_T(SiteMaker.Start.AddHours(12))).CopyTo(b, rec);
+                BitConverter.GetBytes(50000).CopyTo(b, rec + 20);
+                File.WriteAllBytes(fpath, b);
+            }, () =>
+            {
+                Assert.Equal(60f, EventLog.GetACFreq(SiteMaker.Start.AddHours(11)));
+                Assert.Equal(50f, EventLog.GetACFreq(SiteMaker.Start.AddHours(12)));
+                Assert.Equal(50f, EventLog.GetACFreq(SiteMaker.Start.AddHours(13)));
+            });
+        }
+
+        class Tol : IEqualityComparer<double>
+        {
+            readonly double tol;
+            public Tol(double tol) { this.tol = tol; }
+            public bool Equals(double a, double b) { return Math.Abs(a - b) <= tol * Math.Abs(b); }
+            public int GetHashCode(double d) { return 0; }
+        }
+    }
+}
