@@ -196,17 +196,6 @@ namespace SiteAnalyzer {
       }
     }
 
-    //****************************************************************************
-    // Control.DrawToBitmap under Mono paints the control alone, not its children: they are
-    // painted here over it, back to front, each at its place.
-    public static void DrawToBitmap(Control c, Bitmap bm, Rectangle r) {
-      c.DrawToBitmap(bm, r);
-      for (int i = c.Controls.Count - 1; i >= 0; i--) {
-        Control ch = c.Controls[i];
-        if (ch.Visible)
-          DrawToBitmap(ch, bm, new Rectangle(r.X + ch.Left, r.Y + ch.Top, ch.Width, ch.Height));
-      }
-    }
 
 
     //****************************************************************************
