@@ -3027,7 +3027,7 @@ namespace SiteAnalyzer
 			// The power source label goes behind the other panel controls for the capture and is
 			// restored afterwards.
 			labPowerSource.SendToBack();
-			panel1.DrawToBitmap(memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
 			labPowerSource.BringToFront();
 			panel1.ResumeLayout();
 
@@ -3905,7 +3905,7 @@ namespace SiteAnalyzer
 			Application.DoEvents();
 			Rectangle rect = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
 			Bitmap memoryImage = new Bitmap(rect.Width, rect.Height, PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
 			string fq = powerpage.fname;
 			// The script postfix goes before ".png", e.g. "load.png" with "_A" gives "load_A.png".

@@ -634,7 +634,7 @@ namespace SiteAnalyzer
         private void butCapture_Click(object sender, PictureButton.PictureButtonEventArgs e)
         {
             Bitmap nb = new Bitmap(panel1.Width, panel1.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(nb, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, nb, new Rectangle(0, 0, panel1.Width, panel1.Height));
             butCapture.SaveBitmap(nb, e.SavingType);
         }
         private void butCapture_SaveTypeChanged(object sender, PictureButton.PictureButtonEventArgs e)

@@ -1778,7 +1778,7 @@ namespace SiteAnalyzer
 		{
 			Rectangle r = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
 			Bitmap bm = new Bitmap(r.Width, r.Height, PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
 			butCapture.SaveBitmap(bm, e.SavingType);
 		}
 

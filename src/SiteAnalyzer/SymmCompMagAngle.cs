@@ -2365,7 +2365,7 @@ namespace SiteAnalyzer
 
             // Captures the whole chart panel, including the title, date label and both charts.
             Bitmap b = new Bitmap(r.Width, r.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(b, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, b, new Rectangle(0, 0, panel1.Width, panel1.Height));
             butCapture.SaveBitmap(b, e.SavingType);
         }
 
