@@ -199,7 +199,9 @@ namespace C1.Win.C1List
             set { Cursor = value; }
         }
 
-        // Setting the text selects the item showing it; "" clears the selection.
+        // Setting the text selects the item showing it, raising SelectedValueChanged even when it
+        // was already selected (the views set the text after swapping the list unseen); "" clears
+        // the selection.
         public override string Text
         {
             get { return base.Text; }
@@ -210,6 +212,8 @@ namespace C1.Win.C1List
                 {
                     if (SelectedIndex != i)
                         SelectedIndex = i;
+                    else if (i >= 0)
+                        OnSelectedValueChanged(EventArgs.Empty);
                     base.Text = value ?? "";
                 }
                 else if (!LimitToList)
