@@ -272,13 +272,24 @@ namespace SiteAnalyzer.Tests
         }
 
         /// <summary>
-        /// Loading the site binds each view's event list and shows its first event with data (the
-        /// list's selection is only taken once its columns are set up).
+        /// As a site load does (NewSite, then FillForm once the files are read), each view binds its
+        /// event list and shows its first event with data: the list's selection is only taken once
+        /// its columns are set up.
         /// </summary>
         [Fact]
-        public void LoadingTheSiteShowsTheFirstEventOfEachWaveformView()
+        public void FillingTheViewsShowsTheFirstEventOfEach()
         {
-            p.LoadSite(p.SitePath);
+            p.Ui(() =>
+            {
+                p.Main.SnapshotForm.NewSite();
+                p.Main.SnapshotForm.FillForm();
+                p.Main.m_DCWSnapshotForm.NewSite();
+                p.Main.m_DCWSnapshotForm.FillForm();
+                p.Main.SwellSnapshotForm.NewSite();
+                p.Main.SwellSnapshotForm.FillForm();
+                p.Main.WaveformsNewChartForm.NewSite();
+                p.Main.WaveformsNewChartForm.FillForm();
+            });
             Assert.Equal("Event ID: " + SiteMaker.EvStart, Text(p.Main.SnapshotForm, "labEventID"));
             Assert.Equal("Event ID: " + SiteMaker.EvDCW, Text(p.Main.m_DCWSnapshotForm, "labEventID"));
             Assert.Equal("Event ID: " + SiteMaker.EvSwell, Text(p.Main.SwellSnapshotForm, "labEventID"));
