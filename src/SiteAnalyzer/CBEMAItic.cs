@@ -1792,7 +1792,7 @@ namespace SiteAnalyzer
 
             System.Drawing.Rectangle bitmapsize = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
             Bitmap bm = new Bitmap(bitmapsize.Width, bitmapsize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
             string ofname = cbemapage.fname;
 
@@ -1828,7 +1828,7 @@ namespace SiteAnalyzer
 
                 try
                 {
-                    bm.Save(fname, outputformat);
+                    bm.Save(System.IO.Path.GetFullPath(fname), outputformat);
                 }
                 catch (Exception ex)
                 {

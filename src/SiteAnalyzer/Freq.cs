@@ -3102,7 +3102,7 @@ namespace SiteAnalyzer
 
             Rectangle rect = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
             Bitmap b = new Bitmap(rect.Width, rect.Height, PixelFormat.Format32bppArgb);
-            this.panel1.DrawToBitmap(b, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(this.panel1, b, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
             string outfname = freqpage.fname;
             // The log postfix goes before ".png": "freq.png" with "_A" becomes "freq_A.png", and
@@ -3125,7 +3125,7 @@ namespace SiteAnalyzer
             {
                 try
                 {
-                    b.Save(path, imgfmt);
+                    b.Save(Path.GetFullPath(path), imgfmt);
                 }
                 catch (System.Exception ex)
                 {

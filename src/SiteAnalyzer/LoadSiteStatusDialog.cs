@@ -64,7 +64,7 @@ namespace SiteAnalyzer
 		/// </summary>
 		public void SetProgress(int val)
 		{
-			if (prgProgress.InvokeRequired)
+			if (prgProgress.InvokeRequired && IsHandleCreated)
 			{
 				//It's on a different thread, so use Invoke
 				SetProgressCallback d = new SetProgressCallback(SetProgress);

@@ -3904,7 +3904,7 @@ namespace SiteAnalyzer
 			Application.DoEvents();
 			Rectangle rect = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
 			Bitmap memoryImage = new Bitmap(rect.Width, rect.Height, PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
 			string fq = powerpage.fname;
 			// The script postfix goes before ".png", e.g. "load.png" with "_A" gives "load_A.png".
@@ -3930,7 +3930,7 @@ namespace SiteAnalyzer
 			{
 				try
 				{
-					memoryImage.Save(ppath, iformat);
+					memoryImage.Save(Path.GetFullPath(ppath), iformat);
 				}
 				catch (Exception e)
 				{

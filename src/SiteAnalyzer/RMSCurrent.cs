@@ -2790,7 +2790,7 @@ namespace SiteAnalyzer
 			Rectangle rect = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
 			Bitmap bitmap1 = new Bitmap(rect.Width, rect.Height,
 										System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(bitmap1, new Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, bitmap1, new Rectangle(0, 0, panel1.Width, panel1.Height));
 			string imgfile = rmscpage.fname;
 			// The log postfix goes before ".png", or in front of the whole name in PNG mode.
 			// "rmsc.png" with postfix "_A" gives "rmsc_A.png" or "_Armsc.png". A name with no
@@ -2816,7 +2816,7 @@ namespace SiteAnalyzer
 			{
 				try
 				{
-					bitmap1.Save(fpath, format);
+					bitmap1.Save(Path.GetFullPath(fpath), format);
 				}
 				catch (Exception exc)
 				{

@@ -409,7 +409,7 @@ namespace SiteAnalyzer
 
 			Rectangle sourcebounds = new Rectangle(panel1.Location.X, panel1.Location.Y, panel1.Width, panel1.Height);
 			Bitmap b = new Bitmap(sourcebounds.Width, sourcebounds.Height, PixelFormat.Format32bppArgb);
-			panel1.DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, b, new System.Drawing.Rectangle(0, 0, panel1.Width, panel1.Height));
 
 			string fname = rmsvpage.fname;
 			int pos = fname.ToLower().IndexOf(".png");
@@ -440,7 +440,7 @@ namespace SiteAnalyzer
 			int retries = 0;
 			while(true) {
 				try {
-					b.Save(path, fmt);
+					b.Save(Path.GetFullPath(path), fmt);
 				} catch(System.Exception e) {
 					System.Console.WriteLine(e);
 					retries += 1;

@@ -602,7 +602,7 @@ namespace SiteAnalyzer{
             }
 
             char[] invalid = new char[] { '/', '*', '?', '"', '<', '>', '|' };
-            if (str.IndexOfAny(invalid) >= 0) {
+            if (str.Replace(Path.DirectorySeparatorChar, '\\').IndexOfAny(invalid) >= 0) {
                 MessageBox.Show("Invalid reports path.\n\n" + str + "\n\nCannot include / * ? \" < > | characters.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }

@@ -822,7 +822,7 @@ namespace SiteAnalyzer {
         private void butWordImages_Click(object sender, EventArgs e)
         {
             // The ProgID lookup returns null when Word's COM class is not registered on this PC.
-            if (Type.GetTypeFromProgID("Word.Application") == null)
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && Type.GetTypeFromProgID("Word.Application") == null)
             {
                 MessageBox.Show("Microsoft Word is not installed on this PC so this feature is unavailable.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;

@@ -1411,14 +1411,14 @@ namespace SiteAnalyzer
             Application.DoEvents();
 
             Bitmap bitmap1 = new Bitmap(panel1.Width, panel1.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            panel1.DrawToBitmap(bitmap1, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bitmap1, new Rectangle(0, 0, panel1.Width, panel1.Height));
             string fpath = GetScriptFPath(rs, thdpage.fname, ".png");
             int ntries = 0;
             while (true)
             {
                 try
                 {
-                    bitmap1.Save(fpath, System.Drawing.Imaging.ImageFormat.Png);
+                    bitmap1.Save(Path.GetFullPath(fpath), System.Drawing.Imaging.ImageFormat.Png);
                 }
                 catch (Exception exc)
                 {

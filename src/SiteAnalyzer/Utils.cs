@@ -819,5 +819,18 @@ namespace SiteAnalyzer {
         return (DialogResult)f.Invoke(cb, new object[] { f, text, caption, butts, icons });
       }
     }
+
+    /// <summary>
+    /// Control.DrawToBitmap, children included: under Mono a control draws only itself, so each
+    /// visible child is drawn after it at its place, the top of the z-order last.
+    /// </summary>
+    public static void DrawToBitmap(Control c, Bitmap bm, Rectangle r) {
+      c.DrawToBitmap(bm, r);
+      for (int i = c.Controls.Count - 1; i >= 0; i--) {
+        Control ch = c.Controls[i];
+        if (ch.Visible)
+          DrawToBitmap(ch, bm, new Rectangle(r.X + ch.Left, r.Y + ch.Top, ch.Width, ch.Height));
+      }
+    }
   }
 }

@@ -115,7 +115,7 @@ namespace Microsoft.Office.Interop.Word
 			using (FileStream fs = File.OpenRead(fileName))
 				part.FeedData(fs);
 			long cx, cy;
-			using (Image im = Image.FromFile(fileName))
+			using (Image im = Image.FromFile(Path.GetFullPath(fileName)))
 			{
 				cx = (long)(im.Width * 914400.0 / im.HorizontalResolution);
 				cy = (long)(im.Height * 914400.0 / im.VerticalResolution);
