@@ -1167,7 +1167,7 @@ namespace SiteAnalyzer
             Bitmap bm = new Bitmap(bitmapsize.Width, bitmapsize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // Captures the whole panel, so the title and date lines are in the image along with
             // the chart.
-            panel1.DrawToBitmap(bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
+            Utils.DrawToBitmap(panel1, bm, new Rectangle(0, 0, panel1.Width, panel1.Height));
 
             butCapture.SaveBitmap(bm, e.SavingType);
         }

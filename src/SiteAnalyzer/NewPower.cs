@@ -322,6 +322,7 @@ namespace SiteAnalyzer
 			c1Chart1.ChartArea.AxisY.ForeColor = Color.Black;
 			c1Chart1.ChartArea.AxisY2.Font = f;
 			c1Chart1.ChartArea.AxisY2.ForeColor = Color.Black;
+			c1Chart1.Legend.Visible = true;
 		}
 		//**************
 		private string GetExportFile()
@@ -3026,7 +3027,7 @@ namespace SiteAnalyzer
 			// The power source label goes behind the other panel controls for the capture and is
 			// restored afterwards.
 			labPowerSource.SendToBack();
-			panel1.DrawToBitmap(memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
+			Utils.DrawToBitmap(panel1, memoryImage, new Rectangle(0, 0, panel1.Width, panel1.Height));
 			labPowerSource.BringToFront();
 			panel1.ResumeLayout();
 
