@@ -19,6 +19,7 @@ namespace SiteAnalyzer.Tests
         public string SitePath;
         public readonly List<string> Messages = new List<string>();
         readonly Thread m_UIThread;
+        readonly HashSet<Form> m_Closed = new HashSet<Form>();
 
         public ProgramFixture()
         {
@@ -61,9 +62,10 @@ namespace SiteAnalyzer.Tests
             Main.Invoke(a);
         }
 
-        /// <summary>The site load of the Load Site button, once its folder is chosen.</summary>
+        /// <summary>The site load of the Load Site button, once its folder is chosen: the open site's lock is released first.</summary>
         public void LoadSite(string path)
         {
+            Ui(() => Main.UserControls.UnlockSite());
             Ui(() => typeof(UserControl1).GetMethod("LoadSite", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(Main.UserControls, new object[] { path }));
         }
@@ -72,14 +74,17 @@ namespace SiteAnalyzer.Tests
         {
             foreach (Form f in new List<Form>(EnumForms()))
             {
-                if (f.GetType().Name.Contains("MessageBox"))
+                if (f.GetType().Name.Contains("MessageBox") && m_Closed.Add(f))
                 {
-                    string text = "";
+                    // Mono's MessageBoxForm draws its text from a field; its controls are the buttons.
+                    FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    string text = fi != null ? fi.GetValue(f) + " " : "";
                     foreach (Control c in f.Controls)
                         text += c.Text + " ";
                     lock (Messages)
                         Messages.Add(f.Text + ": " + text);
-                    f.Close();
+                    // A box shown by a worker thread is closed on that thread.
+                    f.BeginInvoke(new Action(f.Close));
                 }
             }
         }
