@@ -4,10 +4,9 @@ using System.Windows.Forms;
 namespace SiteAnalyzer
 {
 	/// <summary>
-	/// Progress of a site load. UserControl1.LoadSite starts LoadSiteThread and then shows this
-	/// dialog modally; the worker reports through SetLoadStatus/SetProgress, polls Canceled()
-	/// between stages and closes the dialog with LoadComplete. The worker may report before the
-	/// dialog is shown, so the calls set the controls directly until its window exists.
+	/// Progress of a site load. UserControl1.LoadSite shows this dialog modally and runs
+	/// LoadSiteThread once it is shown; the load reports through SetLoadStatus/SetProgress, polls
+	/// Canceled() between stages and closes the dialog with LoadComplete.
 	/// </summary>
 	public class LoadSiteStatusDialog : Form
 	{
@@ -52,6 +51,8 @@ namespace SiteAnalyzer
 			else
 			{
 				labStatus.Text = str;
+				// The load runs on the UI thread: the dialog paints and takes Cancel between stages.
+				Application.DoEvents();
 			}
 		}
 

@@ -27,7 +27,7 @@ namespace SiteAnalyzer
         static UserControl1 m_this = null;
 
         /// <summary>
-        /// The load worker writes this, and the UI thread reads it after the status dialog closes.
+        /// LoadSiteThread writes this, and LoadSite reads it after the status dialog closes.
         /// </summary>
         public static bool m_ImportFailed = false;
         public static int m_Width;
@@ -134,7 +134,7 @@ namespace SiteAnalyzer
         }
 
         /// <summary>
-        /// Runs on a worker thread while LoadSite holds the UI thread in the modal status dialog.
+        /// Runs on the UI thread once LoadSite's modal status dialog is shown.
         /// Stages run in a fixed order. Each stage is skipped once the dialog is canceled or an
         /// earlier stage has returned false, so the first failure stops everything after it. tag
         /// names the stage in progress for the error message. LoadComplete is reached on every
@@ -154,8 +154,7 @@ namespace SiteAnalyzer
                 MainForm.Get().m_AnnotFile.Load();
 
                 tag = "Transients";
-                // Culture is per thread, so it is set here on the worker before any file is
-                // parsed.
+                // Culture is per thread, so it is set here before any file is parsed.
                 MainForm.SetCulture();
                 m_ImportFailed = false;
                 MainForm.Get().StatusDialog.SetLoadStatus("Transients...");
@@ -394,7 +393,7 @@ namespace SiteAnalyzer
         }
         /// <summary>
         /// Loads the folder str as the current site. It resets every view, checks the event log
-        /// version and imports all logs on a worker while a modal progress dialog runs. On success
+        /// version and imports all logs while a modal progress dialog runs. On success
         /// it fills and shows the views, lists the data files and writes this user into the lock
         /// file. On cancel or failure it clears SitePath and leaves the panel as it is with no site
         /// loaded.
@@ -412,11 +411,11 @@ namespace SiteAnalyzer
             if (!MainForm.Get().EventLogForm.ValidateLogDataVersion())
                 return;
 
-            // A fresh dialog is made for each load. The worker must be started before ShowDialog,
-            // which blocks here until the dialog closes.
+            // A fresh dialog is made for each load. The load runs on this thread once the dialog is
+            // shown (the views' controls are not touched from another thread), and ShowDialog
+            // blocks here until LoadComplete closes it.
             MainForm.Get().StatusDialog = new LoadSiteStatusDialog();
-            Thread work = new Thread(new ThreadStart(LoadSiteThread));
-            work.Start();
+            MainForm.Get().StatusDialog.Shown += (s, e) => LoadSiteThread();
             MainForm.Get().StatusDialog.FormBorderStyle = FormBorderStyle.FixedDialog;
             MainForm.Get().StatusDialog.ShowDialog(this);
 
