@@ -344,12 +344,13 @@ namespace SitePrep
 			return true;
 		}
 		/// <summary>
-		/// Cuts PA1 to PA6 down to the date range, passing the record size from the struct. The
-		/// first negative result from RMSVLogFile.SplitBinaryLogFile stops the run and is returned.
+		/// Cuts PA1 to PA9, the files the Phase Angle view reads, down to the date range, passing the
+		/// record size from the struct. The first negative result from RMSVLogFile.SplitBinaryLogFile
+		/// stops the run and is returned.
 		/// </summary>
 		public static int SplitBinaryLogFiles(string srcpath, string destpath, DateTime dtstart, DateTime dtend)
 		{
-			for (int i = 1; i <= 6; i++)
+			for (int i = 1; i <= 9; i++)
 			{
 				string fname = "PA" + i.ToString() + ".lgd";
 				int wSize = Marshal.SizeOf(typeof(PALogFile.PhaseAngleLogEntryType));
