@@ -52,8 +52,9 @@ namespace SiteAnalyzer
             m_Chart = chart;
             FillChart = f;
             m_Y2Active = false;
-            // Under Mono the menu's text boxes never get LostFocus, and once the strip is cleared
-            // they throw when painted: their values are taken and they are disposed on closing.
+            // Under Mono the menu's text boxes never get LostFocus, and its hosted controls left in a
+            // cleared strip throw when painted or finalized: on closing the typed values are taken
+            // and the controls disposed.
             strip.Closed -= Menu_Closed;
             strip.Closed += Menu_Closed;
         }
@@ -64,6 +65,7 @@ namespace SiteAnalyzer
                 return;
             YAxisMin_LostFocus(m_edMin, e);
             YAxisMax_LostFocus(m_edMax, e);
+            m_ComboBox.Dispose();
             m_edMin.Dispose();
             m_edMax.Dispose();
         }
