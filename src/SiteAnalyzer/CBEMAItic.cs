@@ -1828,7 +1828,7 @@ namespace SiteAnalyzer
 
                 try
                 {
-                    bm.Save(fname, outputformat);
+                    bm.Save(System.IO.Path.GetFullPath(fname), outputformat);
                 }
                 catch (Exception ex)
                 {

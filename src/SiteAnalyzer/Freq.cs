@@ -3125,7 +3125,7 @@ namespace SiteAnalyzer
             {
                 try
                 {
-                    b.Save(path, imgfmt);
+                    b.Save(Path.GetFullPath(path), imgfmt);
                 }
                 catch (System.Exception ex)
                 {

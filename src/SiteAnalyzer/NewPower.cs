@@ -3931,7 +3931,7 @@ namespace SiteAnalyzer
 			{
 				try
 				{
-					memoryImage.Save(ppath, iformat);
+					memoryImage.Save(Path.GetFullPath(ppath), iformat);
 				}
 				catch (Exception e)
 				{

@@ -2816,7 +2816,7 @@ namespace SiteAnalyzer
 			{
 				try
 				{
-					bitmap1.Save(fpath, format);
+					bitmap1.Save(Path.GetFullPath(fpath), format);
 				}
 				catch (Exception exc)
 				{

@@ -440,7 +440,7 @@ namespace SiteAnalyzer
 			int retries = 0;
 			while(true) {
 				try {
-					b.Save(path, fmt);
+					b.Save(Path.GetFullPath(path), fmt);
 				} catch(System.Exception e) {
 					System.Console.WriteLine(e);
 					retries += 1;

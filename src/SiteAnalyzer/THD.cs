@@ -1418,7 +1418,7 @@ namespace SiteAnalyzer
             {
                 try
                 {
-                    bitmap1.Save(fpath, System.Drawing.Imaging.ImageFormat.Png);
+                    bitmap1.Save(Path.GetFullPath(fpath), System.Drawing.Imaging.ImageFormat.Png);
                 }
                 catch (Exception exc)
                 {
