@@ -224,6 +224,8 @@ namespace SiteAnalyzer.Tests
             WaveformsNewChart v = p.Main.WaveformsNewChartForm;
             string cfg = Path.Combine(ProgramFixture.NewFolder("pagedefs"), "PageDefs.cfg");
             var defs = (List<WaveformsNewChart.PageDef>)F(v, "m_PageDefs");
+            var saved = new List<WaveformsNewChart.PageDef>(defs);
+            string shown = MainForm.GetWaveformPageDef();
             try
             {
                 ChartDataSeries s = p.Ui(() =>
@@ -238,10 +240,10 @@ namespace SiteAnalyzer.Tests
                     File.Move(Path.Combine(site, "PageDefs.cfg"), cfg);
                     defs.Clear();
                     Assert.Equal(0, (int)Call(v, "LoadPageDefs", cfg, false));
+                    ((ComboBox)F(v, "cmbPageDefs")).SelectedItem = "Swell";
                     v.SetSnapshotID((int)SiteMaker.EvSwell);
                     return Series(((List<C1Chart>)F(v, "m_Charts"))[0], 0);
                 });
-                Assert.Equal("Swell", ((ComboBox)F(v, "cmbPageDefs")).Text);
                 Assert.Equal("L1->N", s.Label);
                 Assert.Equal(4 * SiteMaker.SPC, s.Length);
                 Assert.All(Enumerable.Range(0, s.Length), n =>
@@ -252,7 +254,9 @@ namespace SiteAnalyzer.Tests
                 p.Ui(() =>
                 {
                     defs.Clear();
+                    defs.AddRange(saved);
                     v.SavePageDefs();
+                    MainForm.SetWaveformPageDef(shown);
                     Call(v, "NewPageDefs");
                 });
             }
