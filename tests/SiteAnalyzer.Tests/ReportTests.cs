@@ -132,7 +132,7 @@ namespace SiteAnalyzer.Tests
             fc.Paint -= hf;
             Assert.Equal(new[] { "Site1_Freq.png", "Site1_Volts.png" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(s => s));
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(dir), Path.GetFileName(dir) + "*"));
-            Assert.All(Directory.GetFiles(dir), f => Assert.True(Coloured(f) > 200));
+            Assert.All(Directory.GetFiles(dir), f => Assert.True(p.Ui(() => Coloured(f)) > 200));
             Assert.Contains("AvgLo/Hi:122/124", drawn);
             Assert.Contains("L1 Lo/Hi:  59.00/63.30", drawn);
         }
@@ -251,13 +251,17 @@ namespace SiteAnalyzer.Tests
         public void WordImagesReplaceTheChosenPicturesAndSaveTheDocument()
         {
             string dir = ProgramFixture.NewFolder("word"), docx = Path.Combine(dir, "Report.docx"), png = Path.Combine(dir, "A.png");
-            MakeDocx(docx, "A.png", "B.png", "");
-            using (Bitmap b = new Bitmap(96, 48))
+            // GDI+ is used on the program's UI thread only: Mono's libgdiplus is not safe across threads.
+            p.Ui(() =>
             {
-                using (Graphics g = Graphics.FromImage(b))
-                    g.Clear(Color.Red);
-                b.Save(png, ImageFormat.Png);
-            }
+                MakeDocx(docx, "A.png", "B.png", "");
+                using (Bitmap b = new Bitmap(96, 48))
+                {
+                    using (Graphics g = Graphics.FromImage(b))
+                        g.Clear(Color.Red);
+                    b.Save(png, ImageFormat.Png);
+                }
+            });
             WordImageManager wm = p.Ui(() => new WordImageManager { m_ImagePath = dir, m_WordDocFPath = docx });
             DataTable t = (DataTable)typeof(WordImageManager).GetField("m_LinkedImagesTable", BF).GetValue(null);
             try

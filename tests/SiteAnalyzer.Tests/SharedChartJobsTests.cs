@@ -118,18 +118,19 @@ namespace SiteAnalyzer.Tests
                         save.PerformClick();
                 });
             }
-            using (Bitmap b = new Bitmap(png))
+            int red = 0, blue = 0;
+            p.Ui(() =>
             {
-                int red = 0, blue = 0;
-                for (int x = 0; x < b.Width; x++)
-                    for (int y = 0; y < b.Height; y++)
-                    {
-                        Color c = b.GetPixel(x, y);
-                        if (c.R > 200 && c.G < 60 && c.B < 60) red++;
-                        if (c.B > 200 && c.R < 60 && c.G < 60) blue++;
-                    }
-                Assert.True(red > 200 && blue > 200, "min (red) and max (blue) lines: " + red + ", " + blue);
-            }
+                using (Bitmap b = new Bitmap(png))
+                    for (int x = 0; x < b.Width; x++)
+                        for (int y = 0; y < b.Height; y++)
+                        {
+                            Color c = b.GetPixel(x, y);
+                            if (c.R > 200 && c.G < 60 && c.B < 60) red++;
+                            if (c.B > 200 && c.R < 60 && c.G < 60) blue++;
+                        }
+            });
+            Assert.True(red > 200 && blue > 200, "min (red) and max (blue) lines: " + red + ", " + blue);
         }
 
         static IEnumerable<Control> Controls(Control c)
