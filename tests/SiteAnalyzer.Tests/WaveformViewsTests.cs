@@ -38,14 +38,6 @@ namespace SiteAnalyzer.Tests
 
         static double Num(object o, string control) { return double.Parse(Text(o, control)); }
 
-        /// <summary>Message boxes of this caption closed so far (their text is drawn, not a control, under Mono).</summary>
-        int Shown(string caption)
-        {
-            Thread.Sleep(500);
-            lock (p.Messages)
-                return p.Messages.Count(m => m.StartsWith(caption + ":"));
-        }
-
         static ChartDataSeries Series(C1Chart ch, int s) { return ch.ChartGroups[0].ChartData.SeriesList[s]; }
 
         /// <summary>ES1.lgd holds the Start snapshot, Snapshots.lgd the Snapshot event's.</summary>
@@ -269,10 +261,10 @@ namespace SiteAnalyzer.Tests
             WaveformsNewChart v = p.Main.WaveformsNewChartForm;
             string cfg = Path.Combine(ProgramFixture.NewFolder("pagedefs"), "PageDefs.cfg");
             File.WriteAllBytes(cfg, BitConverter.GetBytes(1));
-            int shown = Shown("Error");
             Assert.Equal(-2, p.Ui(() => (int)Call(v, "LoadPageDefs", cfg, false)));
             Assert.Empty((List<WaveformsNewChart.PageDef>)F(v, "m_PageDefs"));
-            Assert.Equal(shown + 1, Shown("Error"));
+            lock (p.Messages)
+                Assert.Contains(p.Messages, m => m.StartsWith("Error: Waveform Capture Page Definitions are a later version"));
         }
 
         /// <summary>
@@ -316,10 +308,10 @@ namespace SiteAnalyzer.Tests
                     v.SetStartEndDateTime(SiteMaker.Start.AddHours(5), SiteMaker.Start.AddHours(23), true);
                 });
                 Assert.Equal("Event ID: " + SiteMaker.EvSnapshot, Text(v, "labEventID"));
-                int shown = Shown("Warning");
                 p.Ui(() => v.SetSnapshotID((int)SiteMaker.EvStart));
                 Assert.Equal("Event ID: " + SiteMaker.EvSnapshot, Text(v, "labEventID"));
-                Assert.Equal(shown + 1, Shown("Warning"));
+                lock (p.Messages)
+                    Assert.Contains(p.Messages, m => m.StartsWith("Warning: This event is being filtered by your date/time"));
             }
             finally { p.Ui(() => ((CheckBox)F(v, "chkDateTimeFilter")).Checked = false); }
         }
