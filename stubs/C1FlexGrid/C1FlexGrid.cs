@@ -635,7 +635,8 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeRows()
         {
             BeginUpdate();
-            using (Graphics g = CreateGraphics())
+            using (Bitmap bm = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bm))
                 for (int r = 0; r < Rows.Count; r++)
                     AutoSizeRow(g, r);
             EndUpdate();
@@ -643,11 +644,13 @@ namespace C1.Win.C1FlexGrid
 
         public void AutoSizeRow(int row)
         {
-            using (Graphics g = CreateGraphics())
+            using (Bitmap bm = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bm))
                 AutoSizeRow(g, row);
         }
 
-        // Fits the row to its text: wrapped text, or text with line breaks, may make it taller.
+        // Fits the row to its text: wrapped text, or text with line breaks, may make it taller. The
+        // text is measured on a bitmap, so that a grid not yet shown gets no window of its own.
         void AutoSizeRow(Graphics g, int r)
         {
             if (r < 0 || r >= Rows.Count)
