@@ -35,6 +35,11 @@ namespace SiteAnalyzer.Tests
                 System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
                 closer.Tick += (s, e) => CloseMessageBoxes();
                 closer.Start();
+                // Mono's libgdiplus frees fonts unsafely when the finalizer thread runs beside
+                // drawing: garbage is collected here, on the UI thread, while it waits.
+                System.Windows.Forms.Timer collector = new System.Windows.Forms.Timer { Interval = 1000 };
+                collector.Tick += (s, e) => { GC.Collect(); GC.WaitForPendingFinalizers(); };
+                collector.Start();
                 Application.Run(Main);
             });
             m_UIThread.SetApartmentState(ApartmentState.STA);
