@@ -743,7 +743,10 @@ namespace SiteAnalyzer
             butOK.Enabled = false;
 
             Thread calcThread = new Thread(SyncThread);
-            calcThread.Start();
+            // Started once the dialog is shown: under Mono, a thread that calls in while the
+            // dialog's handles are being created finds labHeading needing Invoke and the form not,
+            // and its callbacks call themselves until the stack runs out.
+            Shown += delegate { calcThread.Start(); };
         }
 
     }

@@ -38,13 +38,13 @@ namespace SiteAnalyzer.Tests
         {
             p.Ui(() =>
             {
-                Reach.Call(v, "c1Chart1_MouseDown", v.c1Chart1, Mouse(MouseButtons.Left, At(Reach.T(3), A(3))));
-                Reach.Call(v, "c1Chart1_MouseUp", v.c1Chart1, Mouse(MouseButtons.Left, At(Reach.T(11), A(3))));
+                Reach.Call(v, "c1Chart1_MouseDown", v.c1Chart1, Mouse(MouseButtons.Left, At(Reach.T(3).AddMinutes(-20), A(3))));
+                Reach.Call(v, "c1Chart1_MouseUp", v.c1Chart1, Mouse(MouseButtons.Left, At(Reach.T(11).AddMinutes(20), A(3))));
             });
             Func<DateTime[]> zoom = () => p.Ui(() => new[] { Reach.Field<DateTime>(v, "m_ZoomStart"), Reach.Field<DateTime>(v, "m_ZoomEnd") });
             DateTime[] z = zoom();
-            Assert.InRange((z[0] - Reach.T(3)).TotalMinutes, -5, 5);
-            Assert.InRange((z[1] - Reach.T(11)).TotalMinutes, -5, 5);
+            Assert.InRange((z[0] - Reach.T(3)).TotalMinutes, -25, -15);
+            Assert.InRange((z[1] - Reach.T(11)).TotalMinutes, 15, 25);
             Reach.AssertSeries(v.c1Chart1, 0, "L1->L2 Avg", 3, 11, A);
 
             p.Ui(() => Reach.Click(v, "butZoomBack_Click"));
