@@ -146,9 +146,8 @@ namespace SiteAnalyzer
         }
 
         /// <summary>
-        /// Reads the event log on the load worker. The rows are built here and handed to the UI
-        /// thread, since other views have the table bound. A text twin Event.log is read in
-        /// preference, through a binary copy in the temp folder.
+        /// Reads the event log into the table the other views have bound. A text twin Event.log
+        /// is read in preference, through a binary copy in the temp folder.
         /// </summary>
         public bool Import()
         {
@@ -202,7 +201,7 @@ namespace SiteAnalyzer
             long nrec = (s.Length - s.Position) / 44;
             while (s.Length - s.Position >= 44)
             {
-                if (MainForm.Get().StatusDialog != null && (rows.Count % 256) == 0)
+                if ((rows.Count % 256) == 0)
                 {
                     if (MainForm.Get().StatusDialog.Canceled())
                         break;
@@ -376,15 +375,8 @@ namespace SiteAnalyzer
             return true;
         }
 
-        private delegate void LoadTableCallback(List<object[]> rows);
         private void LoadTable(List<object[]> rows)
         {
-            // Views bound to the table are on the UI thread, so the rows are added there.
-            if (MainForm.Get().InvokeRequired)
-            {
-                MainForm.Get().Invoke(new LoadTableCallback(LoadTable), new object[] { rows });
-                return;
-            }
             EVTTable.BeginLoadData();
             EVTTable.Clear();
             for (int i = 0; i < rows.Count; i++)
@@ -395,7 +387,7 @@ namespace SiteAnalyzer
         public void FillForm()
         {
             GetStartEnd(ref m_dtStart, ref m_dtEnd);
-            if (m_dtStart != DateTime.MinValue && m_dtStart != DateTime.MaxValue)
+            if (m_dtStart != DateTime.MinValue)
             {
                 dtZoomStart.Value = m_dtStart;
                 dtZoomEnd.Value = m_dtEnd;

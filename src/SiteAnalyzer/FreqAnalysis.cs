@@ -96,7 +96,7 @@ namespace SiteAnalyzer
                 ymin = Math.Min(ymin, yvals[i]);
                 ymax = Math.Max(ymax, yvals[i]);
             }
-            if (xvals.Length == 0 || xmin >= xmax)
+            if (xmin >= xmax)
                 return;
             float pad = (ymax > ymin) ? (ymax - ymin) * 0.1f : 1.0f;
             ch.ChartArea.AxisX.SetMinMax(xmin, xmax);
