@@ -11,7 +11,6 @@ using C1.C1Preview;
 using C1.Win.C1Chart;
 
 using CalreRen;
-using SitePrep;
 
 namespace SiteAnalyzer
 {

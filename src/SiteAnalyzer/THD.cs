@@ -17,10 +17,6 @@ namespace SiteAnalyzer
     public class THD : System.Windows.Forms.Form
     {
         #region Variable Declarations
-        private Color[] SeriesColorTable = { Color.Red, Color.Black, Color.Blue, Color.DarkKhaki, Color.DarkMagenta,
-                                                 Color.DarkOliveGreen, Color.DarkOrange, Color.DarkOrchid, Color.DarkRed,
-                                                 Color.DarkSalmon, Color.DarkSeaGreen, Color.DarkSlateBlue, Color.DarkTurquoise,
-                                                 Color.GreenYellow, Color.DeepPink };
         /// <summary>
         /// Channels 1-6 are THDV1-6 and 7-9 are THDI1-3, as in THDLogFile and the report script.
         /// </summary>
@@ -115,7 +111,6 @@ namespace SiteAnalyzer
             public List<int> channellist = new List<int>();
             public bool[] vals = new bool[4];
             public bool rmsmode = false;
-            public bool compress = true;
             public YAxisRangeMenu.AxisRange voltaxis = new YAxisRangeMenu.AxisRange();
             public YAxisRangeMenu.AxisRange curraxis = new YAxisRangeMenu.AxisRange();
             public ChartCfg() { }
@@ -284,7 +279,6 @@ namespace SiteAnalyzer
             m_IAxisRanges[ax].max = thdpage.curryaxisauto ? "" : thdpage.curryaxismax;
             m_InitChans = false;
             FillChart();
-            DrawForm();
         }
         #endregion
 
@@ -549,15 +543,9 @@ namespace SiteAnalyzer
                     for (int i = 0; i < dtlist.Count; i++)
                     {
                         float val = GetVal(reclist[i], ValIdx[v], chartcfg.rmsmode, minfund);
-                        if (chartcfg.compress)
-                            SymmCompLogs.CompVal(val, dtlist[i], ref cmpdt, cmpsecs, ref datevals, ref plotvals, ref min, ref max, ref dtmin, ref dtmax);
-                        else
-                        {
-                            datevals.Add(dtlist[i]);
-                            plotvals.Add(val);
-                        }
+                        SymmCompLogs.CompVal(val, dtlist[i], ref cmpdt, cmpsecs, ref datevals, ref plotvals, ref min, ref max, ref dtmin, ref dtmax);
                     }
-                    if (chartcfg.compress && dtlist.Count > 0)
+                    if (dtlist.Count > 0)
                         SymmCompLogs.CompVal(float.MaxValue, dtlist[dtlist.Count - 1], ref cmpdt, cmpsecs, ref datevals, ref plotvals, ref min, ref max, ref dtmin, ref dtmax);
 
                     ChartDataSeries cseries = new ChartDataSeries();
@@ -566,7 +554,7 @@ namespace SiteAnalyzer
                     sbsty.Shape = SymbolShapeEnum.None;
                     cseries.SymbolStyle = sbsty;
                     cseries.Display = SeriesDisplayEnum.Show;
-                    lnsty.Color = SeriesColorTable[nseries % SeriesColorTable.Length];
+                    lnsty.Color = SymmCompLogs.SeriesColorTable[nseries % SymmCompLogs.SeriesColorTable.Length];
                     lnsty.Thickness = 2;
                     lnsty.Pattern = LinePatternEnum.Solid;
                     cseries.LineStyle = lnsty;
@@ -1450,11 +1438,6 @@ namespace SiteAnalyzer
         public int ScriptPrint(ScriptReportDefs.ReportScript rs, ScriptReportDefs.THDPage thdpage)
         {
             ChartCfg chartcfg = new ChartCfg(rs, thdpage);
-            if (chartcfg.dtstart == DateTime.MinValue)
-            {
-                chartcfg.dtstart = StartDate;
-                chartcfg.dtend = EndDate;
-            }
             C1PrintDocument tempDocument = new C1PrintDocument();
             PrintSetupReg printsetupreg = new PrintSetupReg("");
             // A pageorient of 0 selects landscape.
