@@ -40,7 +40,7 @@ namespace C1.Win.C1Chart
     public class C1Chart : C1ChartBase.baseChart, ISupportInitialize
     {
         internal const int TipRadius = 5;
-        internal static readonly Graphics Measurer = Graphics.FromImage(new Bitmap(1, 1));
+        static readonly Graphics Measurer = Graphics.FromImage(new Bitmap(1, 1));
         int updating;
         bool layoutOk, loaded;
         int tipGroup = -1, tipSeries = -1, tipPoint = -1;
@@ -113,7 +113,7 @@ namespace C1.Win.C1Chart
             layoutOk = true;
             Size cs = ClientSize;
             int top = 0, bottom = cs.Height, right = cs.Width;
-            Header.size = Header.Visible && !string.IsNullOrEmpty(Header.Text) ? Size.Ceiling(Measure(Header.Text, Header.Font)) + new Size(4, 4) : Size.Empty;
+            Header.size = Header.Visible && !string.IsNullOrEmpty(Header.Text) ? Size.Ceiling(Measure(Header.Text, Header.Style.Font)) + new Size(4, 4) : Size.Empty;
             Header.loc = Header.manualLoc ?? new Point((cs.Width - Header.size.Width) / 2, 2);
             if (Header.size.Height > 0)
                 top = Header.loc.Y + Header.size.Height;
@@ -182,7 +182,7 @@ namespace C1.Win.C1Chart
                 g.FillRectangle(b, 0, 0, Width, Height);
             if (Header.size.Height > 0)
                 using (Brush b = new SolidBrush(ForeColor))
-                    g.DrawString(Header.Text, Header.Font, b, Header.loc.X + 2, Header.loc.Y + 2);
+                    g.DrawString(Header.Text, Header.Style.Font, b, Header.loc.X + 2, Header.loc.Y + 2);
             Rectangle p = ChartArea.plot;
             if (p.Width > 0 && p.Height > 0)
             {
@@ -268,7 +268,6 @@ namespace C1.Win.C1Chart
             Style = new TextStyle(c);
         }
         public TextStyle Style { get; }
-        internal Font Font { get { return Style.Font; } }
         public string Text { get { return text; } set { text = value ?? ""; chart.Changed(); } }
         public bool Visible { get { return visible; } set { visible = value; chart.Changed(); } }
         public Point Location { get { chart.DoLayout(); return loc; } set { manualLoc = value; chart.Changed(); } }

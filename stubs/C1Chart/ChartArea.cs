@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 
 namespace C1.Win.C1Chart
 {
-    public enum FormatEnum { Auto, General, NumericGeneral, DefaultNumbers, DefaultDecimal, Float, FloatNumber, FreeFormat, ShortDate, DefaultDateTime, DateManual }
+    public enum FormatEnum { Auto, General, NumericGeneral, DefaultNumbers, DefaultDecimal, Float, FloatNumber, FreeFormat, ShortDate, DateManual }
     public enum AnnotationMethodEnum { Values, ValueLabels }
     public enum AlarmZoneShapeEnum { Rectangle, Polygon }
 
@@ -41,7 +41,7 @@ namespace C1.Win.C1Chart
             rect = new Rectangle(manualLoc ?? auto.Location, manualSize ?? auto.Size);
             Rectangle r = Rectangle.FromLTRB(rect.Left + Margins.left, rect.Top + Margins.top, rect.Right - Margins.right, rect.Bottom - Margins.bottom);
             int left = AxisY.Visible ? AxisY.Space(r.Height) : 4;
-            int right = AxisY2.Visible ? AxisY2.Space(r.Height) : AxisX.Visible && AxisX.AnnotationRotation == 0 ? Math.Max(12, AxisX.Space(r.Width, true) / 2 + 2) : 12;
+            int right = AxisY2.Visible ? AxisY2.Space(r.Height) : AxisX.Visible && AxisX.AnnotationRotation == 0 ? Math.Max(12, AxisX.LabelSpace(r.Width, true) / 2 + 2) : 12;
             int bottom = AxisX.Visible ? AxisX.Space(r.Width) : 4;
             int top = (int)C1Chart.Measure("0", AxisY.Font).Height / 2 + 2;
             plot = Rectangle.FromLTRB(r.Left + left, r.Top + top, r.Right - right, r.Bottom - bottom);
@@ -160,7 +160,7 @@ namespace C1.Win.C1Chart
         {
             get
             {
-                if (annoFormat == FormatEnum.DateManual || annoFormat == FormatEnum.DefaultDateTime || annoFormat == FormatEnum.ShortDate)
+                if (annoFormat == FormatEnum.DateManual || annoFormat == FormatEnum.ShortDate)
                     return true;
                 if (kind != 0 || (annoFormat != FormatEnum.Auto && annoFormat != FormatEnum.FreeFormat && annoFormat != FormatEnum.General))
                     return false;
@@ -336,7 +336,7 @@ namespace C1.Win.C1Chart
             {
                 if (v < -657434 || v > 2958465)
                     return "";
-                if (fs == "" || annoFormat == FormatEnum.DefaultDateTime)
+                if (fs == "")
                     fs = unit >= 1 ? "MM/dd" : unit >= 1.0 / 1440 - 1e-9 ? "HH:mm" : "HH:mm:ss";
                 return DateTime.FromOADate(v).ToString(fs);
             }
@@ -350,39 +350,36 @@ namespace C1.Win.C1Chart
             return v.ToString(fs);
         }
 
-        // Pixels the tick labels and title take beside the plot (or the widest label alone).
-        internal int Space(int len, bool widest = false)
+        // Pixels the tick labels take across the axis (or the widest label alone).
+        internal int LabelSpace(int len, bool widest = false)
         {
-            Font f = Font;
-            int space = 8, labels = 0;
+            int labels = 0;
+            double a = rotation * Math.PI / 180;
             foreach (var t in Ticks(len))
             {
-                SizeF s = C1Chart.Measure(t.Value, f);
-                double a = rotation * Math.PI / 180;
+                SizeF s = C1Chart.Measure(t.Value, Font);
                 labels = Math.Max(labels, (int)Math.Ceiling(kind == 0 && !widest ? s.Width * Math.Abs(Math.Sin(a)) + s.Height * Math.Abs(Math.Cos(a)) : s.Width));
             }
-            if (widest)
-                return labels;
-            space += labels;
+            return labels;
+        }
+
+        // Pixels the tick labels and title take beside the plot.
+        internal int Space(int len)
+        {
+            int space = 8 + LabelSpace(len);
             if (text != "")
-                space += (int)Math.Ceiling(C1Chart.Measure(text, f).Height) + 2;
+                space += (int)Math.Ceiling(C1Chart.Measure(text, Font).Height) + 2;
             return space;
         }
 
         internal void DrawGrid(Graphics g)
         {
-            if (!Visible || !GridMajor.Visible)
+            if (!Visible || !GridMajor.Visible || GridMajor.Pattern == LinePatternEnum.None)
                 return;
             Rectangle p = chart.ChartArea.PlotArea.Rect;
             Map m = GetMap();
-            using (Pen pen = new Pen(Color.LightGray, Math.Max(1, GridMajor.Thickness)))
+            using (Pen pen = new ChartLineStyle { Color = Color.LightGray, Pattern = GridMajor.Pattern, Thickness = GridMajor.Thickness }.MakePen())
             {
-                if (GridMajor.Pattern == LinePatternEnum.Dash)
-                    pen.DashStyle = DashStyle.Dash;
-                else if (GridMajor.Pattern == LinePatternEnum.Dot)
-                    pen.DashStyle = DashStyle.Dot;
-                else if (GridMajor.Pattern == LinePatternEnum.None)
-                    return;
                 foreach (var t in Ticks(AxisLength()))
                 {
                     float v = Clamp(m.Pix(t.Key));
@@ -404,7 +401,6 @@ namespace C1.Win.C1Chart
             using (Pen pen = new Pen(foreColor))
             using (Brush b = new SolidBrush(foreColor))
             {
-                int edge = 0;
                 foreach (var t in Ticks(AxisLength()))
                 {
                     float v = Clamp(m.Pix(t.Key));
@@ -422,23 +418,21 @@ namespace C1.Win.C1Chart
                             g.DrawString(t.Value, f, b, rotation < 0 ? -s.Width : 0, rotation < 0 ? 0 : -s.Height / 2);
                             g.Restore(gs);
                         }
-                        edge = Math.Max(edge, (int)Math.Ceiling(rotation == 0 ? s.Height : s.Width * Math.Abs(Math.Sin(rotation * Math.PI / 180)) + s.Height * Math.Abs(Math.Cos(rotation * Math.PI / 180))));
                     }
                     else if (kind == 1)
                     {
                         g.DrawLine(pen, p.Left - 4, v, p.Left, v);
                         g.DrawString(t.Value, f, b, p.Left - 6 - s.Width, v - s.Height / 2);
-                        edge = Math.Max(edge, (int)Math.Ceiling(s.Width));
                     }
                     else
                     {
                         g.DrawLine(pen, p.Right, v, p.Right + 4, v);
                         g.DrawString(t.Value, f, b, p.Right + 6, v - s.Height / 2);
-                        edge = Math.Max(edge, (int)Math.Ceiling(s.Width));
                     }
                 }
                 if (text == "")
                     return;
+                int edge = LabelSpace(AxisLength());
                 SizeF ts = g.MeasureString(text, f);
                 GraphicsState st = g.Save();
                 if (kind == 0)

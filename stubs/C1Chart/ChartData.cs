@@ -19,7 +19,7 @@ namespace C1.Win.C1Chart
         internal ChartGroups(C1Chart c) { ChartGroupsCollection = new ChartGroupsCollection(c); }
         public ChartGroupsCollection ChartGroupsCollection { get; }
         public ChartGroup this[int index] { get { return ChartGroupsCollection[index]; } }
-        public int Count { get { return ChartGroupsCollection.Count; } }
+        public int Count { get { return 2; } }
     }
 
     // Group 0 plots against AxisY, group 1 against AxisY2.
@@ -28,7 +28,6 @@ namespace C1.Win.C1Chart
         readonly ChartGroup[] groups;
         internal ChartGroupsCollection(C1Chart c) { groups = new[] { new ChartGroup(c, 0), new ChartGroup(c, 1) }; }
         public ChartGroup this[int index] { get { return groups[index]; } }
-        public int Count { get { return groups.Length; } }
     }
 
     public class ChartGroup

@@ -13,6 +13,7 @@ namespace C1.Win.C1FlexGrid
 {
     public class C1FlexGrid : Control, ISupportInitialize
     {
+        static readonly Graphics Measurer = Graphics.FromImage(new Bitmap(1, 1));
         readonly VScrollBar vsb = new VScrollBar();
         readonly HScrollBar hsb = new HScrollBar();
         bool vsbOn, hsbOn, allowAddNew;
@@ -22,7 +23,6 @@ namespace C1.Win.C1FlexGrid
         int topRow = 1, scrollX, updating;
         Column sortCol;
         string columnInfo;
-        BorderStyleEnum borderStyle = BorderStyleEnum.FixedSingle;
         ScrollBars scrollBars = ScrollBars.Both;
         // Mouse: the column being resized, the header pressed (sort or drag), selecting by dragging.
         int resizeCol = -1, downCol = -1, downX, downWidth;
@@ -85,11 +85,8 @@ namespace C1.Win.C1FlexGrid
             set { allowAddNew = value; SyncRows(); }
         }
 
-        public BorderStyleEnum BorderStyle
-        {
-            get { return borderStyle; }
-            set { borderStyle = value; Invalidate(); }
-        }
+        // The grid always has a single-line border.
+        public BorderStyleEnum BorderStyle { get; set; }
 
         public ScrollBars ScrollBars
         {
@@ -635,23 +632,14 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeRows()
         {
             BeginUpdate();
-            using (Bitmap bm = new Bitmap(1, 1))
-            using (Graphics g = Graphics.FromImage(bm))
-                for (int r = 0; r < Rows.Count; r++)
-                    AutoSizeRow(g, r);
+            for (int r = 0; r < Rows.Count; r++)
+                AutoSizeRow(r);
             EndUpdate();
-        }
-
-        public void AutoSizeRow(int row)
-        {
-            using (Bitmap bm = new Bitmap(1, 1))
-            using (Graphics g = Graphics.FromImage(bm))
-                AutoSizeRow(g, row);
         }
 
         // Fits the row to its text: wrapped text, or text with line breaks, may make it taller. The
         // text is measured on a bitmap, so that a grid not yet shown gets no window of its own.
-        void AutoSizeRow(Graphics g, int r)
+        public void AutoSizeRow(int r)
         {
             if (r < 0 || r >= Rows.Count)
                 return;
@@ -664,7 +652,7 @@ namespace C1.Win.C1FlexGrid
                 string t = CellText(r, c, GetData(r, c));
                 if (t.Length == 0 || (!s.WordWrap && t.IndexOf('\n') < 0))
                     continue;
-                SizeF z = g.MeasureString(t, s.Font, s.WordWrap ? Math.Max(1, Cols[c].WidthDisplay - 4) : int.MaxValue);
+                SizeF z = Measurer.MeasureString(t, s.Font, s.WordWrap ? Math.Max(1, Cols[c].WidthDisplay - 4) : int.MaxValue);
                 h = Math.Max(h, (int)Math.Ceiling(z.Height) + 4);
             }
             Rows[r].Height = h == Rows.DefaultSize ? -1 : h;
@@ -700,8 +688,7 @@ namespace C1.Win.C1FlexGrid
                     DrawCell(g, rr[0], cc[0], new Rectangle(cc[1], rr[1], cc[2], rr[2]));
                 }
             g.ResetClip();
-            if (borderStyle == BorderStyleEnum.FixedSingle)
-                g.DrawRectangle(SystemPens.ControlDark, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
+            g.DrawRectangle(SystemPens.ControlDark, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
             base.OnPaint(e);
         }
 

@@ -6,7 +6,7 @@ using System.Drawing;
 
 namespace C1.Win.C1FlexGrid.Util.BaseControls
 {
-    public enum BorderStyleEnum { None, FixedSingle }
+    public enum BorderStyleEnum { FixedSingle }
 }
 
 namespace C1.Win.C1FlexGrid

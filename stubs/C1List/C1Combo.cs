@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace C1.Win.C1List
 {
     public enum AlignHorzEnum { Near, Center }
-    public enum LineStyleEnum { Single, None }
+    public enum LineStyleEnum { None }
 
     public delegate void FormatTextEventHandler(object sender, FormatTextEventArgs e);
     public class FormatTextEventArgs : EventArgs
