@@ -18,7 +18,6 @@ namespace FolderSelect
         public Reflector(string ns)
         {
             m_ns = ns;
-            m_asmb = null;
             foreach (Assembly asmb in AppDomain.CurrentDomain.GetAssemblies())
             {
                 if (asmb.GetName().Name == ns)
@@ -34,12 +33,8 @@ namespace FolderSelect
         /// </summary>
         public Type GetType(string typeName)
         {
-            Type type = null;
             string[] names = typeName.Split('.');
-
-            if (names.Length > 0)
-                type = m_asmb.GetType(m_ns + "." + names[0]);
-
+            Type type = m_asmb.GetType(m_ns + "." + names[0]);
             for (int i = 1; i < names.Length && type != null; ++i)
                 type = type.GetNestedType(names[i], BindingFlags.NonPublic | BindingFlags.Public);
 

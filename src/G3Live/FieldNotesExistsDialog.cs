@@ -43,12 +43,6 @@ namespace G3Live
             Close();
         }
 
-        private void butCancel_Click(object sender, EventArgs e)
-        {
-            m_Result = Result.CANCEL;
-            Close();
-        }
-
         private void InitializeComponent()
         {
             this.labText = new System.Windows.Forms.Label();
@@ -104,7 +98,6 @@ namespace G3Live
             this.butCancel.TabIndex = 4;
             this.butCancel.Text = "Cancel";
             this.butCancel.UseVisualStyleBackColor = true;
-            this.butCancel.Click += new System.EventHandler(this.butCancel_Click);
             // 
             // FieldNotesExistsDialog
             // 

@@ -17,10 +17,9 @@ namespace SiteAnalyzer
 		private Button butCancel;
 
 		/// <summary>
-		/// Set by the Cancel button on the UI thread, read by the worker between stages.
+		/// Set by the Cancel button, read by the load between stages.
 		/// </summary>
 		private volatile bool m_Canceled = false;
-		private bool m_Complete = false;
 
 		public LoadSiteStatusDialog()
 		{
@@ -36,24 +35,11 @@ namespace SiteAnalyzer
 			return m_Canceled;
 		}
 
-		//This is a delegate (function pointer) to the actual status setting call.
-		//It's used when status needs to be set from a thread
-		private delegate void SetLoadStatusCallback(string str);
-
 		public void SetLoadStatus(string str)
 		{
-			if (labStatus.InvokeRequired)
-			{
-				//It's on a different thread, so use Invoke
-				SetLoadStatusCallback d = new SetLoadStatusCallback(SetLoadStatus);
-				this.Invoke(d, new object[] { str });
-			}
-			else
-			{
-				labStatus.Text = str;
-				// The load runs on the UI thread: the dialog paints and takes Cancel between stages.
-				Application.DoEvents();
-			}
+			labStatus.Text = str;
+			// The load runs on the UI thread: the dialog paints and takes Cancel between stages.
+			Application.DoEvents();
 		}
 
 		//This is a delegate (function pointer) to the actual set progress
@@ -77,46 +63,18 @@ namespace SiteAnalyzer
 			}
 		}
 
-		//This is a delegate (function pointer) to the actual load complete
-		//call. It is used when the dialog needs to be closed from a thread
-		private delegate void LoadCompleteCallback(int result);
-
 		/// <summary>
-		/// Called once by the worker when it is done, whatever the outcome; LoadSite reads the
-		/// outcome from Canceled() and its own failure flag. A dialog not shown yet closes itself
-		/// as soon as it loads.
+		/// Called once by the load when it is done, whatever the outcome; LoadSite reads the
+		/// outcome from Canceled() and its own failure flag.
 		/// </summary>
 		public void LoadComplete(int result)
 		{
-			lock (this)
-			{
-				m_Complete = true;
-				if (!IsHandleCreated)
-					return;
-			}
-			if (this.InvokeRequired)
-			{
-				LoadCompleteCallback d = new LoadCompleteCallback(LoadComplete);
-				this.Invoke(d, new object[] { result });
-			}
-			else
-			{
-				this.Close();
-			}
-		}
-
-		private void LoadSiteStatusDialog_Load(object sender, EventArgs e)
-		{
-			lock (this)
-			{
-				if (m_Complete)
-					BeginInvoke(new MethodInvoker(Close));
-			}
+			this.Close();
 		}
 
 		private void butCancel_Click(object sender, EventArgs e)
 		{
-			// This only raises the flag. The worker stops at its next check and then closes the
+			// This only raises the flag. The load stops at its next check and then closes the
 			// dialog, so the views are never filled while it still runs.
 			m_Canceled = true;
 			labStatus.Text = "Load Canceled. Please wait...";
@@ -193,7 +151,6 @@ namespace SiteAnalyzer
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Load Site";
-			this.Load += new System.EventHandler(this.LoadSiteStatusDialog_Load);
 			this.ResumeLayout(false);
 
 		}

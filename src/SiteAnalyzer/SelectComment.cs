@@ -63,9 +63,7 @@ namespace SiteAnalyzer
 
 		private void SelectComment_Load(object sender, EventArgs e)
 		{
-			DataSet ds = null;
-			if (DBConnection.Connected() && m_TableID != COMMENT_TABLE_ID.NOT_SET && m_TableID != COMMENT_TABLE_ID.NUM_COMMENT_TABLES)
-				ds = m_DB.GetDataSetFromSQL("SELECT * FROM [" + TableName() + "] ORDER BY [CommentID]", TableName());
+			DataSet ds = m_DB.GetDataSetFromSQL("SELECT * FROM [" + TableName() + "] ORDER BY [CommentID]", TableName());
 			if (ds == null)
 			{
 				MessageBox.Show(this, "Unable to read the comments from the database.", "Select Comment", MessageBoxButtons.OK, MessageBoxIcon.Error);

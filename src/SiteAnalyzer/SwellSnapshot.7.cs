@@ -270,8 +270,8 @@ namespace SiteAnalyzer
 		}
 
         private void PrintChart1_PaintPlotArea(object sender, PaintEventArgs e) {
-            // The rectangle is drawn on the first print chart except when only the top chart is
-            // displayed.
+            // The rectangle is drawn on the first print chart unless no info type is shown, as on
+            // screen.
             if (m_DisplayType != InfoTypeEnum.NONE) {
                 DrawChart1Rectangle(m_PrintChart1, e.Graphics);
             }

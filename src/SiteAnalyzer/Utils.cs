@@ -197,7 +197,6 @@ namespace SiteAnalyzer {
     }
 
 
-
     //****************************************************************************
     public static string HeaderString(string str) {
       // Reuses the 35 tick-spacing constant as the maximum header length.

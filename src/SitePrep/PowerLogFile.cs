@@ -447,8 +447,7 @@ namespace SitePrep
 			return true;
 		}
 		/// <summary>
-		/// Splits PowerC1 to PowerC7 with the 52-byte record size. The name is cased "PowerC" here,
-		/// while the conversions use "POWERC".
+		/// Splits PowerC1 to PowerC7 with the 52-byte record size.
 		/// </summary>
 		public static int SplitBinaryLogFiles(string srcpath, string destpath, DateTime dtstart, DateTime dtend)
 		{
