@@ -24,37 +24,31 @@ namespace C1.C1Preview.Export
 		public DocumentInfo DocumentInfo { get; } = new DocumentInfo();
 		/// <summary>Whether to ask for export options first; this stand-in has none to ask.</summary>
 		public bool ShowOptions { get; set; }
-		/// <summary>Whether to open the file once written.</summary>
+		/// <summary>Whether to open the file once written; the program always passes false (PrintPreview opens it).</summary>
 		public bool Preview { get; set; }
+
+		/// <summary>Under Windows PDFsharp finds the system fonts; elsewhere FontSetup gives them.</summary>
+		static PdfExporter()
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+			else
+				GlobalFontSettings.FontResolver = new FontSetup();
+		}
 
 		public void Export(string fileName)
 		{
-			FontSetup.Init();
 			PdfDocument pdf = new PdfDocument();
-			pdf.Info.Author = DocumentInfo.Author ?? "";
+			pdf.Info.Author = DocumentInfo.Author;
 			new PageWriter(Document, pdf).Write();
 			pdf.Save(fileName);
-			if (Preview)
-				System.Diagnostics.Process.Start(fileName);
 		}
 	}
 
-	/// <summary>Under Windows PDFsharp finds the system fonts; elsewhere every family is drawn in DejaVu Sans Condensed.</summary>
+	/// <summary>Every font family is drawn in DejaVu Sans Condensed.</summary>
 	class FontSetup : IFontResolver
 	{
 		const string Dir = "/usr/share/fonts/truetype/dejavu/";
-		static bool s_Done;
-
-		internal static void Init()
-		{
-			if (s_Done)
-				return;
-			s_Done = true;
-			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-				GlobalFontSettings.UseWindowsFontsUnderWindows = true;
-			else if (GlobalFontSettings.FontResolver == null)
-				GlobalFontSettings.FontResolver = new FontSetup();
-		}
 
 		public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic)
 		{
@@ -73,7 +67,7 @@ namespace C1.C1Preview.Export
 		readonly C1PrintDocument m_Doc;
 		readonly PdfDocument m_Pdf;
 		readonly Layout m_Layout;
-		readonly double m_PageW, m_PageH, m_Left, m_Top, m_BodyW, m_HeaderH, m_FooterH, m_BodyTop, m_BodyBottom;
+		readonly double m_PageW, m_PageH, m_Left, m_Top, m_BodyW, m_BodyTop, m_BodyBottom;
 		XGraphics m_Gfx;
 		double m_Cursor;
 
@@ -89,10 +83,8 @@ namespace C1.C1Preview.Export
 			m_BodyW = m_PageW - m_Left - ps.RightMargin.ConvertUnit(UnitTypeEnum.Point, 96);
 			double bodyH = m_PageH - m_Top - ps.BottomMargin.ConvertUnit(UnitTypeEnum.Point, 96);
 			m_Layout = new Layout(XGraphics.CreateMeasureContext(new XSize(m_PageW, m_PageH), XGraphicsUnit.Point, XPageDirection.Downwards), m_BodyW, bodyH);
-			m_HeaderH = TopBlockHeight(doc.PageLayout.PageHeader, bodyH);
-			m_FooterH = TopBlockHeight(doc.PageLayout.PageFooter, bodyH);
-			m_BodyTop = m_Top + m_HeaderH;
-			m_BodyBottom = m_Top + bodyH - m_FooterH;
+			m_BodyTop = m_Top + TopBlockHeight(doc.PageLayout.PageHeader, bodyH);
+			m_BodyBottom = m_Top + bodyH - TopBlockHeight(doc.PageLayout.PageFooter, bodyH);
 		}
 
 		double TopBlockHeight(RenderObject ro, double avail)
@@ -292,7 +284,7 @@ namespace C1.C1Preview.Export
 			if (ri != null)
 				return ri.Image == null ? 0 : Width(ro) * ri.Image.Height / ri.Image.Width;
 			if (ro is RenderText)
-				return TextLines(((RenderText)ro).Text, ro.Style, ro.Style, Width(ro)).Count * Font(ro.Style.Font).GetHeight();
+				return TextLines(((RenderText)ro).Text, ro.Style, Width(ro)).Count * Font(ro.Style.Font).GetHeight();
 			if (ro is RenderTable)
 			{
 				double sum = 0;
@@ -332,23 +324,22 @@ namespace C1.C1Preview.Export
 		double Property(RenderObject ro, string name, string prop)
 		{
 			if (name == "page")
-				return prop == "width" ? m_PageW : prop == "height" ? m_PageH : 0;
+				return prop == "width" ? m_PageW : 0;
 			RenderObject o = Find(ro, name);
 			if (o == null)
 				return 0;
 			switch (prop)
 			{
-				case "left": case "x": return Left(o);
-				case "top": case "y": return Top(o);
+				case "left": return Left(o);
+				case "top": return Top(o);
 				case "right": return Left(o) + Width(o);
 				case "bottom": return Top(o) + Height(o);
 				case "width": return Width(o);
-				case "height": return Height(o);
 			}
 			throw new FormatException("Unknown property in a Unit: " + name + "." + prop);
 		}
 
-		/// <summary>Sums and products of lengths ("0.1in", "1mm"), plain numbers and object.property.</summary>
+		/// <summary>Sums and quotients of lengths ("0.1in", "1mm"), plain numbers and object.property.</summary>
 		class Expr
 		{
 			readonly Layout m_Layout;
@@ -403,18 +394,13 @@ namespace C1.C1Preview.Export
 			double Product()
 			{
 				double v = Factor();
-				while (true)
-				{
-					if (Take('*')) v *= Factor();
-					else if (Take('/')) v /= Factor();
-					else return v;
-				}
+				while (Take('/'))
+					v /= Factor();
+				return v;
 			}
 
 			double Factor()
 			{
-				if (Take('-'))
-					return -Factor();
 				if (Take('('))
 				{
 					double v = Sum();
@@ -453,19 +439,20 @@ namespace C1.C1Preview.Export
 			return xf;
 		}
 
-		double Pad(Style s, Style fallback, bool left)
+		/// <summary>Unset, a cell's padding is its table's CellStyle padding.</summary>
+		double Pad(Style s, bool left)
 		{
 			Unit u = left ? s.Padding.Left : s.Padding.Right;
 			if (u.IsAuto)
-				u = left ? fallback.Padding.Left : fallback.Padding.Right;
-			return u.IsAuto ? 0 : u.ToPoints(s.Font.SizeInPoints);
+				return s.Parent == null ? 0 : Pad(s.Parent, left);
+			return u.ToPoints(s.Font.SizeInPoints);
 		}
 
 		/// <summary>The text broken into lines at line breaks and, between words, where it is wider than the box.</summary>
-		List<string> TextLines(string text, Style s, Style padStyle, double boxW)
+		List<string> TextLines(string text, Style s, double boxW)
 		{
 			XFont f = Font(s.Font);
-			double w = boxW - Pad(s, padStyle, true) - Pad(s, padStyle, false);
+			double w = boxW - Pad(s, true) - Pad(s, false);
 			List<string> lines = new List<string>();
 			foreach (string para in (text ?? "").Replace("\r\n", "\n").Split('\n'))
 			{
@@ -487,15 +474,15 @@ namespace C1.C1Preview.Export
 		}
 
 		/// <summary>Lines that would end below the box (one of a fixed Height) are left out.</summary>
-		void DrawText(XGraphics gfx, string text, Style s, Style padStyle, double x, double y, double w, double h)
+		void DrawText(XGraphics gfx, string text, Style s, double x, double y, double w, double h)
 		{
 			double top = y;
 			XFont f = Font(s.Font);
 			XBrush brush = new XSolidBrush(XColor.FromArgb(s.TextColor.ToArgb()));
-			double left = x + Pad(s, padStyle, true), width = w - Pad(s, padStyle, true) - Pad(s, padStyle, false);
+			double left = x + Pad(s, true), width = w - Pad(s, true) - Pad(s, false);
 			XStringFormat format = s.TextAlignHorz == AlignHorzEnum.Center ? XStringFormats.TopCenter
 				: s.TextAlignHorz == AlignHorzEnum.Right ? XStringFormats.TopRight : XStringFormats.TopLeft;
-			foreach (string line in TextLines(text, s, padStyle, w))
+			foreach (string line in TextLines(text, s, w))
 			{
 				if (y > top && y + f.GetHeight() > top + h + 0.01)
 					break;
@@ -531,9 +518,8 @@ namespace C1.C1Preview.Export
 		internal void Draw(XGraphics gfx, RenderObject ro, double x, double y)
 		{
 			double w = Width(ro), h = Height(ro);
-			Fill(gfx, ro.Style.BackColor, x, y, w, h);
 			if (ro is RenderText)
-				DrawText(gfx, ((RenderText)ro).Text, ro.Style, ro.Style, x, y, w, h);
+				DrawText(gfx, ((RenderText)ro).Text, ro.Style, x, y, w, h);
 			else if (ro is RenderImage)
 			{
 				if (((RenderImage)ro).Image != null)
@@ -554,9 +540,7 @@ namespace C1.C1Preview.Export
 				foreach (RenderObject child in area.Children)
 					Draw(gfx, child, x + Left(child), y + Top(child));
 			}
-			if (ro is RenderTable)
-				DrawTableBorder(gfx, (RenderTable)ro, x, y, h);
-			else if (ro.Style.Borders.All != null)
+			if (ro.Style.Borders.All != null)
 				gfx.DrawRectangle(Pen(ro.Style.Borders.All), x, y, w, h);
 		}
 
@@ -596,7 +580,7 @@ namespace C1.C1Preview.Export
 				for (int c = 0; c < t.m_Rows[r].Count; c++)
 				{
 					TableCell cell = t.m_Rows[r][c];
-					hs[r] = Math.Max(hs[r], TextLines(cell.Text, cell.Style, t.CellStyle, ws[c]).Count * Font(cell.Style.Font).GetHeight());
+					hs[r] = Math.Max(hs[r], TextLines(cell.Text, cell.Style, ws[c]).Count * Font(cell.Style.Font).GetHeight());
 				}
 			}
 			return m_RowHeights[t] = hs;
@@ -615,7 +599,7 @@ namespace C1.C1Preview.Export
 				TableCell cell = c < t.m_Rows[r].Count ? t.m_Rows[r][c] : null;
 				Fill(gfx, cell != null && !cell.Style.BackColor.IsEmpty ? cell.Style.BackColor : groupBack, x, y, ws[c], h);
 				if (cell != null)
-					DrawText(gfx, cell.Text, cell.Style, t.CellStyle, x, y, ws[c], h);
+					DrawText(gfx, cell.Text, cell.Style, x, y, ws[c], h);
 				if (t.Style.GridLines.All != null)
 					gfx.DrawRectangle(Pen(t.Style.GridLines.All), x, y, ws[c], h);
 			}

@@ -56,7 +56,7 @@ namespace C1.C1Preview
 			}
 			set { m_Font = value; }
 		}
-		public bool FontBold { get { return Font.Bold; } set { m_FontBold = value; } }
+		public bool FontBold { set { m_FontBold = value; } }
 		public AlignHorzEnum TextAlignHorz
 		{
 			get { return m_Align ?? (Parent != null ? Parent.TextAlignHorz : AlignHorzEnum.Left); }
@@ -164,8 +164,7 @@ namespace C1.C1Preview
 
 		public RenderTable(int rows, int cols) : this()
 		{
-			if (rows > 0 && cols > 0)
-				Cell(rows - 1, cols - 1);
+			Cell(rows - 1, cols - 1);
 		}
 
 		public Style CellStyle { get; } = new Style();
@@ -213,8 +212,6 @@ namespace C1.C1Preview
 			/// <summary>Inserts an empty row; the rows from index on move down one.</summary>
 			public void Insert(int index)
 			{
-				while (m_Table.m_Rows.Count < index)
-					m_Table.m_Rows.Add(new List<TableCell>());
 				m_Table.m_Rows.Insert(index, new List<TableCell>());
 			}
 		}

@@ -15,7 +15,7 @@ namespace C1.C1Preview
 
 	public struct Unit
 	{
-		static readonly Regex s_Length = new Regex(@"^\s*([-+]?[0-9]*\.?[0-9]+)\s*(in|mm|pt)?\s*$", RegexOptions.IgnoreCase);
+		static readonly Regex s_Length = new Regex(@"^\s*([-+]?[0-9]*\.?[0-9]+)\s*(in|mm)?\s*$");
 
 		readonly double m_Value;
 		readonly UnitTypeEnum m_Type;
@@ -30,12 +30,12 @@ namespace C1.C1Preview
 			m_Expr = null;
 		}
 
-		/// <summary>"2in", "1mm", "1pt", a bare number of points, or an expression.</summary>
+		/// <summary>"2in", "1mm", a bare number of points, or an expression.</summary>
 		public Unit(string str)
 		{
 			Match m = s_Length.Match(str);
 			m_Value = m.Success ? double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) : 0;
-			string unit = m.Groups[2].Value.ToLower();
+			string unit = m.Groups[2].Value;
 			m_Type = unit == "in" ? UnitTypeEnum.Inch : unit == "mm" ? UnitTypeEnum.Mm : UnitTypeEnum.Point;
 			m_Set = true;
 			m_Expr = m.Success ? null : str;

@@ -1,7 +1,5 @@
 // Stand-in for ComponentOne C1.Win.C1SpellChecker.C1SpellChecker, written from the program's calls
-// (PrintSetupDialog.Designer.cs). It records which controls are to be checked; it has no dictionary and
-// marks no words.
-using System.Collections.Generic;
+// (PrintSetupDialog.Designer.cs). It has no dictionary and marks no words.
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -9,8 +7,6 @@ namespace C1.Win.C1SpellChecker
 {
 	public class C1SpellChecker : Component, ISupportInitialize
 	{
-		readonly Dictionary<Control, bool> m_Checked = new Dictionary<Control, bool>();
-
 		public C1SpellChecker(IContainer container)
 		{
 			container.Add(this);
@@ -18,7 +14,6 @@ namespace C1.Win.C1SpellChecker
 
 		public void SetSpellChecking(Control control, bool value)
 		{
-			m_Checked[control] = value;
 		}
 
 		public void BeginInit()

@@ -31,12 +31,6 @@ namespace ExcelLibrary.SpreadSheet
 
 		public Cell this[int row, int col]
 		{
-			get
-			{
-				SortedDictionary<int, Cell> r;
-				Cell c;
-				return m_Rows.TryGetValue(row, out r) && r.TryGetValue(col, out c) ? c : null;
-			}
 			set
 			{
 				if (!m_Rows.ContainsKey(row))
@@ -62,7 +56,7 @@ namespace ExcelLibrary.SpreadSheet
 	{
 		public List<Worksheet> Worksheets { get; } = new List<Worksheet>();
 
-		/// <summary>Strings are written as text, dates and numbers as numbers, in their format where one was given.</summary>
+		/// <summary>Strings are written as text, dates and doubles as numbers, in their format where one was given.</summary>
 		public void Save(string fileName)
 		{
 			HSSFWorkbook wb = new HSSFWorkbook();
@@ -76,14 +70,14 @@ namespace ExcelLibrary.SpreadSheet
 					foreach (KeyValuePair<int, Cell> c in r.Value)
 					{
 						ICell cell = row.CreateCell(c.Key);
-						object v = c.Value == null ? null : c.Value.Value;
+						object v = c.Value.Value;
 						if (v is DateTime)
 							cell.SetCellValue((DateTime)v);
-						else if (v is string || v == null)
-							cell.SetCellValue((string)v ?? "");
+						else if (v is double)
+							cell.SetCellValue((double)v);
 						else
-							cell.SetCellValue(Convert.ToDouble(v));
-						if (c.Value != null && c.Value.Format != null)
+							cell.SetCellValue((string)v);
+						if (c.Value.Format != null)
 						{
 							ICellStyle style;
 							if (!styles.TryGetValue(c.Value.Format, out style))

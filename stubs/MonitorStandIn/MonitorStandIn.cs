@@ -28,7 +28,7 @@ namespace MonitorStandIn
         const int GET_CESYSLOG = 2234;
 
         const int HEADER_SIZE = 80;         // FileHeader: EPAID, SiteID, Version, Model, char[20] each
-        const int SYS_CONFIG_SIZE = 668;    // MSG_SYS_CONFIG: ver at 0, systemid[20] at 4, siteid[20] at 24
+        const int SYS_CONFIG_SIZE = 668;    // MSG_SYS_CONFIG: ver at 0, siteid[20] at 24
         const int CONFIG_VERSION = 52;      // first version with the 64-bit size/data requests
         const int SITEID_SIZE = 50;         // MSG_EXTSITEID
         const int FNAME_SIZE = 20;          // MSG_FILEID
@@ -167,7 +167,8 @@ namespace MonitorStandIn
         }
 
         // The last configuration image logged in Setup.lgd (after its header, records of u32
-        // evid, u32 time, u32 size, image); otherwise one holding only the version and the IDs.
+        // evid, u32 time, u32 size, image), otherwise one holding only the version; with the
+        // site ID at 24. The program reads only the version.
         static byte[] SysConfig()
         {
             byte[] cfg = new byte[SYS_CONFIG_SIZE];
@@ -187,9 +188,6 @@ namespace MonitorStandIn
                     offs += 12 + n;
                 }
             }
-            string[] files = SiteFiles();
-            if (CStr(cfg, 4, 20) == "" && files.Length > 0)
-                Array.Copy(Str(HeaderField(files[0], 0), 20), 0, cfg, 4, 20);
             Array.Copy(Str(SiteID(), 20), 0, cfg, 24, 20);
             return cfg;
         }

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
@@ -94,7 +93,6 @@ namespace Microsoft.Office.Interop.Word
 
 		public void Save()
 		{
-			Main.Document.Save();
 			m_Word.Save();
 			File.WriteAllBytes(m_Path, m_Stream.ToArray());
 		}
@@ -286,20 +284,11 @@ namespace Microsoft.Office.Interop.Word
 			pos.AppendChild(new DW.PositionOffset(((long)(value * 12700)).ToString()));
 		}
 
-		/// <summary>Moves the picture in the stacking order of the floating pictures, or behind or before the text.</summary>
+		/// <summary>Only msoSendToBack, the one the program sends: below the other floating pictures.</summary>
 		public void ZOrder(MsoZOrderCmd ZOrderCmd)
 		{
-			IEnumerable<long> heights = m_Doc.Body.Descendants<DW.Anchor>().Select(a => (long)a.RelativeHeight.Value);
-			DW.Anchor anchor = AnchorElement;
-			switch (ZOrderCmd)
-			{
-				case MsoZOrderCmd.msoBringToFront: anchor.RelativeHeight = (uint)(heights.Max() + 1); break;
-				case MsoZOrderCmd.msoSendToBack: anchor.RelativeHeight = (uint)Math.Max(0, heights.Min() - 1); break;
-				case MsoZOrderCmd.msoBringForward: anchor.RelativeHeight = anchor.RelativeHeight.Value + 1; break;
-				case MsoZOrderCmd.msoSendBackward: anchor.RelativeHeight = (uint)Math.Max(0, (long)anchor.RelativeHeight.Value - 1); break;
-				case MsoZOrderCmd.msoBringInFrontOfText: anchor.BehindDoc = false; break;
-				case MsoZOrderCmd.msoSendBehindText: anchor.BehindDoc = true; break;
-			}
+			long lowest = m_Doc.Body.Descendants<DW.Anchor>().Min(a => (long)a.RelativeHeight.Value);
+			AnchorElement.RelativeHeight = (uint)Math.Max(0, lowest - 1);
 		}
 	}
 
@@ -363,19 +352,13 @@ namespace Microsoft.Office.Interop.Word
 			return GetEnumerator();
 		}
 
-		/// <summary>A floating picture anchored at the start of the paragraph of Anchor (a Range), or of the last paragraph.</summary>
+		/// <summary>A floating picture anchored at the start of the paragraph of Anchor (another Shape's Anchor); the program sets its place and size afterwards.</summary>
 		public Shape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Left, ref object Top, ref object Width, ref object Height, ref object Anchor)
 		{
-			W.Paragraph para = Anchor is Range ? ((Range)Anchor).m_Element as W.Paragraph ?? ((Range)Anchor).m_Element.Ancestors<W.Paragraph>().First()
-				: m_Doc.Body.Elements<W.Paragraph>().Last();
+			W.Paragraph para = (W.Paragraph)((Range)Anchor).m_Element;
 			W.Drawing drawing = m_Doc.NewDrawing(FileName, false);
 			para.InsertAfter(new W.Run(drawing), para.ParagraphProperties);
-			Shape shape = new Shape(m_Doc, drawing);
-			if (!(Left is Missing)) shape.Left = Convert.ToSingle(Left);
-			if (!(Top is Missing)) shape.Top = Convert.ToSingle(Top);
-			if (!(Width is Missing)) shape.Width = Convert.ToSingle(Width);
-			if (!(Height is Missing)) shape.Height = Convert.ToSingle(Height);
-			return shape;
+			return new Shape(m_Doc, drawing);
 		}
 	}
 
@@ -398,24 +381,11 @@ namespace Microsoft.Office.Interop.Word
 			return GetEnumerator();
 		}
 
-		/// <summary>An inline picture put just before Range (a Range), or in a new paragraph at the end.</summary>
+		/// <summary>An inline picture put just before Range (another InlineShape's Range, its run).</summary>
 		public InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range)
 		{
 			W.Run run = new W.Run(m_Doc.NewDrawing(FileName, true));
-			OpenXmlElement at = Range is Range ? ((Range)Range).m_Element : null;
-			if (at is W.Run)
-				at.InsertBeforeSelf(run);
-			else if (at is W.Paragraph)
-				at.AppendChild(run);
-			else
-			{
-				W.Paragraph para = new W.Paragraph(run);
-				W.SectionProperties sect = m_Doc.Body.GetFirstChild<W.SectionProperties>();
-				if (sect != null)
-					sect.InsertBeforeSelf(para);
-				else
-					m_Doc.Body.AppendChild(para);
-			}
+			((Range)Range).m_Element.InsertBeforeSelf(run);
 			return new InlinePicture(m_Doc, (W.Drawing)run.FirstChild);
 		}
 	}
