@@ -330,7 +330,7 @@ namespace SiteAnalyzer
                             if (i + 1 < fields.Length && fields[i + 1] != "")
                                 vals[i] = Convert.ToSingle(fields[i + 1]);
                         }
-                        DateTime dt = Convert.ToDateTime(fields[0]).AddSeconds(MainForm.m_TimeOffsetSecs);
+                        DateTime dt = Convert.ToDateTime(fields[0]);
                         AddLogRecord(dt, vals, interval, ref last, dtStart, dtEnd, dtlist, vallist);
                     }
                 }
