@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
-using System.Reflection;
 using C1.Win.C1Chart;
 using SitePrep;
 using Xunit;
@@ -20,22 +19,7 @@ namespace SiteAnalyzer.Tests
         readonly ProgramFixture p;
         public EventViewsTests(ProgramFixture p) { this.p = p; }
 
-        static SiteMaker.Event Ev(uint id) { return Array.Find(SiteMaker.Events, e => e.Id == id); }
-
-        static object F(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Click(object o, string handler)
-        {
-            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-        }
-
-        static ChartDataSeries Series(object view, string chart, int group, int series)
-        {
-            return ((C1Chart)F(view, chart)).ChartGroups[group].ChartData.SeriesList[series];
-        }
+        static ChartDataSeries Series(object view, string chart, int series) { return Reach.Series(Reach.Field<C1Chart>(view, chart), series); }
 
         static double Y(ChartDataSeries s, int i) { return Convert.ToDouble(s.Y[i]); }
 
@@ -84,7 +68,7 @@ namespace SiteAnalyzer.Tests
             ChartDataSeries s = p.Ui(() =>
             {
                 p.Main.CBEMAIticForm.FillForm();
-                return Series(p.Main.CBEMAIticForm, "c1Chart1", 0, 0);
+                return Series(p.Main.CBEMAIticForm, "c1Chart1", 0);
             });
             // Time order: sag, surge, then the two transients (duration in microseconds).
             Assert.Equal(4, s.X.Length);
@@ -97,13 +81,13 @@ namespace SiteAnalyzer.Tests
         {
             ChartDataSeries[] s = p.Ui(() =>
             {
-                Click(p.Main.UserControls, "TransientPlot_Click");
-                return new[] { Series(p.Main.TransientPlotForm, "c1Chart1", 0, 0), Series(p.Main.TransientPlotForm, "c1Chart1", 0, 2) };
+                Reach.Click(p.Main.UserControls, "TransientPlot_Click");
+                return new[] { Series(p.Main.TransientPlotForm, "c1Chart1", 0), Series(p.Main.TransientPlotForm, "c1Chart1", 2) };
             });
             // Colour coded: one series per voltage channel, at the event's time.
-            Assert.Equal(Ev(SiteMaker.EvTrans1).Time, (DateTime)s[0].X[0]);
+            Assert.Equal(SiteMaker.Ev(SiteMaker.EvTrans1).Time, (DateTime)s[0].X[0]);
             Assert.Equal(400 / (120 * Math.Sqrt(2)) * 100, Y(s[0], 0), 3);
-            Assert.Equal(Ev(SiteMaker.EvTrans2).Time, (DateTime)s[1].X[0]);
+            Assert.Equal(SiteMaker.Ev(SiteMaker.EvTrans2).Time, (DateTime)s[1].X[0]);
             Assert.Equal(-300 / (120 * Math.Sqrt(2)) * 100, Y(s[1], 0), 3);
         }
 
@@ -111,8 +95,8 @@ namespace SiteAnalyzer.Tests
         void AssertTransient6Drawn()
         {
             p.Main.TransientForm.SetEventID((int)SiteMaker.EvTrans1);
-            ChartDataSeries hf = Series(p.Main.TransientForm, "c1Chart1", 0, 0);
-            ChartDataSeries lf = Series(p.Main.TransientForm, "c1Chart2", 0, 0);
+            ChartDataSeries hf = Series(p.Main.TransientForm, "c1Chart1", 0);
+            ChartDataSeries lf = Series(p.Main.TransientForm, "c1Chart2", 0);
             Assert.Equal(500, hf.Y.Length);
             Assert.Equal(new double[] { 400, 200, 0 }, new[] { Y(hf, 0), Y(hf, 25), Y(hf, 50) });
             Assert.Equal(512, lf.Y.Length);
@@ -145,8 +129,8 @@ namespace SiteAnalyzer.Tests
             ChartDataSeries s = p.Ui(() =>
             {
                 p.Main.TransientForm.SetEventID((int)SiteMaker.EvTrans1);
-                Click(p.Main.TransientForm, "butFreqVolts_Click");
-                return Series(p.Main.FreqAnalysisForm, "c1Chart2", 0, 0);
+                Reach.Click(p.Main.TransientForm, "butFreqVolts_Click");
+                return Series(p.Main.FreqAnalysisForm, "c1Chart2", 0);
             });
             int peak = 1;
             for (int k = 1; k < s.Y.Length; k++)
@@ -166,7 +150,7 @@ namespace SiteAnalyzer.Tests
                 Assert.True(FieldNotesLogFile.ImportFieldNotes(fpath, ref fh, list));
                 return list;
             };
-            DateTime dt = Ev(SiteMaker.EvTrans1).Time;
+            DateTime dt = SiteMaker.Ev(SiteMaker.EvTrans1).Time;
             int before = read().Count;
             p.Ui(() => p.Main.FieldNotesForm.SetFieldNote((int)SiteMaker.EvTrans1, dt, "Note on the transient"));
             List<FieldNotesLogFile.FieldNote> notes = read();
@@ -176,11 +160,11 @@ namespace SiteAnalyzer.Tests
 
             p.Ui(() =>
             {
-                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)F(p.Main.FieldNotesForm, "gridFieldNotes");
+                C1.Win.C1FlexGrid.C1FlexGrid grid = Reach.Field<C1.Win.C1FlexGrid.C1FlexGrid>(p.Main.FieldNotesForm, "gridFieldNotes");
                 for (int r = 1; r < grid.Rows.Count - 1; r++)
                     if (Convert.ToInt32(grid.Rows[r]["EventID"]) == SiteMaker.EvTrans1)
                         grid.Row = r;
-                Click(p.Main.FieldNotesForm, "butDelete_Click");
+                Reach.Click(p.Main.FieldNotesForm, "butDelete_Click");
             });
             notes = read();
             Assert.Equal(before, notes.Count);
@@ -196,14 +180,14 @@ namespace SiteAnalyzer.Tests
                 // The surge at 04:00:00.500 is stored at 04:00:00: it is kept from 04:00:00 on.
                 int n = p.Ui(() =>
                 {
-                    ev.SetStartEndDateTime(Ev(SiteMaker.EvSurge).Time, Ev(SiteMaker.EvStop).Time, true);
-                    return ((DataView)F(ev, "EVTDataView")).Count;
+                    ev.SetStartEndDateTime(SiteMaker.Ev(SiteMaker.EvSurge).Time, SiteMaker.Ev(SiteMaker.EvStop).Time, true);
+                    return Reach.Field<DataView>(ev, "EVTDataView").Count;
                 });
                 Assert.Equal(Array.FindAll(SiteMaker.Events, e => e.Id >= SiteMaker.EvSurge).Length, n);
             }
             finally
             {
-                p.Ui(() => ((System.Windows.Forms.CheckBox)F(ev, "chkDateTimeFilter")).Checked = false);
+                p.Ui(() => Reach.Field<System.Windows.Forms.CheckBox>(ev, "chkDateTimeFilter").Checked = false);
             }
         }
 
@@ -215,7 +199,7 @@ namespace SiteAnalyzer.Tests
             {
                 EventLog ev = p.Main.EventLogForm;
                 ev.GoToDateTime(SiteMaker.Start.AddHours(7).AddMilliseconds(400), 0);
-                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)F(ev, "gridEvents");
+                C1.Win.C1FlexGrid.C1FlexGrid grid = Reach.Field<C1.Win.C1FlexGrid.C1FlexGrid>(ev, "gridEvents");
                 return Convert.ToInt32(grid.Rows[grid.Row]["EventID"]);
             });
             Assert.Equal((int)SiteMaker.EvTrans1, id);
@@ -239,14 +223,6 @@ namespace SiteAnalyzer.Tests
                 Assert.Equal(50f, EventLog.GetACFreq(SiteMaker.Start.AddHours(12)));
                 Assert.Equal(50f, EventLog.GetACFreq(SiteMaker.Start.AddHours(13)));
             });
-        }
-
-        class Tol : IEqualityComparer<double>
-        {
-            readonly double tol;
-            public Tol(double tol) { this.tol = tol; }
-            public bool Equals(double a, double b) { return Math.Abs(a - b) <= tol * Math.Abs(b); }
-            public int GetHashCode(double d) { return 0; }
         }
     }
 }

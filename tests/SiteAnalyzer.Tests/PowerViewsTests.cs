@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using Xunit;
@@ -21,39 +19,8 @@ namespace SiteAnalyzer.Tests
 
         static readonly DateTime From = SiteMaker.Start.AddHours(2), To = SiteMaker.Start.AddHours(6);
 
-        static T F<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Call(object o, string name)
-        {
-            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-        }
-
-        /// <summary>The drawn points of the series so labelled (gaps left out), by time.</summary>
-        static Dictionary<DateTime, double> Points(C1Chart ch, string label)
-        {
-            var pts = new Dictionary<DateTime, double>();
-            for (int g = 0; g < ch.ChartGroups.Count; g++)
-                foreach (int s in Enumerable.Range(0, ch.ChartGroups[g].ChartData.SeriesList.Count))
-                {
-                    ChartDataSeries ser = ch.ChartGroups[g].ChartData.SeriesList[s];
-                    for (int i = 0; ser.Label == label && i < ser.Length; i++)
-                        if (Convert.ToDouble(ser.Y[i]) != float.MaxValue)
-                            pts[(DateTime)ser.X[i]] = Convert.ToDouble(ser.Y[i]);
-                }
-            return pts;
-        }
-
-        /// <summary>The series holds f(i) at record i's time for records 2 to 6 and nothing else.</summary>
-        static void AssertRecords(C1Chart ch, string label, Func<int, double> f)
-        {
-            Dictionary<DateTime, double> pts = Points(ch, label);
-            Assert.Equal(Enumerable.Range(2, 5).Select(i => SiteMaker.Start.AddHours(i)), pts.Keys.OrderBy(k => k));
-            for (int i = 2; i <= 6; i++)
-                Assert.Equal(f(i), pts[SiteMaker.Start.AddHours(i)], 2);
-        }
+        /// <summary>The series so labelled holds f(i) at record i's time for records 2 to 6 and nothing else.</summary>
+        static void AssertRecords(C1Chart ch, string label, Func<int, double> f) { Reach.AssertSeries(ch, label, 2, 6, f); }
 
         static double Kilo(float b, int c, int i) { return SiteMaker.Avg(b, c, i) / 1000.0; }
 
@@ -65,7 +32,7 @@ namespace SiteAnalyzer.Tests
             pc.pcharts.AddRange(logs);
             p.Main.GetPowerChartList().Add(pc);
             np.RefreshOnLoadConfig();
-            F<ComboBox>(np, "cmbPowerCharts").SelectedItem = name;
+            Reach.Field<ComboBox>(np, "cmbPowerCharts").SelectedItem = name;
             np.ZoomAdd(From, To);
             return np;
         }
@@ -83,7 +50,7 @@ namespace SiteAnalyzer.Tests
             {
                 try
                 {
-                    C1Chart ch = F<C1Chart>(ShowChart("T1", "L2 KW Avg", "Total KVA", "Total KWH"), "c1Chart1");
+                    C1Chart ch = Reach.Field<C1Chart>(ShowChart("T1", "L2 KW Avg", "Total KVA", "Total KWH"), "c1Chart1");
                     AssertRecords(ch, "L2 KW Avg", i => Kilo(8000, 2, i));
                     AssertRecords(ch, "Total KVA", i => Kilo(10000, 1, i) + Kilo(10000, 2, i) + Kilo(10000, 3, i));
                     // Energy is the running sum of total kW times the hourly interval over the range.
@@ -97,12 +64,12 @@ namespace SiteAnalyzer.Tests
         public void PowerSourceChoosesTheLogsOfWyeDeltaOrSingle()
         {
             UserControl1 uc = p.Main.UserControls;
-            ComboBox src = F<ComboBox>(uc, "cmbSource");
+            ComboBox src = Reach.Field<ComboBox>(uc, "cmbSource");
             p.Ui(() =>
             {
                 try
                 {
-                    C1Chart ch = F<C1Chart>(ShowChart("T2", "L1 KW Avg", "Total KW"), "c1Chart1");
+                    C1Chart ch = Reach.Field<C1Chart>(ShowChart("T2", "L1 KW Avg", "Total KW"), "c1Chart1");
                     AssertRecords(ch, "Total KW", i => Kilo(8000, 1, i) + Kilo(8000, 2, i) + Kilo(8000, 3, i));
                     // Delta reads PowerC5-7 for lines 1-3.
                     src.Text = "Delta";
@@ -126,32 +93,22 @@ namespace SiteAnalyzer.Tests
         {
             NewPower np = p.Main.NewPowerForm;
             string cfg = Path.Combine(p.SitePath, "U-View.RxConfig");
-            p.Ui(() =>
+            p.Modal(() => Reach.Click(np, "butNewChart_Click"), "PowerChartDialog", d =>
             {
-                Timer t = new Timer { Interval = 100 };
-                t.Tick += (s, e) =>
-                {
-                    PowerChartDialog d = Application.OpenForms.OfType<PowerChartDialog>().FirstOrDefault();
-                    if (d == null)
-                        return;
-                    t.Stop();
-                    F<TextBox>(d, "txtChartName").Text = "T3";
-                    F<ComboBox>(d, "cmbChannel").SelectedItem = "L2";
-                    F<ComboBox>(d, "cmbLogType").SelectedItem = "KW Avg";
-                    Call(d, "butAdd_Click");
-                    F<ComboBox>(d, "cmbLogType").SelectedItem = "Total KW";
-                    Call(d, "butAdd_Click");
-                    Call(d, "butSave_Click");
-                };
-                t.Start();
-                Call(np, "butNewChart_Click");
+                Reach.Field<TextBox>(d, "txtChartName").Text = "T3";
+                Reach.Field<ComboBox>(d, "cmbChannel").SelectedItem = "L2";
+                Reach.Field<ComboBox>(d, "cmbLogType").SelectedItem = "KW Avg";
+                Reach.Click(d, "butAdd_Click");
+                Reach.Field<ComboBox>(d, "cmbLogType").SelectedItem = "Total KW";
+                Reach.Click(d, "butAdd_Click");
+                Reach.Click(d, "butSave_Click");
             });
             UViewConfigDef.PowerChart pc = p.Main.GetPowerChartList().Single(c => c.name == "T3");
             Assert.Equal(new[] { "L2 KW Avg", "Total KW" }, pc.pcharts);
             Assert.Contains("<name>T3</name>", File.ReadAllText(cfg));
 
             // The Yes/No question is closed by the fixture, which is not a No.
-            p.Ui(() => Call(np, "butDeleteChart_Click"));
+            p.Ui(() => Reach.Click(np, "butDeleteChart_Click"));
             Assert.DoesNotContain(p.Main.GetPowerChartList(), c => c.name == "T3");
             Assert.DoesNotContain("<name>T3</name>", File.ReadAllText(cfg));
         }
@@ -162,7 +119,7 @@ namespace SiteAnalyzer.Tests
             p.Ui(() =>
             {
                 p.Main.FreqForm.ZoomAdd(From, To);
-                AssertRecords(F<C1Chart>(p.Main.FreqForm, "c1Chart1"), "L1 Avg", i => SiteMaker.Avg(59, 1, i));
+                AssertRecords(Reach.Field<C1Chart>(p.Main.FreqForm, "c1Chart1"), "L1 Avg", i => SiteMaker.Avg(59, 1, i));
             });
         }
 
@@ -172,10 +129,10 @@ namespace SiteAnalyzer.Tests
             SymmCompLogs v = p.Main.SymmCompForm;
             p.Ui(() =>
             {
-                F<CheckBox>(v, "chkVAvg").Checked = true;
-                F<CheckBox>(v, "chkIMax").Checked = true;
+                Reach.Field<CheckBox>(v, "chkVAvg").Checked = true;
+                Reach.Field<CheckBox>(v, "chkIMax").Checked = true;
                 v.ZoomAdd(From, To);
-                C1Chart ch = F<C1Chart>(v, "c1Chart1");
+                C1Chart ch = Reach.Field<C1Chart>(v, "c1Chart1");
                 AssertRecords(ch, "V Avg", i => SiteMaker.Avg(0, 1, i));
                 AssertRecords(ch, "I Max", i => SiteMaker.Avg(0, 2, i) + 1);
             });
@@ -188,9 +145,9 @@ namespace SiteAnalyzer.Tests
             p.Ui(() =>
             {
                 foreach (string c in new[] { "chkVA", "chkIA", "chkV1", "chkV2", "chkI1" })
-                    F<CheckBox>(v, c).Checked = true;
+                    Reach.Field<CheckBox>(v, c).Checked = true;
                 v.ZoomAdd(From, To);
-                C1Chart mag = F<C1Chart>(v, "c1Chart1"), ang = F<C1Chart>(v, "c1Chart2");
+                C1Chart mag = Reach.Field<C1Chart>(v, "c1Chart1"), ang = Reach.Field<C1Chart>(v, "c1Chart2");
                 AssertRecords(mag, "VA Mag", i => 120 + i / 10.0);
                 AssertRecords(mag, "IA Mag", i => 10 + i / 10.0);
                 AssertRecords(ang, "IA Angle", i => 330);
@@ -209,7 +166,7 @@ namespace SiteAnalyzer.Tests
             p.Ui(() =>
             {
                 p.Main.PhaseAngleForm.ZoomAdd(From, To);
-                AssertRecords(F<C1Chart>(p.Main.PhaseAngleForm, "c1Chart1"), "PA1 Avg", i => SiteMaker.Avg(0, 1, i));
+                AssertRecords(Reach.Field<C1Chart>(p.Main.PhaseAngleForm, "c1Chart1"), "PA1 Avg", i => SiteMaker.Avg(0, 1, i));
             });
         }
     }

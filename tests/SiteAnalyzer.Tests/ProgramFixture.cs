@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,7 +18,7 @@ namespace SiteAnalyzer.Tests
     {
         public MainForm Main;
         public string SitePath;
-        public readonly List<string> Messages = new List<string>();
+        readonly List<string> Messages = new List<string>();
         readonly Thread m_UIThread;
         readonly HashSet<Form> m_Closed = new HashSet<Form>();
 
@@ -71,13 +72,55 @@ namespace SiteAnalyzer.Tests
         public void LoadSite(string path)
         {
             Ui(() => Main.UserControls.UnlockSite());
-            Ui(() => typeof(UserControl1).GetMethod("LoadSite", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Main.UserControls, new object[] { path }));
+            Ui(() => Reach.Call(Main.UserControls, "LoadSite", path));
+        }
+
+        /// <summary>Waits for a visible form of the type (that passes ready) and runs answer on it on the UI thread.</summary>
+        public void Answer(string type, Action<Form> answer, Func<Form, bool> ready = null)
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                Form f = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == type && x.Visible && (ready == null || ready(x))));
+                if (f != null)
+                {
+                    Ui(() => answer(f));
+                    return;
+                }
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException(type);
+        }
+
+        /// <summary>Starts a UI action that shows a modal dialog, answers the dialog and waits for the action.</summary>
+        public void Modal(Action start, string type, Action<Form> answer, Func<Form, bool> ready = null)
+        {
+            IAsyncResult r = Main.BeginInvoke(start);
+            Answer(type, answer, ready);
+            Main.EndInvoke(r);
+        }
+
+        public void ClearMessages()
+        {
+            lock (Messages)
+                Messages.Clear();
+        }
+
+        /// <summary>Whether a message box holding text was shown (since ClearMessages) within ms.</summary>
+        public bool WaitMessage(string text, int ms = 0)
+        {
+            for (int t = 0; ; t += 100, Thread.Sleep(100))
+            {
+                lock (Messages)
+                    if (Messages.Any(m => m.Contains(text)))
+                        return true;
+                if (t >= ms)
+                    return false;
+            }
         }
 
         void CloseMessageBoxes()
         {
-            foreach (Form f in new List<Form>(EnumForms()))
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (f.GetType().Name.Contains("MessageBox") && m_Closed.Add(f))
                 {
@@ -92,12 +135,6 @@ namespace SiteAnalyzer.Tests
                     f.BeginInvoke(new Action(f.Close));
                 }
             }
-        }
-
-        static IEnumerable<Form> EnumForms()
-        {
-            foreach (Form f in Application.OpenForms)
-                yield return f;
         }
 
         public void Dispose()

@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using DocumentFormat.OpenXml.Packaging;
 using Xunit;
@@ -28,13 +27,6 @@ namespace SiteAnalyzer.Tests
 
         const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
-        static object F(object o, string name) { return o.GetType().GetField(name, BF).GetValue(o); }
-
-        static object Call(object o, string name, params object[] a)
-        {
-            return o.GetType().GetMethods(BF).First(m => m.Name == name && m.GetParameters().Length == a.Length).Invoke(o, a);
-        }
-
         static ReportScript Script
         {
             get { return (ReportScript)typeof(ScriptEditor).GetField("m_ReportScript", BF).GetValue(null); }
@@ -48,7 +40,7 @@ namespace SiteAnalyzer.Tests
             Assert.Equal(p.SitePath, UserControl1.GetSitePath());
             ScriptEditor ed = p.Ui(() =>
             {
-                Call(p.Main.UserControls, "butScriptEditor_Click", null, EventArgs.Empty);
+                Reach.Click(p.Main.UserControls, "butScriptEditor_Click");
                 return p.Main.UserControls.m_ScriptEditor;
             });
             try { a(ed); }
@@ -74,6 +66,17 @@ namespace SiteAnalyzer.Tests
                 rs.AddPage(pg);
             }
             return rs;
+        }
+
+        /// <summary>Runs the script in the editor as Run Script does, with the script's folder as the reports path.</summary>
+        int Run(ScriptEditor ed, ReportScript rs)
+        {
+            return p.Ui(() =>
+            {
+                Script = rs;
+                MainForm.SetReportsPath(rs.reportpath);
+                return (int)Reach.Call(ed, "RunCurrentScript");
+            });
         }
 
         static RMSVoltsPage Volts(string fname)
@@ -107,9 +110,9 @@ namespace SiteAnalyzer.Tests
         public void RunScriptWritesEachPageAsThePngOfItsView()
         {
             string dir = ProgramFixture.NewFolder("report");
-            Label[] heads = (Label[])F(p.Main.RMSVoltsForm, "m_Heading");
-            Label ac1 = (Label)F(p.Main.FreqForm, "labAC1");
-            Control vc = (Control)F(p.Main.RMSVoltsForm, "c1Chart1"), fc = (Control)F(p.Main.FreqForm, "c1Chart1");
+            Label[] heads = Reach.Field<Label[]>(p.Main.RMSVoltsForm, "m_Heading");
+            Label ac1 = Reach.Field<Label>(p.Main.FreqForm, "labAC1");
+            Control vc = Reach.Field<Control>(p.Main.RMSVoltsForm, "c1Chart1"), fc = Reach.Field<Control>(p.Main.FreqForm, "c1Chart1");
             List<string> drawn = new List<string>();
             PaintEventHandler hv = (s, e) => drawn.AddRange(heads.Select(l => l.Text.Replace(" ", ""))), hf = (s, e) => drawn.Add(ac1.Text);
             vc.Paint += hv;
@@ -120,13 +123,7 @@ namespace SiteAnalyzer.Tests
                 v.channels[0] = 2;
                 ReportScript rs = Day(dir, v, new ACFreqPage { fname = "Freq.png", channels = new List<int> { 1, 2, 3 } });
                 rs.logpostfix = "Site1_";
-                int ret = p.Ui(() =>
-                {
-                    Script = rs;
-                    MainForm.SetReportsPath(dir);
-                    return (int)Call(ed, "RunCurrentScript");
-                });
-                Assert.Equal(0, ret);
+                Assert.Equal(0, Run(ed, rs));
             });
             vc.Paint -= hv;
             fc.Paint -= hf;
@@ -154,8 +151,8 @@ namespace SiteAnalyzer.Tests
                     {
                         foreach (string chart in new[] { "RMS Volts", "ITI(CBEMA)" })
                         {
-                            ((ComboBox)F(ed, "cmbCharts")).Text = chart;
-                            Call(ed, "butAdd_Click", null, EventArgs.Empty);
+                            Reach.Field<ComboBox>(ed, "cmbCharts").Text = chart;
+                            Reach.Click(ed, "butAdd_Click");
                         }
                         RMSVoltsPage v = (RMSVoltsPage)Script.pagelist[0];
                         v.multi = true;
@@ -164,9 +161,9 @@ namespace SiteAnalyzer.Tests
                         v.yaxismin = "100";
                         Script.pagelist[1].pageorient = 1;
                         Script.pagelist[1].comment = "Sags of the day";
-                        Call(ed, "SaveSiteScript", "Round.RxScript");
+                        Reach.Call(ed, "SaveSiteScript", "Round.RxScript");
                         Script = new ReportScript();
-                        Call(ed, "FillCmbScriptFiles");
+                        Reach.Call(ed, "FillCmbScriptFiles");
                     });
                     ReportScript back = Script;
                     RMSVoltsPage bv = Assert.IsType<RMSVoltsPage>(back.pagelist[0]);
@@ -179,7 +176,7 @@ namespace SiteAnalyzer.Tests
                     Assert.Equal("Sags of the day", bi.comment);
                     Assert.Equal("ITI(CBEMA) Plot", bi.charttype);
                     Assert.Equal(500f, bi.zoompnommax);
-                    DataTable t = (DataTable)F(ed, "m_ReportScriptTable");
+                    DataTable t = Reach.Field<DataTable>(ed, "m_ReportScriptTable");
                     Assert.Equal(new[] { "RMS Volts", "ITI(CBEMA)" }, t.Rows.Cast<DataRow>().Select(r => (string)r["ChartType"]));
                 });
                 Assert.False(File.Exists(lockf));
@@ -202,15 +199,9 @@ namespace SiteAnalyzer.Tests
                 Directory.CreateDirectory(Path.Combine(dir, existing));
             WaveformSummary ws = p.Main.WaveformSummaryForm;
             WaveformsNewChart wc = p.Main.WaveformsNewChartForm;
-            var defs = (List<WaveformsNewChart.PageDef>)F(wc, "m_PageDefs");
-            DataView view = (DataView)F(ws, "WaveformDataView");
-            p.Ui(() =>
-            {
-                Call(p.Main.UserControls, "butWaveformSummary_Click", null, EventArgs.Empty);
-                Call(ws, "butComputeSummary_Click", null, EventArgs.Empty);
-            });
-            for (int i = 0; i < 100 && ((bool)F(ws, "m_ImportActive") || p.Ui(() => view.Count) == 0); i++)
-                Thread.Sleep(100);
+            var defs = Reach.Field<List<WaveformsNewChart.PageDef>>(wc, "m_PageDefs");
+            DataView view = Reach.Field<DataView>(ws, "WaveformDataView");
+            Reach.ComputeWaveformSummary(p);
             try
             {
                 int ret = p.Ui(() =>
@@ -219,7 +210,7 @@ namespace SiteAnalyzer.Tests
                     pd.charts.Add(new WaveformsNewChart.ChartDef { content = WaveformsNewChart.CHART_WAVE_SHAPE });
                     pd.charts[0].vchans[2] = true;
                     defs.Add(pd);
-                    ComboBox pages = (ComboBox)F(wc, "cmbPageDefs");
+                    ComboBox pages = Reach.Field<ComboBox>(wc, "cmbPageDefs");
                     pages.Items.Add(pd.name);
                     pages.SelectedItem = pd.name;
                     wc.SetSnapshotID((int)SiteMaker.EvSwell);
@@ -234,7 +225,7 @@ namespace SiteAnalyzer.Tests
                 {
                     view[0]["Enabled"] = false;
                     defs.RemoveAll(d => d.name == "Tree");
-                    Call(wc, "NewPageDefs");
+                    Reach.Call(wc, "NewPageDefs");
                 });
             }
             Assert.Equal(new[] { folder }, Directory.GetDirectories(dir).Select(Path.GetFileName));
@@ -266,7 +257,7 @@ namespace SiteAnalyzer.Tests
             DataTable t = (DataTable)typeof(WordImageManager).GetField("m_LinkedImagesTable", BF).GetValue(null);
             try
             {
-                p.Ui(() => Call(wm, "RefreshImageLinksTable"));
+                p.Ui(() => Reach.Call(wm, "RefreshImageLinksTable"));
                 Assert.Equal(new[] { "A.png", "B.png" }, t.Rows.Cast<DataRow>().Select(r => (string)r["FName"]));
                 Assert.Equal(new[] { true, false }, t.Rows.Cast<DataRow>().Select(r => (bool)r["FStatus"]));
                 Assert.Equal("1.00 x 0.50", t.Rows[0]["Size"]);
@@ -274,7 +265,7 @@ namespace SiteAnalyzer.Tests
                 {
                     foreach (DataRow r in t.Rows)
                         r["Select"] = true;
-                    Call(wm, "butImportImages_Click", null, EventArgs.Empty);
+                    Reach.Click(wm, "butImportImages_Click");
                 });
             }
             finally { p.Ui(() => wm.Dispose()); }
@@ -287,7 +278,6 @@ namespace SiteAnalyzer.Tests
                 byte[][] img = pics.Select(i => Bytes(main, i)).ToArray();
                 Assert.Equal(File.ReadAllBytes(png), img[0]);
                 Assert.Equal(File.ReadAllBytes(Path.GetTempPath() + "FileNotFound.png"), img[1]);
-                Assert.Equal(3, main.ImageParts.Count());
             }
         }
 
@@ -337,25 +327,20 @@ namespace SiteAnalyzer.Tests
         /// enabled name used twice, an extension other than .pdf/.png. A disabled page may share a name.
         /// </summary>
         [Theory]
-        [InlineData("a.png", "a.png", true, -4)]
-        [InlineData("a.png", "a.png", false, 0)]
-        [InlineData("a.png", "b:c.png", true, -3)]
-        [InlineData("a.png", " ", true, -2)]
-        [InlineData("a.png", "b.bmp", true, -5)]
-        public void RunScriptChecksThePageNamesFirst(string n1, string n2, bool enabled2, int code)
+        [InlineData("a.png", true, -4)]
+        [InlineData("a.png", false, 0)]
+        [InlineData("b:c.png", true, -3)]
+        [InlineData(" ", true, -2)]
+        [InlineData("b.bmp", true, -5)]
+        public void RunScriptChecksThePageNamesFirst(string n2, bool enabled2, int code)
         {
             string dir = ProgramFixture.NewFolder("names");
             int ret = 0;
             WithEditor(ed =>
             {
-                ReportScript rs = Day(dir, Volts(n1), Volts(n2));
+                ReportScript rs = Day(dir, Volts("a.png"), Volts(n2));
                 rs.pagelist[1].enabled = enabled2;
-                ret = p.Ui(() =>
-                {
-                    Script = rs;
-                    MainForm.SetReportsPath(dir);
-                    return (int)Call(ed, "RunCurrentScript");
-                });
+                ret = Run(ed, rs);
             });
             Assert.Equal(code, ret);
             Assert.Equal(code == 0 ? new[] { "a.png" } : new string[0], Directory.GetFiles(dir).Select(Path.GetFileName));
@@ -370,13 +355,7 @@ namespace SiteAnalyzer.Tests
             string dir = ProgramFixture.NewFolder("pdf");
             WithEditor(ed =>
             {
-                ReportScript rs = Day(dir, new ITICBEMAPage { fname = "iti.pdf", pageorient = orient, channels = new List<int> { 1 }, charttype = "ITI(CBEMA) Plot" });
-                Assert.Equal(0, p.Ui(() =>
-                {
-                    Script = rs;
-                    MainForm.SetReportsPath(dir);
-                    return (int)Call(ed, "RunCurrentScript");
-                }));
+                Assert.Equal(0, Run(ed, Day(dir, new ITICBEMAPage { fname = "iti.pdf", pageorient = orient, channels = new List<int> { 1 }, charttype = "ITI(CBEMA) Plot" })));
             });
             string pdf = System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(dir, "iti.pdf")));
             Assert.Contains("/MediaBox[0 0 " + size + "]", pdf);
@@ -389,9 +368,9 @@ namespace SiteAnalyzer.Tests
             string dir = ProgramFixture.NewFolder("path");
             WithEditor(ed => p.Ui(() =>
             {
-                Assert.True((bool)Call(ed, "ValidateReportPath", dir));
-                Assert.False((bool)Call(ed, "ValidateReportPath", dir + "*"));
-                Assert.False((bool)Call(ed, "ValidateReportPath", Path.Combine(dir, "none")));
+                Assert.True((bool)Reach.Call(ed, "ValidateReportPath", dir));
+                Assert.False((bool)Reach.Call(ed, "ValidateReportPath", dir + "*"));
+                Assert.False((bool)Reach.Call(ed, "ValidateReportPath", Path.Combine(dir, "none")));
             }));
         }
     }

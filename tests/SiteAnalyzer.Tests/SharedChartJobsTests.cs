@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using Xunit;
@@ -45,7 +44,7 @@ namespace SiteAnalyzer.Tests
             DateTime[] z = zoom();
             Assert.InRange((z[0] - Reach.T(3)).TotalMinutes, -25, -15);
             Assert.InRange((z[1] - Reach.T(11)).TotalMinutes, 15, 25);
-            Reach.AssertSeries(v.c1Chart1, 0, "L1->L2 Avg", 3, 11, A);
+            Reach.AssertSeries(v.c1Chart1, "L1->L2 Avg", 3, 11, i => A(i));
 
             p.Ui(() => Reach.Click(v, "butZoomBack_Click"));
             Assert.Equal(new[] { DateTime.MinValue, DateTime.MaxValue }, zoom());
@@ -66,7 +65,7 @@ namespace SiteAnalyzer.Tests
             try
             {
                 Assert.All(views, f => Assert.Equal(Reach.T(4), p.Ui(() => Reach.Field<DateTime>(f, "m_ZoomStart"))));
-                Reach.AssertSeries(Reach.Field<C1Chart>(p.Main.RMSCurrForm, "c1Chart1"), 0, "L1 Current Avg", 4, 9, i => SiteMaker.Avg(10, 1, i));
+                Reach.AssertSeries(Reach.Field<C1Chart>(p.Main.RMSCurrForm, "c1Chart1"), "L1 Current Avg", 4, 9, i => SiteMaker.Avg(10, 1, i));
             }
             finally { p.Ui(() => { foreach (Form f in views) Reach.Click(f, "butResetZoom_Click"); }); }
         }
@@ -78,14 +77,8 @@ namespace SiteAnalyzer.Tests
             p.Ui(() => { Reach.Set(v, "m_ExportFile", csv); v.ZoomAdd(Reach.T(2), Reach.T(6)); });
             try
             {
-                p.Main.BeginInvoke((Action)(() => Reach.Call(v, "ExportData")));
-                string[] lines = null;
-                for (int n = 0; n < 200 && (lines == null || lines.Length < 6); n++)
-                {
-                    Thread.Sleep(100);
-                    try { lines = File.ReadAllLines(csv); } catch (IOException) { }
-                }
-                p.Ui(() => { foreach (ExportStatusDialog d in Application.OpenForms.OfType<ExportStatusDialog>().ToList()) d.Close(); });
+                p.Modal(() => Reach.Call(v, "ExportData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+                string[] lines = File.ReadAllLines(csv);
                 Assert.Equal("Date/Time,L1->L2 Min,L1->L2 Max,L1->L2 Avg", lines[0]);
                 for (int i = 2; i <= 6; i++)
                 {
@@ -104,20 +97,9 @@ namespace SiteAnalyzer.Tests
             string png = Path.Combine(ProgramFixture.NewFolder("cap"), "chart.png");
             CalreRen.PictureButton pb = Reach.Field<CalreRen.PictureButton>(v, "butCapture");
             Reach.Set(pb, "_lastfilename", png);
-            p.Main.BeginInvoke((Action)(() => Reach.Call(v, "butCapture_Click", pb,
-                new CalreRen.PictureButton.PictureButtonEventArgs(CalreRen.PictureButton.SaveType.SaveToFile))));
-            for (int n = 0; n < 100 && !File.Exists(png); n++)
-            {
-                Thread.Sleep(200);
-                p.Ui(() =>
-                {
-                    // The file dialog opens on the name given; its Save button is pressed.
-                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == "Save Bitmap as:");
-                    Button save = f == null ? null : Controls(f).OfType<Button>().FirstOrDefault(b => b.Text == "Save");
-                    if (save != null)
-                        save.PerformClick();
-                });
-            }
+            // The file dialog opens on the name given; its Save button is pressed.
+            p.Modal(() => Reach.Call(v, "butCapture_Click", pb, new CalreRen.PictureButton.PictureButtonEventArgs(CalreRen.PictureButton.SaveType.SaveToFile)),
+                "DialogForm", f => Controls(f).OfType<Button>().Single(b => b.Text == "Save").PerformClick(), f => f.Text == "Save Bitmap as:");
             int red = 0, blue = 0;
             p.Ui(() =>
             {

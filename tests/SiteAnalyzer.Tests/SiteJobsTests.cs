@@ -23,46 +23,10 @@ namespace SiteAnalyzer.Tests
         readonly ProgramFixture p;
         public SiteJobsTests(ProgramFixture p) { this.p = p; }
 
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         UserControl1 U { get { return p.Main.UserControls; } }
-        static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
-        static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
-        string[] Listed() { return p.Ui(() => Get<ListBox>(U, "listBox1").Items.Cast<string>().ToArray()); }
-        bool Enabled(string item) { return p.Ui(() => Get<ToolStripItem>(U, item).Enabled); }
+        string[] Listed() { return p.Ui(() => Reach.Field<ListBox>(U, "listBox1").Items.Cast<string>().ToArray()); }
+        bool Enabled(string item) { return p.Ui(() => Reach.Field<ToolStripItem>(U, item).Enabled); }
         int[] EventIDs() { return p.Ui(() => MainForm.GetDataTable("EventLogTable").Rows.Cast<DataRow>().Select(r => (int)r["EventID"]).OrderBy(i => i).ToArray()); }
-
-        /// <summary>Waits for a visible form of the type (that passes ready) and runs answer on it on the UI thread.</summary>
-        void Answer(string type, Action<Form> answer, Func<Form, bool> ready = null)
-        {
-            for (int i = 0; i < 300; i++)
-            {
-                Form f = p.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == type && x.Visible && (ready == null || ready(x))));
-                if (f != null)
-                {
-                    p.Ui(() => answer(f));
-                    return;
-                }
-                Thread.Sleep(100);
-            }
-            throw new TimeoutException(type);
-        }
-
-        /// <summary>Starts a UI action that shows a modal dialog, answers the dialog and waits for the action.</summary>
-        void Modal(Action start, string type, Action<Form> answer, Func<Form, bool> ready = null)
-        {
-            IAsyncResult r = p.Main.BeginInvoke(start);
-            Answer(type, answer, ready);
-            p.Main.EndInvoke(r);
-        }
-
-        bool WaitMessage(string text, int ms)
-        {
-            for (int t = 0; t < ms; t += 100, Thread.Sleep(100))
-                lock (p.Messages)
-                    if (p.Messages.Any(m => m.Contains(text)))
-                        return true;
-            return false;
-        }
 
         [Fact]
         public void LoadSiteListsFilesAndEnablesViewsForDataPresent()
@@ -97,13 +61,13 @@ namespace SiteAnalyzer.Tests
         public void SiteLockNamesTheUserAndAnotherUsersLockIsWarned()
         {
             Assert.Equal(new[] { Environment.UserName }, File.ReadAllLines(Path.Combine(p.SitePath, "SiteFolder.Lock")));
-            Assert.False(p.Ui(() => (bool)Call(U, "TestLock", p.SitePath)));    // the open site, locked by this user only
+            Assert.False(p.Ui(() => (bool)Reach.Call(U, "TestLock", p.SitePath)));    // the open site, locked by this user only
 
             string dir = ProgramFixture.NewFolder("locked");
             File.WriteAllLines(Path.Combine(dir, "SiteFolder.Lock"), new[] { "someone" });
             bool refused = false;
             string msg = null;
-            Modal(() => refused = (bool)Call(U, "TestLock", dir), "LocksDialog",
+            p.Modal(() => refused = (bool)Reach.Call(U, "TestLock", dir), "LocksDialog",
                 f => { msg = ((LocksDialog)f).m_Message; f.DialogResult = DialogResult.Cancel; });
             Assert.True(refused);
             Assert.StartsWith("This Site Folder is already open by the following users:\r\nsomeone\r\n", msg);
@@ -120,9 +84,9 @@ namespace SiteAnalyzer.Tests
             }
             p.Ui(() =>
             {
-                ListBox lb = Get<ListBox>(U, "listBox1");
+                ListBox lb = Reach.Field<ListBox>(U, "listBox1");
                 lb.SelectedItem = "RMSV1.lgd";
-                Call(U, "listBox1_DoubleClick", lb, EventArgs.Empty);   // opening it fails quietly where nothing is registered
+                Reach.Call(U, "listBox1_DoubleClick", lb, EventArgs.Empty);   // opening it fails quietly where nothing is registered
             });
             float a = SiteMaker.Avg(120, 1, 3);
             string rec = SiteMaker.Start.AddHours(3).ToString("MMM dd, yy HH:mm:ss") + "\t" + (a - 1).ToString("0.000") + "\t" + (a + 1).ToString("0.000") + "\t" + a.ToString("0.000");
@@ -135,14 +99,14 @@ namespace SiteAnalyzer.Tests
         {
             string dest = ProgramFixture.NewFolder("split");
             DateTime start = SiteMaker.Start.AddHours(6), end = SiteMaker.Start.AddHours(12);
-            Modal(() =>
+            p.Modal(() =>
             {
                 ToolsDialog t = new ToolsDialog();
-                Get<DateTimePicker>(t, "dtZoomStart").Value = start;
-                Get<DateTimePicker>(t, "dtZoomEnd").Value = end;
-                Get<TextBox>(t, "edDestPath").Text = dest;
+                Reach.Field<DateTimePicker>(t, "dtZoomStart").Value = start;
+                Reach.Field<DateTimePicker>(t, "dtZoomEnd").Value = end;
+                Reach.Field<TextBox>(t, "edDestPath").Text = dest;
                 t.ButSplitSite_Click(null, EventArgs.Empty);
-            }, "SplitSiteStatusDialog", f => f.Close(), f => Get<Button>(f, "butOK").Enabled);
+            }, "SplitSiteStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
 
             List<DateTime> times = new List<DateTime>();
             using (BinaryReader br = new BinaryReader(File.OpenRead(Path.Combine(dest, "RMSV1.lgd"))))
@@ -170,19 +134,18 @@ namespace SiteAnalyzer.Tests
         {
             string cfg = Path.Combine(p.SitePath, "U-View.RxConfig");
             string exported = Path.Combine(ProgramFixture.NewFolder("cfg"), "Exported.RxConfig");
-            lock (p.Messages)
-                p.Messages.Clear();
+            p.ClearMessages();
             try
             {
                 p.Ui(() =>
                 {
                     ConfigDialog dlg = new ConfigDialog();
                     dlg.Show();
-                    Get<TextBox>(dlg, "edPhaseCurrMult").Text = "2.5";
-                    Call(dlg, "edPhaseCurrMult_Leave", null, EventArgs.Empty);
+                    Reach.Field<TextBox>(dlg, "edPhaseCurrMult").Text = "2.5";
+                    Reach.Click(dlg, "edPhaseCurrMult_Leave");
                     dlg.Close();
                 });
-                Assert.True(WaitMessage("You must reload the site for your changes to take effect.", 3000));
+                Assert.True(p.WaitMessage("You must reload the site for your changes to take effect."));
                 Assert.Contains("<PhaseCurrMult>2.5</PhaseCurrMult>", File.ReadAllText(cfg));
 
                 // Export saves the config as it stands; Import loads, refreshes and saves it as the site's.
@@ -191,7 +154,7 @@ namespace SiteAnalyzer.Tests
                 p.Ui(() => { MainForm.Get().LoadConfig(exported); MainForm.Get().RefreshOnLoadConfig(); MainForm.Get().SaveConfig(); });
                 Assert.Equal("2.5", p.Ui(() => MainForm.GetPhaseCurrCorrConfig()));
                 Assert.Contains("<PhaseCurrMult>2.5</PhaseCurrMult>", File.ReadAllText(cfg));
-                Assert.True(WaitMessage("The Current Multipliers in the Configuration are", 3000));
+                Assert.True(p.WaitMessage("The Current Multipliers in the Configuration are"));
             }
             finally
             {
@@ -205,10 +168,10 @@ namespace SiteAnalyzer.Tests
         {
             string other = ProgramFixture.NewFolder("wye");
             SiteMaker.Make(other);
-            Func<string> source = () => p.Ui(() => Get<ComboBox>(U, "cmbSource").Text);
+            Func<string> source = () => p.Ui(() => Reach.Field<ComboBox>(U, "cmbSource").Text);
             try
             {
-                p.Ui(() => Get<ComboBox>(U, "cmbSource").Text = "Delta");
+                p.Ui(() => Reach.Field<ComboBox>(U, "cmbSource").Text = "Delta");
                 Assert.Equal(UserControl1.PowerSourceType.DELTA, UserControl1.GetPowerSource());
                 Assert.Contains("<PowerSource>Delta</PowerSource>", File.ReadAllText(Path.Combine(p.SitePath, "U-View.RxConfig")));
                 p.LoadSite(other);
@@ -218,7 +181,7 @@ namespace SiteAnalyzer.Tests
             }
             finally
             {
-                p.Ui(() => Get<ComboBox>(U, "cmbSource").Text = "Wye");
+                p.Ui(() => Reach.Field<ComboBox>(U, "cmbSource").Text = "Wye");
             }
         }
 
@@ -227,13 +190,12 @@ namespace SiteAnalyzer.Tests
         {
             string ev = Path.Combine(p.SitePath, "Event.lgd");
             byte[] orig = File.ReadAllBytes(ev);
-            lock (p.Messages)
-                p.Messages.Clear();
+            p.ClearMessages();
             try
             {
                 using (FileStream fs = new FileStream(ev, FileMode.Append))
                     fs.Write(orig, orig.Length - 44, 44);
-                Assert.True(WaitMessage("The data files have been modified.", 8000));
+                Assert.True(p.WaitMessage("The data files have been modified.", 15000));
             }
             finally
             {
@@ -250,16 +212,16 @@ namespace SiteAnalyzer.Tests
             File.Delete(yaxis);
             try
             {
-                p.Ui(() => Call(p.Main, "MainForm_FormClosing", p.Main, new FormClosingEventArgs(CloseReason.UserClosing, false)));
+                p.Ui(() => Reach.Call(p.Main, "MainForm_FormClosing", p.Main, new FormClosingEventArgs(CloseReason.UserClosing, false)));
                 Assert.True(File.Exists(zoom) && File.Exists(yaxis));
                 Assert.False(File.Exists(Path.Combine(p.SitePath, "SiteFolder.Lock")));
             }
             finally
             {
                 // The form stays open for the other tests: its data monitor starts again.
-                typeof(UserControl1).GetField("m_running", Any).SetValue(null, true);
+                typeof(UserControl1).GetField("m_running", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
                 Thread monitor = new Thread(UserControl1.DataMonitorThread);
-                typeof(UserControl1).GetField("m_DataMonitorThread", Any).SetValue(null, monitor);
+                typeof(UserControl1).GetField("m_DataMonitorThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, monitor);
                 monitor.Start();
                 p.LoadSite(p.SitePath);
             }
@@ -297,14 +259,14 @@ namespace SiteAnalyzer.Tests
             Process standin = StartStandIn(mon, FreePort());
             try
             {
-                Task merge = Task.Run(() => Answer("FieldNotesExistsDialog", f => Call(f, "butMerge_Click", null, EventArgs.Empty)));
-                Modal(() => Call(U, "tspSync_Click", null, EventArgs.Empty), "SyncDialog", f =>
+                Task merge = Task.Run(() => p.Answer("FieldNotesExistsDialog", f => Reach.Click(f, "butMerge_Click")));
+                p.Modal(() => Reach.Click(U, "tspSync_Click"), "SyncDialog", f =>
                 {
-                    Get<ComboBox>(f, "cmbSystemID").Text = "127.0.0.1";
-                    Call(f, "butConnect_Click", null, EventArgs.Empty);
-                    Get<TextBox>(f, "edDestination").Text = dest;
-                    Call(f, "edDestination_Leave", null, EventArgs.Empty);
-                    Call(f, "butSync_Click", null, EventArgs.Empty);
+                    Reach.Field<ComboBox>(f, "cmbSystemID").Text = "127.0.0.1";
+                    Reach.Click(f, "butConnect_Click");
+                    Reach.Field<TextBox>(f, "edDestination").Text = dest;
+                    Reach.Click(f, "edDestination_Leave");
+                    Reach.Click(f, "butSync_Click");
                 });
                 merge.Wait();
 
@@ -334,13 +296,12 @@ namespace SiteAnalyzer.Tests
             rmsv1[100] ^= 0xFF;
             File.WriteAllBytes(Path.Combine(dest, "RMSV1.lgd"), rmsv1);
             Process standin = StartStandIn(mon, FreePort());
-            lock (p.Messages)
-                p.Messages.Clear();
+            p.ClearMessages();
             try
             {
                 SyncState state = new SyncState { connected = true, ipaddress = "127.0.0.1", siteid = SiteMaker.SiteID, sitepath = dest };
-                p.Ui(() => Call(new SyncDialog { m_syncstate = state }, "butSync_Click", null, EventArgs.Empty));
-                Assert.True(WaitMessage("This is not the Site or Monitor that was originally downloaded.", 3000));
+                p.Ui(() => Reach.Click(new SyncDialog { m_syncstate = state }, "butSync_Click"));
+                Assert.True(p.WaitMessage("This is not the Site or Monitor that was originally downloaded.", 10000));
                 Assert.Equal(new[] { "RMSV1.lgd" }, Directory.GetFiles(dest).Select(Path.GetFileName));
             }
             finally

@@ -1,11 +1,9 @@
-// Test helper: writes a small but complete site folder (every file a view reads) with the program's
+// Test helper: writes a small site folder (the files the tests read) with the program's
 // own writers. The paths handed to HFDataFile are joined with "\\" as everywhere in the program, so
 // on Linux it runs, like the readers, under MONO_IOMAP=all.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
-using G3Live;
 using SitePrep;
 
 namespace SiteAnalyzer.Tests
@@ -14,7 +12,7 @@ namespace SiteAnalyzer.Tests
     /// Make(dir) writes one day of logs, Start to Start + 23 h, one record an hour after a leading
     /// interval record. Record i of channel c holds Avg(b, c, i) = b + c + i/10 as the average, with
     /// min = avg - 1 and max = avg + 1 (written min, max, avg) and b per file as below. Events,
-    /// snapshots, HF data, field note and setup follow the Events table.
+    /// snapshots, HF data and field note follow the Events table.
     /// </summary>
     static class SiteMaker
     {
@@ -22,7 +20,7 @@ namespace SiteAnalyzer.Tests
         public const int Interval = 3600;
         public const int Records = 24;
         public const string EPAID = "G3-0001", SiteID = "SITE1", Version = "1.00", Model = "G3";
-        public const string SiteName = "Test Site", FieldNote = "Note on the sag";
+        public const string FieldNote = "Note on the sag";
         /// <summary>Samples per cycle of every snapshot; 3 cycles in a snapshot, 4 in the swell.</summary>
         public const int SPC = 64;
         public const float SwellPreBuff = 16.666667f;
@@ -63,6 +61,8 @@ namespace SiteAnalyzer.Tests
             new Event(EvStop, EventLogFile.EventType.EVT_STOP, 24 * 3600 - 1, 0, 0, 0, 0, 0, 0),
         };
 
+        public static Event Ev(uint id) { return Array.Find(Events, e => e.Id == id); }
+
         public static float Avg(float b, int chan, int rec) { return b + chan + rec / 10f; }
 
         /// <summary>Snapshot sample n of channel k (0-9 volts, 10-14 amps): A (sin + 0.1 sin 3x), A = 100 + 10k volts, k amps.</summary>
@@ -73,25 +73,21 @@ namespace SiteAnalyzer.Tests
         }
 
         /// <summary>
-        /// RMSV1-10 (b 120), RMSC1-6 (b 10, peak avg + 2), DCVC1 (b 48), DCAC1 (b 5, peak avg + 2),
-        /// Freq1-3 (b 59, version 1), PowerC1-7 (VA b 10000, W b 8000, VAR b 6000, PF 0.7/0.9/0.8),
-        /// PA1-9 (b 0), THDV1-6/THDI1-3 (fund b 120/10, then 1 to 5), HarmonicsV1-6/I1-3 (DC 0, fund b
-        /// 120/10, harmonic h fund/h), SymmComp (V chan 1, I chan 2, b 0), FundVect (mag 120 + i/10 V,
-        /// 10 + i/10 A; degrees 0, 240, 120, currents 30 behind), Per*1 with note "XX note": TH
-        /// (temp 21 + i/10, hum 51 + i/10), AP (b 1000), DC (b 10), DX (10 chans, b 10), DA (b 2),
-        /// DU (100 + i, no note), HT (avg only, b 100), DW (7 chans, b 10, the 7th in thousandths).
+        /// RMSV1-10 (b 120), RMSC1-6 (b 10, peak avg + 2), Freq1-3 (b 59, version 1), PowerC1-7 (VA b
+        /// 10000, W b 8000, VAR b 6000, PF 0.7/0.9/0.8), PA1-9 (b 0), THDV1-6 (fund b 120, then 1 to 5),
+        /// HarmonicsV1-6 (DC 0, fund b 120, harmonic h fund/h), SymmComp (V chan 1, I chan 2, b 0),
+        /// FundVect (mag 120 + i/10 V, 10 + i/10 A; degrees 0, 240, 120, currents 30 behind), Per*1
+        /// with note "XX note": AP (b 1000), DC (b 10), DA (b 2), DW (7 chans, b 10, the 7th in thousandths).
         /// </summary>
         public static void Make(string dir)
         {
             Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "SiteInfo.txt"), "Site: " + SiteName + "\r\nClient Co: Test Client\r\nSite Co: Test Site Co\r\nReports Path: \r\nWord File: \r\n");
 
             for (int c = 1; c <= 10; c++)
                 Log(dir, "RMSV" + c, 16, null, (bw, i) => Tri(bw, 120, c, i));
             for (int c = 1; c <= 6; c++)
                 Log(dir, "RMSC" + c, 20, null, (bw, i) => { Tri(bw, 10, c, i); bw.Write(Avg(10, c, i) + 2); });
-            Log(dir, "DCVC1", 16, bw => bw.Write(0), (bw, i) => Tri(bw, 48, 1, i));
-            Log(dir, "DCAC1", 20, null, (bw, i) => { Tri(bw, 5, 1, i); bw.Write(Avg(5, 1, i) + 2); });
+
             for (int c = 1; c <= 3; c++)
                 Log(dir, "Freq" + c, 16, bw => { bw.Write((short)ACFreqLogFile.ACFREQ_MARKER); bw.Write((short)1); }, (bw, i) => Tri(bw, 59, c, i));
             for (int c = 1; c <= 7; c++)
@@ -102,15 +98,12 @@ namespace SiteAnalyzer.Tests
                 });
             for (int c = 1; c <= 9; c++)
                 Log(dir, "PA" + c, 16, null, (bw, i) => Tri(bw, 0, c, i));
-            for (int c = 1; c <= 9; c++)
+            for (int c = 1; c <= 6; c++)
             {
-                string name = c <= 6 ? "V" + c : "I" + (c - 6);
-                int ch = c <= 6 ? c : c - 6;
-                float b = c <= 6 ? 120 : 10;
-                Log(dir, "THD" + name, 28, null, (bw, i) => { bw.Write(Avg(b, ch, i)); for (int k = 1; k <= 5; k++) bw.Write((float)k); });
-                Log(dir, "Harmonics" + name, 132, null, (bw, i) =>
+                Log(dir, "THDV" + c, 28, null, (bw, i) => { bw.Write(Avg(120, c, i)); for (int k = 1; k <= 5; k++) bw.Write((float)k); });
+                Log(dir, "HarmonicsV" + c, 132, null, (bw, i) =>
                 {
-                    float fund = Avg(b, ch, i);
+                    float fund = Avg(120, c, i);
                     bw.Write(0f);
                     bw.Write(fund);
                     for (int h = 2; h < 32; h++) bw.Write(fund / h);
@@ -126,13 +119,11 @@ namespace SiteAnalyzer.Tests
                 }
             });
 
-            Log(dir, "PerTH1", 12, Note("TH"), (bw, i) => { bw.Write(Avg(20, 1, i)); bw.Write(Avg(50, 1, i)); });
             Log(dir, "PerAP1", 16, Note("AP"), (bw, i) => Tri(bw, 1000, 1, i));
             Log(dir, "PerDC1", 16, Note("DC"), (bw, i) => Tri(bw, 10, 1, i));
-            Log(dir, "PerDX1", 124, Note("DX", 10), (bw, i) => { for (int c = 1; c <= 10; c++) Tri(bw, 10, c, i); });
+
             Log(dir, "PerDA1", 16, Note("DA"), (bw, i) => Tri(bw, 2, 1, i));
-            Log(dir, "PerDU1", 8, bw => bw.Write(0), (bw, i) => bw.Write(100 + i));
-            Log(dir, "PerHT1", 8, Note("HT"), (bw, i) => bw.Write(Avg(100, 1, i)));
+
             Log(dir, "PerDW1", 88, Note("DW"), (bw, i) =>
             {
                 for (int c = 1; c <= 7; c++)
@@ -146,30 +137,7 @@ namespace SiteAnalyzer.Tests
             WriteWaveforms(dir);
             WriteHFData(dir);
 
-            MSG_SYS_CONFIG cfg = new MSG_SYS_CONFIG();
-            cfg.ver = 51;
-            cfg.systemid = EPAID;
-            cfg.siteid = SiteID;
-            cfg.logspath = "";
-            cfg.acfreq = 60;
-            cfg.rmsvlograte = cfg.rmsclograte = cfg.acfreqlograte = cfg.temphumlogratesecs = Interval;
-            cfg.powerlograte = cfg.harmlograte = cfg.thdlograte = cfg.symcomplograte = cfg.palograte = Interval;
-            cfg.enablepower = cfg.enableharms = cfg.enablethd = cfg.enablesymcomp = cfg.enablepa = 1;
-            cfg.pconfig = new PeriphConfigStruct[10];
-            cfg.invertcurr = new float[5];
-            byte[] img = new byte[Marshal.SizeOf(typeof(MSG_SYS_CONFIG))];
-            GCHandle gch = GCHandle.Alloc(img, GCHandleType.Pinned);
-            Marshal.StructureToPtr(cfg, gch.AddrOfPinnedObject(), false);
-            gch.Free();
-            using (BinaryWriter bw = Create(dir, "Setup.lgd"))
-            {
-                bw.Write(EvStart);
-                bw.Write(T(Start));
-                bw.Write((uint)img.Length);
-                bw.Write(img);
-            }
-
-            Event sag = Array.Find(Events, e => e.Id == EvSag);
+            Event sag = Ev(EvSag);
             FieldNotesLogFile.FieldNote fn = new FieldNotesLogFile.FieldNote();
             fn.dt = sag.Time;
             fn.evid = (int)sag.Id;
@@ -223,18 +191,15 @@ namespace SiteAnalyzer.Tests
             bw.Write(a);
         }
 
-        /// <summary>Peripheral version 1 and n 32-byte notes "XX note".</summary>
-        static Action<BinaryWriter> Note(string type, int n = 1)
+        /// <summary>Peripheral version 1 and a 32-byte note "XX note".</summary>
+        static Action<BinaryWriter> Note(string type)
         {
             return bw =>
             {
                 bw.Write(1);
-                for (int k = 0; k < n; k++)
-                {
-                    byte[] note = new byte[32];
-                    Utils.StrToByteArray(type + " note").CopyTo(note, 0);
-                    bw.Write(note);
-                }
+                byte[] note = new byte[32];
+                Utils.StrToByteArray(type + " note").CopyTo(note, 0);
+                bw.Write(note);
             };
         }
 
@@ -295,7 +260,7 @@ namespace SiteAnalyzer.Tests
                 bw.Write(EvDCW);
                 bw.Write((uint)(10 + 768 * 8));
                 bw.Write((short)SnapshotFile.SNAPSHOT_MARKER);
-                bw.Write(T(Array.Find(Events, e => e.Id == EvDCW).Time));
+                bw.Write(T(Ev(EvDCW).Time));
                 bw.Write((uint)1);
                 for (int n = 0; n < 768; n++)
                 {

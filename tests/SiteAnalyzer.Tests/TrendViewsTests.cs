@@ -1,46 +1,11 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using Xunit;
 
 namespace SiteAnalyzer.Tests
 {
-    /// <summary>Reaches the views' own fields and handlers, as the user's clicks do.</summary>
-    static class Reach
-    {
-        const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        public static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, BF).GetValue(o); }
-
-        public static void Set(object o, string name, object value) { o.GetType().GetField(name, BF).SetValue(o, value); }
-
-        public static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethods(BF).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
-        }
-
-        public static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
-
-        public static DateTime T(int hour) { return SiteMaker.Start.AddHours(hour); }
-
-        /// <summary>
-        /// The series of group grp labelled label holds f(i) at hour i for hours from..to and at no
-        /// other time (a compressing view may give a time twice, as its bucket's min and max).
-        /// </summary>
-        public static void AssertSeries(C1Chart ch, int grp, string label, int from, int to, Func<int, float> f)
-        {
-            ChartDataSeries s = Enumerable.Range(0, ch.ChartGroups[grp].ChartData.SeriesList.Count)
-                .Select(k => ch.ChartGroups[grp].ChartData.SeriesList[k]).Single(x => x.Label == label);
-            var pts = Enumerable.Range(0, s.Length).Where(i => Convert.ToSingle(s.Y[i]) != float.MaxValue)
-                .Select(i => new { x = (DateTime)s.X[i], y = Convert.ToSingle(s.Y[i]) }).ToList();
-            Assert.Equal(Enumerable.Range(from, to - from + 1).Select(T), pts.Select(q => q.x).Distinct());
-            foreach (var q in pts)
-                Assert.Equal(f((int)(q.x - SiteMaker.Start).TotalHours), q.y, 3);
-        }
-    }
-
     [Collection("Program")]
     public class TrendViewsTests
     {
@@ -56,9 +21,9 @@ namespace SiteAnalyzer.Tests
             p.Ui(() => v.ZoomAdd(Reach.T(3), Reach.T(11)));
             try
             {
-                Reach.AssertSeries(v.c1Chart1, 0, "L1->L2 Min", 3, 11, i => A(120, 1, i) - 1);
-                Reach.AssertSeries(v.c1Chart1, 0, "L1->L2 Max", 3, 11, i => A(120, 1, i) + 1);
-                Reach.AssertSeries(v.c1Chart1, 0, "L1->L2 Avg", 3, 11, i => A(120, 1, i));
+                Reach.AssertSeries(v.c1Chart1, "L1->L2 Min", 3, 11, i => A(120, 1, i) - 1);
+                Reach.AssertSeries(v.c1Chart1, "L1->L2 Max", 3, 11, i => A(120, 1, i) + 1);
+                Reach.AssertSeries(v.c1Chart1, "L1->L2 Avg", 3, 11, i => A(120, 1, i));
             }
             finally { p.Ui(() => Reach.Click(v, "butResetZoom_Click")); }
         }
@@ -71,9 +36,9 @@ namespace SiteAnalyzer.Tests
             p.Ui(() => v.ZoomAdd(Reach.T(5), Reach.T(20)));
             try
             {
-                Reach.AssertSeries(ch, 0, "L1 Current Min", 5, 20, i => A(10, 1, i) - 1);
-                Reach.AssertSeries(ch, 0, "L1 Current Max", 5, 20, i => A(10, 1, i) + 1);
-                Reach.AssertSeries(ch, 0, "L1 Current Avg", 5, 20, i => A(10, 1, i));
+                Reach.AssertSeries(ch, "L1 Current Min", 5, 20, i => A(10, 1, i) - 1);
+                Reach.AssertSeries(ch, "L1 Current Max", 5, 20, i => A(10, 1, i) + 1);
+                Reach.AssertSeries(ch, "L1 Current Avg", 5, 20, i => A(10, 1, i));
             }
             finally { p.Ui(() => Reach.Click(v, "butResetZoom_Click")); }
         }
@@ -90,11 +55,11 @@ namespace SiteAnalyzer.Tests
             try
             {
                 p.Ui(() => v.cmbContentSet("DCW"));
-                Reach.AssertSeries(ch, 0, "1 - DW note - kW Avg", 0, 23, i => A(10, 7, i));
+                Reach.AssertSeries(ch, "1 - DW note - kW Avg", 0, 23, i => A(10, 7, i));
                 p.Ui(() => v.cmbContentSet("AirP"));
-                Reach.AssertSeries(ch, 0, "1 - AP note - Max", 0, 23, i => A(1000, 1, i) + 1);
+                Reach.AssertSeries(ch, "1 - AP note - Max", 0, 23, i => A(1000, 1, i) + 1);
                 p.Ui(() => v.cmbContentSet("DCV"));
-                Reach.AssertSeries(ch, 0, "1 - DC note - Min", 0, 23, i => A(10, 1, i) - 1);
+                Reach.AssertSeries(ch, "1 - DC note - Min", 0, 23, i => A(10, 1, i) - 1);
             }
             finally { p.Ui(() => v.cmbContentSet("AirP")); }
         }
@@ -115,10 +80,11 @@ namespace SiteAnalyzer.Tests
             // A flat trace keeps one point per compression bucket.
             ChartDataSeries pct = ch.ChartGroups[0].ChartData.SeriesList[0];
             Assert.Equal("L1-GH3", pct.Label);
-            Assert.All(Enumerable.Range(0, pct.Length).Select(i => Convert.ToSingle(pct.Y[i])).Where(y => y != float.MaxValue),
-                y => Assert.Equal(100f / 3, y, 3));
+            float[] pcts = Enumerable.Range(0, pct.Length).Select(i => Convert.ToSingle(pct.Y[i])).Where(y => y != float.MaxValue).ToArray();
+            Assert.NotEmpty(pcts);
+            Assert.All(pcts, y => Assert.Equal(100f / 3, y, 3));
             p.Ui(() => Reach.Click(v, "butRMSPerc_Click"));
-            Reach.AssertSeries(ch, 0, "L1-GH3", 0, 23, i => A(120, 1, i) / 3);
+            Reach.AssertSeries(ch, "L1-GH3", 0, 23, i => A(120, 1, i) / 3);
             p.Ui(() =>
             {
                 Reach.Click(v, "butRMSPerc_Click");
@@ -137,7 +103,7 @@ namespace SiteAnalyzer.Tests
             p.Ui(() => v.ZoomAdd(Reach.T(2), Reach.T(9)));
             try
             {
-                Reach.AssertSeries(Reach.Field<C1Chart>(v, "c1Chart1"), 0, "L1-G Total", 2, 9, i => 300f / A(120, 1, i));
+                Reach.AssertSeries(Reach.Field<C1Chart>(v, "c1Chart1"), "L1-G Total", 2, 9, i => 300f / A(120, 1, i));
             }
             finally { p.Ui(() => Reach.Click(v, "butResetZoom_Click")); }
         }

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using C1.Win.C1FlexGrid;
@@ -24,21 +23,11 @@ namespace SiteAnalyzer.Tests
         readonly ProgramFixture p;
         public WaveformViewsTests(ProgramFixture p) { this.p = p; }
 
-        const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
         static readonly double R = Math.Sqrt(1.01 / 2);
 
-        static object F(object o, string name) { return o.GetType().GetField(name, BF).GetValue(o); }
-
-        static object Call(object o, string name, params object[] a)
-        {
-            return o.GetType().GetMethods(BF).First(m => m.Name == name && m.GetParameters().Length == a.Length).Invoke(o, a);
-        }
-
-        static string Text(object o, string control) { return ((Control)F(o, control)).Text; }
+        static string Text(object o, string control) { return Reach.Field<Control>(o, control).Text; }
 
         static double Num(object o, string control) { return double.Parse(Text(o, control)); }
-
-        static ChartDataSeries Series(C1Chart ch, int s) { return ch.ChartGroups[0].ChartData.SeriesList[s]; }
 
         /// <summary>ES1.lgd holds the Start snapshot, Snapshots.lgd the Snapshot event's.</summary>
         [Theory]
@@ -49,7 +38,7 @@ namespace SiteAnalyzer.Tests
             Snapshot v = p.Main.SnapshotForm;
             p.Ui(() => v.SetSnapshotID((int)id));
             Assert.Equal("Event ID: " + id, Text(v, "labEventID"));
-            float[][] volts = (float[][])F(v, "VoltVals");
+            float[][] volts = Reach.Field<float[][]>(v, "VoltVals");
             for (int k = 0; k < 10; k++)
                 Assert.Equal(Enumerable.Range(0, 3 * SiteMaker.SPC).Select(n => SiteMaker.Sample(k, n)), volts[k].Take(3 * SiteMaker.SPC));
             // Wye power: L1-G, L2-G, L3-G (channels 3, 6, 8, A 130, 160, 180) with L1-L3 currents (A 10, 11, 12), in phase.
@@ -74,9 +63,9 @@ namespace SiteAnalyzer.Tests
             ChartDataSeries s = p.Ui(() =>
             {
                 p.Main.SnapshotForm.SetSnapshotID((int)SiteMaker.EvSnapshot);
-                Call(p.Main.SnapshotForm, "butHarmonics_Click", null, EventArgs.Empty);
-                ((ComboBox)F(h, "cmbChan")).SelectedIndex = 0;
-                return Series((C1Chart)F(h, "c1Chart1"), 0);
+                Reach.Click(p.Main.SnapshotForm, "butHarmonics_Click");
+                Reach.Field<ComboBox>(h, "cmbChan").SelectedIndex = 0;
+                return Reach.Series(Reach.Field<C1Chart>(h, "c1Chart1"), 0);
             });
             Assert.Equal("Fundamental: 70.7 V    THD: 10.00 %", Text(h, "labFund"));
             Assert.Equal(3.0, Convert.ToDouble(s.X[1]));
@@ -91,11 +80,11 @@ namespace SiteAnalyzer.Tests
             object item = p.Ui(() =>
             {
                 p.Main.m_DCWSnapshotForm.SetSnapshotID((int)SiteMaker.EvDCW);
-                return ((System.Collections.IList)F(p.Main.m_DCWSnapshotForm, "m_DCWSnapshotList"))[0];
+                return Reach.Field<System.Collections.IList>(p.Main.m_DCWSnapshotForm, "m_DCWSnapshotList")[0];
             });
             double[] x = Enumerable.Range(0, 768).Select(n => n / 100.0).ToArray();
             double dc = x.Average(), ac = Math.Sqrt(x.Select(a => (a - dc) * (a - dc)).Average());
-            float[] dcs = (float[])F(item, "dc"), acs = (float[])F(item, "ac"), rip = (float[])F(item, "ripple");
+            float[] dcs = Reach.Field<float[]>(item, "dc"), acs = Reach.Field<float[]>(item, "ac"), rip = Reach.Field<float[]>(item, "ripple");
             Assert.Equal(48 + dc, dcs[0], 0.001);
             Assert.Equal(dc, dcs[1], 0.001);
             Assert.Equal(ac, acs[0], 0.001);
@@ -103,7 +92,7 @@ namespace SiteAnalyzer.Tests
             Assert.Equal(ac / (48 + dc) * 100, rip[0], 0.001);
             // At or below 10 A of mean current no ripple is given.
             Assert.Equal(float.MaxValue, rip[1]);
-            Assert.Equal(x.Select(a => (48 + a) * a).Average() / 1000, (float)F(item, "kwatt"), 0.0001);
+            Assert.Equal(x.Select(a => (48 + a) * a).Average() / 1000, Reach.Field<float>(item, "kwatt"), 0.0001);
         }
 
         /// <summary>
@@ -118,16 +107,15 @@ namespace SiteAnalyzer.Tests
             p.Ui(() =>
             {
                 v.SetSnapshotID((int)SiteMaker.EvSwell);
-                ((CheckBox)F(v, "chkChan3")).Checked = true;
-                Call(v, "butSplit_Click", null, EventArgs.Empty);
-                v.GetType().GetField("m_DestFile", BF).SetValue(v, csv);
+                Reach.Field<CheckBox>(v, "chkChan3").Checked = true;
+                Reach.Click(v, "butSplit_Click");
+                Reach.Set(v, "m_DestFile", csv);
             });
             try
             {
-                Assert.True((bool)F(v, "m_SplitMode"));
-                Assert.Equal(1, ((C1Chart)F(v, "c1Chart2")).ChartGroups[0].ChartData.SeriesList.Count);
-                p.Main.BeginInvoke(new Action(() => Call(v, "ExportTopChartData")));
-                CloseWhenWritten(csv);
+                Assert.True(Reach.Field<bool>(v, "m_SplitMode"));
+                Assert.Equal(1, Reach.Field<C1Chart>(v, "c1Chart2").ChartGroups[0].ChartData.SeriesList.Count);
+                p.Modal(() => Reach.Call(v, "ExportTopChartData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
                 double a = 120 * R;
                 Assert.Equal(new[] { "Time(ms),L1->N", Line(-8.333, a), Line(0, a * Math.Sqrt(1.625)), Line(8.333, 1.5 * a), Line(16.667, 1.5 * a), Line(25, 1.5 * a) },
                     File.ReadAllLines(csv));
@@ -136,26 +124,13 @@ namespace SiteAnalyzer.Tests
             {
                 p.Ui(() =>
                 {
-                    Call(v, "butSplit_Click", null, EventArgs.Empty);
-                    ((CheckBox)F(v, "chkChan3")).Checked = false;
+                    Reach.Click(v, "butSplit_Click");
+                    Reach.Field<CheckBox>(v, "chkChan3").Checked = false;
                 });
             }
         }
 
         static string Line(double t, double rms) { return t.ToString("0.000") + "," + rms.ToString("0.000"); }
-
-        /// <summary>Waits for the export thread's file, then closes its status dialog.</summary>
-        void CloseWhenWritten(string path)
-        {
-            for (int i = 0; i < 100 && !File.Exists(path); i++)
-                Thread.Sleep(100);
-            Thread.Sleep(300);
-            p.Ui(() =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is ExportStatusDialog).ToList())
-                    f.Close();
-            });
-        }
 
         /// <summary>
         /// Compute sums the Wye power of the three phases (kVA 2.636 in the first cycle, 2.25 times
@@ -166,15 +141,8 @@ namespace SiteAnalyzer.Tests
         public void WaveformSummaryComputesAndKeepsExportMarksInWCS()
         {
             WaveformSummary v = p.Main.WaveformSummaryForm;
-            DataTable t = (DataTable)F(v, "WaveformTable");
-            p.Ui(() =>
-            {
-                Call(p.Main.UserControls, "butWaveformSummary_Click", null, EventArgs.Empty);
-                Call(v, "butComputeSummary_Click", null, EventArgs.Empty);
-            });
-            for (int i = 0; i < 100 && ((bool)F(v, "m_ImportActive") || p.Ui(() => t.Rows.Count) == 0); i++)
-                Thread.Sleep(100);
-            DataRow r = p.Ui(() => t.Rows[0]);
+            Reach.ComputeWaveformSummary(p);
+            DataRow r = p.Ui(() => Reach.Field<DataTable>(v, "WaveformTable").Rows[0]);
             double kva = (130 * 10 + 160 * 11 + 180 * 12) * R * R / 1000;
             Assert.Equal((int)SiteMaker.EvSwell, (int)r["EventID"]);
             Assert.Equal(kva, (double)r["KVAStart"], 0.001);
@@ -184,22 +152,22 @@ namespace SiteAnalyzer.Tests
             Assert.Equal((Math.Sqrt(1.625) - 1) * 100, (double)r["PPVRMSMinDev"], 0.01);
 
             string wcs = Path.Combine(p.SitePath, "WCS.dat");
-            C1FlexGrid grid = (C1FlexGrid)F(v, "gridWaveforms");
+            C1FlexGrid grid = Reach.Field<C1FlexGrid>(v, "gridWaveforms");
             try
             {
                 p.Ui(() =>
                 {
                     grid.Row = 1;
                     grid.Rows[1]["Enabled"] = true;
-                    object e = Activator.CreateInstance(typeof(RowColEventArgs), BF, null, new object[] { 1, grid.Cols["Enabled"].Index }, null);
-                    Call(v, "gridWaveforms_AfterEdit", grid, e);
+                    object e = Activator.CreateInstance(typeof(RowColEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { 1, grid.Cols["Enabled"].Index }, null);
+                    Reach.Call(v, "gridWaveforms_AfterEdit", grid, e);
                 });
                 Assert.Equal(BitConverter.GetBytes((int)SiteMaker.EvSwell), File.ReadAllBytes(wcs));
                 List<int> marks = p.Ui(() =>
                 {
                     v.Import();
-                    Call(v, "LoadExportList");
-                    return (List<int>)F(v, "m_ExportList");
+                    Reach.Call(v, "LoadExportList");
+                    return Reach.Field<List<int>>(v, "m_ExportList");
                 });
                 Assert.Equal(new[] { (int)SiteMaker.EvSwell }, marks);
             }
@@ -215,7 +183,7 @@ namespace SiteAnalyzer.Tests
         {
             WaveformsNewChart v = p.Main.WaveformsNewChartForm;
             string cfg = Path.Combine(ProgramFixture.NewFolder("pagedefs"), "PageDefs.cfg");
-            var defs = (List<WaveformsNewChart.PageDef>)F(v, "m_PageDefs");
+            var defs = Reach.Field<List<WaveformsNewChart.PageDef>>(v, "m_PageDefs");
             var saved = new List<WaveformsNewChart.PageDef>(defs);
             string shown = MainForm.GetWaveformPageDef();
             try
@@ -228,13 +196,13 @@ namespace SiteAnalyzer.Tests
                     defs.Clear();
                     defs.Add(pd);
                     string site = UserControl1.GetSitePath();
-                    Call(v, "SavePageDefsFile");
+                    Reach.Call(v, "SavePageDefsFile");
                     File.Move(Path.Combine(site, "PageDefs.cfg"), cfg);
                     defs.Clear();
-                    Assert.Equal(0, (int)Call(v, "LoadPageDefs", cfg, false));
-                    ((ComboBox)F(v, "cmbPageDefs")).SelectedItem = "Swell";
+                    Assert.Equal(0, (int)Reach.Call(v, "LoadPageDefs", cfg, false));
+                    Reach.Field<ComboBox>(v, "cmbPageDefs").SelectedItem = "Swell";
                     v.SetSnapshotID((int)SiteMaker.EvSwell);
-                    return Series(((List<C1Chart>)F(v, "m_Charts"))[0], 0);
+                    return Reach.Series(Reach.Field<List<C1Chart>>(v, "m_Charts")[0], 0);
                 });
                 Assert.Equal("L1->N", s.Label);
                 Assert.Equal(4 * SiteMaker.SPC, s.Length);
@@ -249,7 +217,7 @@ namespace SiteAnalyzer.Tests
                     defs.AddRange(saved);
                     v.SavePageDefs();
                     MainForm.SetWaveformPageDef(shown);
-                    Call(v, "NewPageDefs");
+                    Reach.Call(v, "NewPageDefs");
                 });
             }
         }
@@ -261,10 +229,10 @@ namespace SiteAnalyzer.Tests
             WaveformsNewChart v = p.Main.WaveformsNewChartForm;
             string cfg = Path.Combine(ProgramFixture.NewFolder("pagedefs"), "PageDefs.cfg");
             File.WriteAllBytes(cfg, BitConverter.GetBytes(1));
-            Assert.Equal(-2, p.Ui(() => (int)Call(v, "LoadPageDefs", cfg, false)));
-            Assert.Empty((List<WaveformsNewChart.PageDef>)F(v, "m_PageDefs"));
-            lock (p.Messages)
-                Assert.Contains(p.Messages, m => m.StartsWith("Error: Waveform Capture Page Definitions are a later version"));
+            p.ClearMessages();
+            Assert.Equal(-2, p.Ui(() => (int)Reach.Call(v, "LoadPageDefs", cfg, false)));
+            Assert.Empty(Reach.Field<List<WaveformsNewChart.PageDef>>(v, "m_PageDefs"));
+            Assert.True(p.WaitMessage("Error: Waveform Capture Page Definitions are a later version"));
         }
 
         /// <summary>
@@ -308,32 +276,31 @@ namespace SiteAnalyzer.Tests
                     v.SetStartEndDateTime(SiteMaker.Start.AddHours(5), SiteMaker.Start.AddHours(23), true);
                 });
                 Assert.Equal("Event ID: " + SiteMaker.EvSnapshot, Text(v, "labEventID"));
+                p.ClearMessages();
                 p.Ui(() => v.SetSnapshotID((int)SiteMaker.EvStart));
                 Assert.Equal("Event ID: " + SiteMaker.EvSnapshot, Text(v, "labEventID"));
-                lock (p.Messages)
-                    Assert.Contains(p.Messages, m => m.StartsWith("Warning: This event is being filtered by your date/time"));
+                Assert.True(p.WaitMessage("filters in Snapshots. Adjust your filters"));
             }
-            finally { p.Ui(() => ((CheckBox)F(v, "chkDateTimeFilter")).Checked = false); }
+            finally { p.Ui(() => Reach.Field<CheckBox>(v, "chkDateTimeFilter").Checked = false); }
         }
 
-        /// <summary>Half-cycle RMS windows are a cycle long and step half a cycle: n cycles give 2n - 1 values.</summary>
+        /// <summary>
+        /// Without half-cycle RMS (the views' full-cycle choice) the windows step a whole cycle: the
+        /// swell gives one value a cycle, not the 2n - 1 half-cycle values the split export shows.
+        /// </summary>
         [Fact]
-        public void SwellRMSIsPerCycleOrPerHalfCycle()
+        public void SwellRMSIsPerWholeCycleWithoutHalfCycleRMS()
         {
-            foreach (bool half in new[] { false, true })
+            SwellSnapshot.WaveformData wd = new SwellSnapshot.WaveformData();
+            p.Ui(() =>
             {
-                SwellSnapshot.WaveformData wd = new SwellSnapshot.WaveformData();
-                p.Ui(() =>
-                {
-                    SwellSnapshot.ImportSnapshot((int)SiteMaker.EvSwell, ref wd);
-                    wd.ishalfcyclerms = half;
-                    SwellSnapshot.ProcWaveformData(ref wd);
-                });
-                double a = 120 * R;
-                Assert.Equal(a, wd.RMSVNominal[2], 0.001);
-                Assert.Equal(half ? new[] { a, a * Math.Sqrt(1.625), 1.5 * a, 1.5 * a, 1.5 * a } : new[] { a, 1.5 * a, 1.5 * a },
-                    wd.RMSVVals[2].Select(x => (double)x), new Tol(0.001));
-            }
+                SwellSnapshot.ImportSnapshot((int)SiteMaker.EvSwell, ref wd);
+                wd.ishalfcyclerms = false;
+                SwellSnapshot.ProcWaveformData(ref wd);
+            });
+            double a = 120 * R;
+            Assert.Equal(a, wd.RMSVNominal[2], 0.001);
+            Assert.Equal(new[] { a, 1.5 * a, 1.5 * a }, wd.RMSVVals[2].Select(x => (double)x), new Tol(1e-5));
         }
 
         /// <summary>
@@ -350,16 +317,8 @@ namespace SiteAnalyzer.Tests
                     k.DeleteValue(n);
             int[] order = new int[0];
             object[] args = { order };
-            p.Ui(() => Call(v, "GetColumnOrder", args));
+            p.Ui(() => Reach.Call(v, "GetColumnOrder", args));
             Assert.Equal(Enumerable.Range(0, 23), (int[])args[0]);
-        }
-
-        class Tol : IEqualityComparer<double>
-        {
-            readonly double tol;
-            public Tol(double tol) { this.tol = tol; }
-            public bool Equals(double a, double b) { return Math.Abs(a - b) <= tol; }
-            public int GetHashCode(double a) { return 0; }
         }
     }
 }
