@@ -230,14 +230,15 @@ namespace C1.Win.C1Chart
                 return;
             }
             ShowTooltipEventArgs args = new ShowTooltipEventArgs(group, series, point);
-            ShowTooltip(this, args);
+            ShowTooltip(ChartGroups[group].ChartData.SeriesList[series], args);
             ToolTip.tip.SetToolTip(this, args.TooltipText);
         }
     }
 
     public class ChartToolTip
     {
-        internal readonly ToolTip tip = new ToolTip();
+        // ShowAlways: Mono shows a tip only on Form.ActiveForm, which an MDI child's form never is.
+        internal readonly ToolTip tip = new ToolTip { ShowAlways = true };
         public bool Enabled { get; set; }
         public int AutoPopDelay { get { return tip.AutoPopDelay; } set { tip.AutoPopDelay = value; } }
         public int InitialDelay { get { return tip.InitialDelay; } set { tip.InitialDelay = value; } }

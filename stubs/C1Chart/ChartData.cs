@@ -267,19 +267,12 @@ namespace C1.Win.C1Chart
         public object this[int index] { get { return items.GetValue(index); } }
         public int Length { get { return items.Length; } }
         internal Array Items { get { return items; } }
-        // When set, values handed in are converted to this type.
+        // Kept only: values are plotted and read back as handed in, whatever this says.
         public Type DataType { get; set; }
 
         public void CopyDataIn(object data)
         {
             items = (Array)((Array)data).Clone();
-            if (DataType != null && items.GetType().GetElementType() != DataType)
-            {
-                Array conv = Array.CreateInstance(DataType, items.Length);
-                for (int i = 0; i < items.Length; i++)
-                    conv.SetValue(Convert.ChangeType(items.GetValue(i), DataType), i);
-                items = conv;
-            }
             vals = new double[items.Length];
             lo = double.MaxValue;
             hi = double.MinValue;

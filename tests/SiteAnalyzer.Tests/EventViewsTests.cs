@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
+using System.Windows.Forms;
 using C1.Win.C1Chart;
 using SitePrep;
 using Xunit;
@@ -89,6 +90,37 @@ namespace SiteAnalyzer.Tests
             Assert.Equal(400 / (120 * Math.Sqrt(2)) * 100, Y(s[0], 0), 3);
             Assert.Equal(SiteMaker.Ev(SiteMaker.EvTrans2).Time, (DateTime)s[1].X[0]);
             Assert.Equal(-300 / (120 * Math.Sqrt(2)) * 100, Y(s[1], 0), 3);
+            // Time: Duration puts them at their durations in ms (50 and 30 us); the Duration filter
+            // 0.04 - 0.06 keeps the first alone, inside the X axis.
+            TransientPlot v = p.Main.TransientPlotForm;
+            try
+            {
+                s = p.Ui(() =>
+                {
+                    Reach.Field<RadioButton>(v, "radDuration").Checked = true;
+                    return new[] { Series(v, "c1Chart1", 0), Series(v, "c1Chart1", 2) };
+                });
+                Assert.Equal(new[] { 0.05, 0.03 }, new[] { Convert.ToDouble(s[0].X[0]), Convert.ToDouble(s[1].X[0]) }, new Tol(1e-6));
+                double[] ax = p.Ui(() =>
+                {
+                    Reach.Field<TextBox>(v, "txtMinDur").Text = "0.04";
+                    Reach.Field<TextBox>(v, "txtMaxDur").Text = "0.06";
+                    Reach.Click(v, "butSetDuration_Click");
+                    s = new[] { Series(v, "c1Chart1", 0), Series(v, "c1Chart1", 2) };
+                    Axis x = Reach.Field<C1Chart>(v, "c1Chart1").ChartArea.AxisX;
+                    return new[] { x.Min, x.Max };
+                });
+                Assert.Equal(new[] { 1, 0 }, new[] { s[0].Length, s[1].Length });
+                Assert.InRange(Convert.ToDouble(s[0].X[0]), ax[0], ax[1]);
+            }
+            finally
+            {
+                p.Ui(() =>
+                {
+                    Reach.Field<RadioButton>(v, "radDateTime").Checked = true;
+                    Reach.Click(v, "butResetZoom_Click");
+                });
+            }
         }
 
         /// <summary>HF samples of event 6: 400 falling to 0 at sample 50; LF: 170 sin plus 200 from sample 64 (90 degrees).</summary>

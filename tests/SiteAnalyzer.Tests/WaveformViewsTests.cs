@@ -208,6 +208,17 @@ namespace SiteAnalyzer.Tests
                 Assert.Equal(4 * SiteMaker.SPC, s.Length);
                 Assert.All(Enumerable.Range(0, s.Length), n =>
                     Assert.Equal(SiteMaker.Sample(2, n) * (n >= SiteMaker.SPC && n < 3 * SiteMaker.SPC ? 1.5 : 1), Convert.ToDouble(s.Y[n]), 0.001));
+                // The mouse over the first peak shows the view's tooltip: time, channel, value.
+                string tip = p.Ui(() =>
+                {
+                    C1Chart ch = Reach.Field<List<C1Chart>>(v, "m_Charts")[0];
+                    int x = 0, y = 0;
+                    ch.ChartGroups[0].DataIndexToCoord(0, SiteMaker.SPC / 4, ref x, ref y);
+                    Cursor.Position = ch.PointToScreen(new System.Drawing.Point(x, y));
+                    Reach.Call(ch, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+                    return Reach.Field<ToolTip>(ch.ToolTip, "tip").GetToolTip(ch);
+                });
+                Assert.Equal(new[] { "L1->N", Convert.ToSingle(s.Y[SiteMaker.SPC / 4]).ToString("0.0") }, tip.Split('\n').Skip(1).Select(l => l.Split(' ')[0].Trim()));
             }
             finally
             {
