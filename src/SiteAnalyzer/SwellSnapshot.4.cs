@@ -489,8 +489,6 @@ namespace SiteAnalyzer
                 }
             }
 
-            FillSnapshotIDBox();
-
             // The page, chart and axis indices must match the ones used when these settings are
             // stored. Index 1 is the second axis of a dual-axis chart.
             m_YAxisSettings.Get(PAGEDEF_WAVEFORMS, 0, 0, ref m_AxisRanges[0]);
@@ -511,6 +509,8 @@ namespace SiteAnalyzer
             m_YAxisSettings.Get(PAGEDEF_WAVEFORMS, CHARTIDX_TOTAL_PF, 0, ref m_TotalPFRanges);
             m_YAxisSettings.Get(PAGEDEF_WAVEFORMS, CHARTIDX_VFREQ_DEV_RMS, 0, ref m_VFreqDevRMSRanges[0]); // V FREQ DEV / RMS
             m_YAxisSettings.Get(PAGEDEF_WAVEFORMS, CHARTIDX_VFREQ_DEV_RMS, 1, ref m_VFreqDevRMSRanges[1]); // V FREQ DEV / RMS
+
+            FillSnapshotIDBox();
 
             if (cmbSnapshotID.ListCount > 0)
             {

@@ -159,13 +159,13 @@ namespace SiteAnalyzer
 			int chartIdx = GetChartIdx(m_PrintCharts, (C1.Win.C1Chart.C1Chart)sender);
 			// Paint region annotations
 			m_PrintChartInfo[chartIdx].annot.Annot_PaintPlotArea(m_PrintCharts[chartIdx], e.Graphics);
-			PaintChartTitle(m_PrintCharts[chartIdx], e.Graphics, chartIdx);
+			PaintChartTitle(m_PrintCharts[chartIdx], e.Graphics, chartIdx, m_PrintChartInfo);
 		}
 
 		private void PrintChart_PaintPlotArea(object sender, PaintEventArgs e)
 		{
 			int chartIdx = GetChartIdxFromPlotArea(m_PrintCharts, (C1.Win.C1Chart.PlotArea)sender);
-			PaintPlotAreaRegions(m_PrintCharts[chartIdx], e.Graphics, chartIdx);
+			PaintPlotAreaRegions(m_PrintCharts[chartIdx], e.Graphics, chartIdx, m_PrintChartInfo);
 		}
 
 		public DateTime GetEventTime()

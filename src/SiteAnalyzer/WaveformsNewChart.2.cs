@@ -213,9 +213,7 @@ namespace SiteAnalyzer
         }
         private int GetChartIdxFromPlotArea(List<C1Chart> clist, PlotArea p)
         {
-            // The loop runs over m_ChartInfo.Count but indexes clist, so clist must have at least
-            // as many charts as m_ChartInfo.
-            for (int i = 0; i < m_ChartInfo.Count; i++)
+            for (int i = 0; i < clist.Count; i++)
             {
                 if (clist[i].ChartArea.PlotArea == p)
                 {
@@ -711,7 +709,7 @@ namespace SiteAnalyzer
             Brush b = new SolidBrush(c);
             g.FillRectangle(b, (float)ptarx, ptary + rctop, (float)ptawidth, rcbottom - rctop);
         }
-        private void PaintPlotAreaRegions(C1Chart ch, System.Drawing.Graphics g, int idx)
+        private void PaintPlotAreaRegions(C1Chart ch, System.Drawing.Graphics g, int idx, List<ChartInfo> chinfo)
         {
             if (idx < 0)
                 return;
@@ -719,20 +717,20 @@ namespace SiteAnalyzer
             int axisid = 0;
             bool doregion = true;
             RegionsFile.ChartID regchartid = RegionsFile.ChartID.NONE;
-            if (m_ChartInfo[idx].chartdef.content == CHART_RMS)
+            if (chinfo[idx].chartdef.content == CHART_RMS)
             {
                 regchartid = RegionsFile.ChartID.WC_RMS;
                 // RMS regions are drawn only when the chart has voltage traces, since the region
                 // limits are voltage values.
-                if (m_ChartInfo[idx].vct == 0)
+                if (chinfo[idx].vct == 0)
                 {
                     doregion = false;
                 }
             }
-            else if (m_ChartInfo[idx].chartdef.content == CHART_VFREQ_RMS ||
-                m_ChartInfo[idx].chartdef.content == CHART_VFREQDEV_RMS)
+            else if (chinfo[idx].chartdef.content == CHART_VFREQ_RMS ||
+                chinfo[idx].chartdef.content == CHART_VFREQDEV_RMS)
             {
-                if (m_ChartInfo[idx].chartdef.content == CHART_VFREQDEV_RMS)
+                if (chinfo[idx].chartdef.content == CHART_VFREQDEV_RMS)
                 {
                     regchartid = RegionsFile.ChartID.WC_ACFreqDev;
                 }
@@ -743,20 +741,20 @@ namespace SiteAnalyzer
                 // Frequency regions need at least one frequency trace; when voltage traces share
                 // the chart, frequency sits on the second y axis, so regions are drawn against
                 // AxisY2.
-                if (m_ChartInfo[idx].fct == 0)
+                if (chinfo[idx].fct == 0)
                 {
                     doregion = false;
                 }
-                else if (m_ChartInfo[idx].vct > 0)
+                else if (chinfo[idx].vct > 0)
                 {
                     axisid = 1;
                 }
             }
-            else if (m_ChartInfo[idx].chartdef.content == CHART_RMS_DEVIATION)
+            else if (chinfo[idx].chartdef.content == CHART_RMS_DEVIATION)
             {
                 regchartid = RegionsFile.ChartID.WC_RMSDev;
             }
-            else if (m_ChartInfo[idx].chartdef.content == CHART_THD)
+            else if (chinfo[idx].chartdef.content == CHART_THD)
             {
                 regchartid = RegionsFile.ChartID.WC_THD;
             }
@@ -776,13 +774,13 @@ namespace SiteAnalyzer
                 DrawRegion(ch, axisid, g, clist[i].ymin, clist[i].ymax, Color.FromArgb(clist[i].color));
             }
         }
-        private void PaintChartTitle(C1Chart ch, Graphics g, int idx)
+        private void PaintChartTitle(C1Chart ch, Graphics g, int idx, List<ChartInfo> chinfo)
         {
-            if (idx >= m_ChartInfo.Count)
+            if (idx >= chinfo.Count)
             {
                 return;
             }
-            string titlestr = m_ChartInfo[idx].chartdef.title;
+            string titlestr = chinfo[idx].chartdef.title;
             if (titlestr == "")
             {
                 return;
@@ -803,7 +801,7 @@ namespace SiteAnalyzer
             int plotareaidx = GetChartIdxFromPlotArea(p);
             // GetChartIdxFromPlotArea returns -1 when the plot area is not found, and indexing
             // m_Charts with it throws.
-            PaintPlotAreaRegions(m_Charts[plotareaidx], e.Graphics, plotareaidx);
+            PaintPlotAreaRegions(m_Charts[plotareaidx], e.Graphics, plotareaidx, m_ChartInfo);
 
             //draw the zoom channel if the mouse is being dragged
 
@@ -879,7 +877,7 @@ namespace SiteAnalyzer
             }
            
             m_ChartInfo[idx].annot.Annot_PaintPlotArea(m_Charts[idx], e.Graphics);
-            PaintChartTitle(m_Charts[idx], e.Graphics, idx);
+            PaintChartTitle(m_Charts[idx], e.Graphics, idx, m_ChartInfo);
         }
         private void c1Chart_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {

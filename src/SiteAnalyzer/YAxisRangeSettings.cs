@@ -109,8 +109,8 @@ namespace SiteAnalyzer
         {
             for (int i = m_RangeList.Count - 1; i >= 0; i--)
             {
-                // Entries with an empty page definition name are always kept.
-                if (m_RangeList[i].pagedef != "" && !MainForm.Get().WaveformsNewChartForm.PageDefDefined(m_RangeList[i].pagedef))
+                // Entries for "__WaveForms" and for an empty page definition name are always kept.
+                if (m_RangeList[i].pagedef != "" && m_RangeList[i].pagedef != "__WaveForms" && !MainForm.Get().WaveformsNewChartForm.PageDefDefined(m_RangeList[i].pagedef))
                 {
                     m_RangeList.RemoveAt(i);
                 }

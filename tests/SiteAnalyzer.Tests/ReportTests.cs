@@ -8,6 +8,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DocumentFormat.OpenXml.Packaging;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
 using Xunit;
 using static SiteAnalyzer.ScriptReportDefs;
 using DW = DocumentFormat.OpenXml.Drawing.Wordprocessing;
@@ -184,10 +186,19 @@ namespace SiteAnalyzer.Tests
             finally { File.Delete(file); }
         }
 
+        /// <summary>The widths and RGB bytes of the charts printed in a PDF (its images wider than the logo).</summary>
+        static List<Tuple<int, byte[]>> ChartImages(string pdf)
+        {
+            return PdfReader.Open(pdf, PdfDocumentOpenMode.Import).Internals.GetAllObjects().OfType<PdfDictionary>()
+                .Where(o => o.Elements.GetName("/Subtype") == "/Image" && o.Elements.GetInteger("/Width") > 200)
+                .Select(o => Tuple.Create(o.Elements.GetInteger("/Width"), o.Stream.UnfilteredValue)).ToList();
+        }
+
         /// <summary>
         /// Generate Waveforms: the swell, marked for export in the computed Waveform Summary, gets a
         /// folder 001__ (its place in the list, no field note) with its page's PDF; a folder already
-        /// named for the same note is used again instead.
+        /// named for the same note is used again instead. The page's two RMS charts are printed with
+        /// their own titles and colour region, not those of the page Waveforms > Custom shows.
         /// </summary>
         [Theory]
         [InlineData(null, "001__")]
@@ -202,17 +213,28 @@ namespace SiteAnalyzer.Tests
             var defs = Reach.Field<List<WaveformsNewChart.PageDef>>(wc, "m_PageDefs");
             DataView view = Reach.Field<DataView>(ws, "WaveformDataView");
             Reach.ComputeWaveformSummary(p);
+            UViewConfigDef.ColorRegion region = p.Ui(() => p.Main.m_RegionManager.GetNew(RegionsFile.ChartID.WC_RMS));
+            region.enable = true;
+            region.ymin = 90;
+            region.ymax = 100;
+            region.color = Color.Yellow.ToArgb();
             try
             {
                 int ret = p.Ui(() =>
                 {
                     WaveformsNewChart.PageDef pd = new WaveformsNewChart.PageDef { name = "Tree", title = "Tree page" };
-                    pd.charts.Add(new WaveformsNewChart.ChartDef { content = WaveformsNewChart.CHART_WAVE_SHAPE });
-                    pd.charts[0].vchans[2] = true;
+                    foreach (string title in new[] { "L1 volts", "L1 RMS" })
+                    {
+                        pd.charts.Add(new WaveformsNewChart.ChartDef { content = WaveformsNewChart.CHART_RMS, title = title });
+                        pd.charts.Last().vchans[2] = true;
+                    }
+                    WaveformsNewChart.PageDef shown = new WaveformsNewChart.PageDef { name = "Shown" };
+                    shown.charts.Add(new WaveformsNewChart.ChartDef { content = WaveformsNewChart.CHART_WAVE_SHAPE });
                     defs.Add(pd);
+                    defs.Add(shown);
                     ComboBox pages = Reach.Field<ComboBox>(wc, "cmbPageDefs");
-                    pages.Items.Add(pd.name);
-                    pages.SelectedItem = pd.name;
+                    pages.Items.Add(shown.name);
+                    pages.SelectedItem = shown.name;
                     wc.SetSnapshotID((int)SiteMaker.EvSwell);
                     view[0]["Enabled"] = true;
                     return ws.BuildWaveformTree(dir, "Swell_Snapshot_T.pdf", "Tree");
@@ -224,13 +246,25 @@ namespace SiteAnalyzer.Tests
                 p.Ui(() =>
                 {
                     view[0]["Enabled"] = false;
-                    defs.RemoveAll(d => d.name == "Tree");
+                    p.Main.m_RegionManager.Delete(region);
+                    defs.RemoveAll(d => d.name == "Tree" || d.name == "Shown");
                     Reach.Call(wc, "NewPageDefs");
                 });
             }
             Assert.Equal(new[] { folder }, Directory.GetDirectories(dir).Select(Path.GetFileName));
             string pdf = Path.Combine(dir, folder, "Swell_Snapshot_T.pdf");
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(pdf), 0, 4));
+            List<Tuple<int, byte[]>> charts = ChartImages(pdf);
+            Assert.Equal(2, charts.Count);
+            Assert.All(charts, c =>
+            {
+                int w = c.Item1;
+                byte[] rgb = c.Item2;
+                Func<int, int, byte> at = (x, y) => Math.Max(rgb[3 * (y * w + x)], Math.Max(rgb[3 * (y * w + x) + 1], rgb[3 * (y * w + x) + 2]));
+                // The title is drawn in black 13 pixels from the chart's top, over the middle of it.
+                Assert.True(Enumerable.Range(14, 12).Sum(y => Enumerable.Range(w / 3, w / 3).Count(x => at(x, y) < 100)) > 20);
+                Assert.True(Enumerable.Range(0, rgb.Length / 3).Count(i => rgb[3 * i] == 255 && rgb[3 * i + 1] == 255 && rgb[3 * i + 2] == 0) > 1000);
+            });
         }
 
         /// <summary>

@@ -97,13 +97,18 @@ namespace SiteAnalyzer.Tests
 
         /// <summary>
         /// The swell's middle two cycles are at 1.5 times: the top chart's half-cycle RMS of L1-N
-        /// (A 120) is exported through the split view's top chart.
+        /// (A 120) is exported through the split view's top chart. A Y range set on the chart (as
+        /// its axis menu sets it) is there again after Load Site.
         /// </summary>
         [Fact]
         public void WaveformChartSplitsAndExportsTheTopChartsRMS()
         {
             SwellSnapshot v = p.Main.SwellSnapshotForm;
             string csv = Path.Combine(ProgramFixture.NewFolder("swell"), "top.csv");
+            YAxisRangeMenu.AxisRange r = Reach.Field<YAxisRangeMenu.AxisRange[]>(v, "m_AxisRanges")[0];
+            WaveformsNewChart wc = p.Main.WaveformsNewChartForm;
+            var defs = Reach.Field<List<WaveformsNewChart.PageDef>>(wc, "m_PageDefs");
+            string shown = MainForm.GetWaveformPageDef();
             p.Ui(() =>
             {
                 v.SetSnapshotID((int)SiteMaker.EvSwell);
@@ -119,13 +124,42 @@ namespace SiteAnalyzer.Tests
                 double a = 120 * R;
                 Assert.Equal(new[] { "Time(ms),L1->N", Line(-8.333, a), Line(0, a * Math.Sqrt(1.625)), Line(8.333, 1.5 * a), Line(16.667, 1.5 * a), Line(25, 1.5 * a) },
                     File.ReadAllLines(csv));
+                p.Ui(() =>
+                {
+                    r.auto = false; r.min = "-200"; r.max = "200";
+                    Reach.Call(v, "FillSnapshotChart");
+                    // The site has a Waveforms > Custom page; the program is started again: the
+                    // view empty and its ranges automatic until the site's are read.
+                    defs.Add(new WaveformsNewChart.PageDef { name = "Volts" });
+                    wc.SavePageDefs();
+                    v.NewSite();
+                    r.auto = true;
+                });
+                p.LoadSite(p.SitePath);
+                YAxisRangeMenu.AxisRange saved = new YAxisRangeMenu.AxisRange();
+                p.Ui(() =>
+                {
+                    YAxisRangeSettings file = new YAxisRangeSettings();
+                    file.Load();
+                    file.Get(SwellSnapshot.PAGEDEF_WAVEFORMS, 0, 0, ref saved);
+                    v.SetSnapshotID((int)SiteMaker.EvSwell);
+                    Reach.Field<CheckBox>(v, "chkChan3").Checked = true;
+                });
+                Assert.Equal(new[] { "-200", "200" }, new[] { saved.min, saved.max });
+                Axis y = Reach.Field<C1Chart>(v, "c1Chart1").ChartArea.AxisY;
+                Assert.Equal(new[] { -200.0, 200.0 }, p.Ui(() => new[] { y.Min, y.Max }));
             }
             finally
             {
                 p.Ui(() =>
                 {
+                    r.auto = true;
                     Reach.Click(v, "butSplit_Click");
                     Reach.Field<CheckBox>(v, "chkChan3").Checked = false;
+                    defs.RemoveAll(d => d.name == "Volts");
+                    wc.SavePageDefs();
+                    MainForm.SetWaveformPageDef(shown);
+                    Reach.Call(wc, "NewPageDefs");
                 });
             }
         }
