@@ -36,7 +36,7 @@ namespace SiteAnalyzer
         /// <summary>
         /// The file Import read (Event.log when present, else Event.lgd) and its write time then.
         /// </summary>
-        private string m_LoadedFile = "";
+        private volatile string m_LoadedFile = "";
         private DateTime m_LastLoadedDT = DateTime.MinValue;
 
         /// <summary>
@@ -108,7 +108,6 @@ namespace SiteAnalyzer
             gridEvents.DataSource = null;
             EVTTable.Clear();
             m_LoadedFile = "";
-            m_LastLoadedDT = DateTime.MinValue;
             m_dtStart = DateTime.MinValue;
             m_dtEnd = DateTime.MaxValue;
             chkDateTimeFilter.Checked = false;
@@ -156,16 +155,19 @@ namespace SiteAnalyzer
             m_ACFreqVals.Clear();
             string sitepath = UserControl1.GetSitePath();
             string fpath = sitepath + "\\" + EVENTLOG_FNAME;
-            m_LoadedFile = fpath;
+            string loaded = fpath;
             if (File.Exists(sitepath + "\\Event.log"))
             {
                 string tmppath = Path.GetTempPath().TrimEnd('\\', '/');
                 if (EventLogFile.ToBinary(sitepath, tmppath))
                 {
-                    m_LoadedFile = sitepath + "\\Event.log";
+                    loaded = sitepath + "\\Event.log";
                     fpath = tmppath + "\\" + EVENTLOG_FNAME;
                 }
             }
+            // Set together for the data monitor thread (it reads the name, then the time): time first.
+            m_LastLoadedDT = File.GetLastWriteTime(loaded);
+            m_LoadedFile = loaded;
             if (!File.Exists(fpath))
             {
                 MessageBox.Show("Unable to find file: " + fpath, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -371,7 +373,6 @@ namespace SiteAnalyzer
                 hfel.Close();
             }
             LoadTable(rows);
-            m_LastLoadedDT = File.GetLastWriteTime(m_LoadedFile);
             return true;
         }
 
@@ -565,9 +566,10 @@ namespace SiteAnalyzer
         /// </summary>
         public bool LogFileUpdated()
         {
-            if (MainForm.m_Syncing || UserControl1.GetSitePath() == "" || m_LoadedFile == "" || !File.Exists(m_LoadedFile))
+            string file = m_LoadedFile;
+            if (MainForm.m_Syncing || UserControl1.GetSitePath() == "" || file == "" || !File.Exists(file))
                 return false;
-            return File.GetLastWriteTime(m_LoadedFile) != m_LastLoadedDT;
+            return File.GetLastWriteTime(file) != m_LastLoadedDT;
         }
 
         public void UpdateLastLoadedDateTime()

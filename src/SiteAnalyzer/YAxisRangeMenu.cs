@@ -52,9 +52,10 @@ namespace SiteAnalyzer
             m_Chart = chart;
             FillChart = f;
             m_Y2Active = false;
-            // Under Mono the menu's text boxes never get LostFocus, and its hosted controls left in a
-            // cleared strip throw when painted or finalized: on closing the typed values are taken
-            // and the controls disposed.
+            // Under Mono the menu's text boxes get no LostFocus when it closes, and its hosted controls
+            // left in a cleared strip throw when painted or finalized: on closing the typed values are
+            // taken once (a message shown then takes the focus, so the boxes' handlers are unhooked
+            // first) and the controls disposed.
             strip.Closed -= Menu_Closed;
             strip.Closed += Menu_Closed;
         }
@@ -63,6 +64,8 @@ namespace SiteAnalyzer
         {
             if (m_edMin == null || m_edMin.IsDisposed)
                 return;
+            m_edMin.LostFocus -= YAxisMin_LostFocus;
+            m_edMax.LostFocus -= YAxisMax_LostFocus;
             YAxisMin_LostFocus(m_edMin, e);
             YAxisMax_LostFocus(m_edMax, e);
             m_ComboBox.Dispose();

@@ -131,9 +131,11 @@ namespace SiteAnalyzer.Tests
                         text += c.Text + " ";
                     lock (Messages)
                         Messages.Add(f.Text + ": " + text);
-                    // A box shown by a worker thread is closed on that thread.
-                    f.BeginInvoke(new Action(f.Close));
                 }
+                // A box shown by a worker thread is closed on that thread; one still shown at the
+                // next tick (its close came while it was being shown) is closed again.
+                if (f.GetType().Name.Contains("MessageBox") && f.Visible)
+                    f.BeginInvoke(new Action(f.Close));
             }
         }
 

@@ -160,6 +160,18 @@ namespace SiteAnalyzer.Tests
             pt.X -= 15;
             try
             {
+                // A bad value in the box being typed in is reported once when the menu closes.
+                p.ClearMessages();
+                p.Ui(() =>
+                {
+                    menu.MouseDown(v.c1Chart1, Mouse(MouseButtons.Right, pt));
+                    cms.Show(v.c1Chart1, pt);
+                    ToolStripTextBox min = cms.Items.OfType<ToolStripTextBox>().First();
+                    min.Focus();
+                    min.Text = "abc";
+                    cms.Close();
+                });
+                Assert.Single(Reach.Field<List<string>>(p, "Messages"), m => m.Contains("Invalid Range value."));
                 p.Ui(() =>
                 {
                     Assert.True(menu.MouseDown(v.c1Chart1, Mouse(MouseButtons.Right, pt)));

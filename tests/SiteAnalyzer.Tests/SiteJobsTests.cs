@@ -188,6 +188,15 @@ namespace SiteAnalyzer.Tests
         [Fact]
         public void DataMonitorReportsAGrownEventLog()
         {
+            // Asked while Load Site fills the event table, the monitor finds nothing modified.
+            bool midLoad = false;
+            DataRowChangeEventHandler ask = (s, e) => midLoad |= p.Main.EventLogForm.LogFileUpdated();
+            DataTable table = MainForm.GetDataTable("EventLogTable");
+            table.RowChanged += ask;
+            p.LoadSite(p.SitePath);
+            table.RowChanged -= ask;
+            Assert.False(midLoad);
+
             string ev = Path.Combine(p.SitePath, "Event.lgd");
             byte[] orig = File.ReadAllBytes(ev);
             p.ClearMessages();
