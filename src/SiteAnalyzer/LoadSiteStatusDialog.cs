@@ -42,25 +42,12 @@ namespace SiteAnalyzer
 			Application.DoEvents();
 		}
 
-		//This is a delegate (function pointer) to the actual set progress
-		//call. It is used when progress needs to be set from a thread
-		private delegate void SetProgressCallback(int val);
-
 		/// <summary>
 		/// val is a percentage, 0 to 100.
 		/// </summary>
 		public void SetProgress(int val)
 		{
-			if (prgProgress.InvokeRequired && IsHandleCreated)
-			{
-				//It's on a different thread, so use Invoke
-				SetProgressCallback d = new SetProgressCallback(SetProgress);
-				this.Invoke(d, new object[] { val });
-			}
-			else
-			{
-				prgProgress.Value = val;
-			}
+			prgProgress.Value = val;
 		}
 
 		/// <summary>

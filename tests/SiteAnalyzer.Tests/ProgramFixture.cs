@@ -105,14 +105,20 @@ namespace SiteAnalyzer.Tests
                 Messages.Clear();
         }
 
+        /// <summary>How many message boxes holding text were shown since ClearMessages.</summary>
+        public int CountMessages(string text)
+        {
+            lock (Messages)
+                return Messages.Count(m => m.Contains(text));
+        }
+
         /// <summary>Whether a message box holding text was shown (since ClearMessages) within ms.</summary>
         public bool WaitMessage(string text, int ms = 0)
         {
             for (int t = 0; ; t += 100, Thread.Sleep(100))
             {
-                lock (Messages)
-                    if (Messages.Any(m => m.Contains(text)))
-                        return true;
+                if (CountMessages(text) > 0)
+                    return true;
                 if (t >= ms)
                     return false;
             }

@@ -171,7 +171,7 @@ namespace SiteAnalyzer.Tests
                     min.Text = "abc";
                     cms.Close();
                 });
-                Assert.Single(Reach.Field<List<string>>(p, "Messages"), m => m.Contains("Invalid Range value."));
+                Assert.Equal(1, p.CountMessages("Invalid Range value."));
                 p.Ui(() =>
                 {
                     Assert.True(menu.MouseDown(v.c1Chart1, Mouse(MouseButtons.Right, pt)));

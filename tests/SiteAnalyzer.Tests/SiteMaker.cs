@@ -87,7 +87,6 @@ namespace SiteAnalyzer.Tests
                 Log(dir, "RMSV" + c, 16, null, (bw, i) => Tri(bw, 120, c, i));
             for (int c = 1; c <= 6; c++)
                 Log(dir, "RMSC" + c, 20, null, (bw, i) => { Tri(bw, 10, c, i); bw.Write(Avg(10, c, i) + 2); });
-
             for (int c = 1; c <= 3; c++)
                 Log(dir, "Freq" + c, 16, bw => { bw.Write((short)ACFreqLogFile.ACFREQ_MARKER); bw.Write((short)1); }, (bw, i) => Tri(bw, 59, c, i));
             for (int c = 1; c <= 7; c++)
@@ -121,9 +120,7 @@ namespace SiteAnalyzer.Tests
 
             Log(dir, "PerAP1", 16, Note("AP"), (bw, i) => Tri(bw, 1000, 1, i));
             Log(dir, "PerDC1", 16, Note("DC"), (bw, i) => Tri(bw, 10, 1, i));
-
             Log(dir, "PerDA1", 16, Note("DA"), (bw, i) => Tri(bw, 2, 1, i));
-
             Log(dir, "PerDW1", 88, Note("DW"), (bw, i) =>
             {
                 for (int c = 1; c <= 7; c++)
