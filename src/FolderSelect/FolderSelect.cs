@@ -361,9 +361,12 @@ namespace FolderSelect
             else
             {
                 PromptDir.SetAppName(new StringBuilder("LiveView", 50));
-                // The buffer capacity of 260 is MAX_PATH. The result of this path is not copied
+                // The buffer capacity of 260 is MAX_PATH. The result of this path is copied
                 // into FileName.
-                flag=(PromptDir.PromptForDir(new StringBuilder(FindPath(InitialDirectory), 260))==DialogResult.OK);
+                StringBuilder dirPath=new StringBuilder(FindPath(InitialDirectory), 260);
+                flag=(PromptDir.PromptForDir(dirPath)==DialogResult.OK);
+                if(flag)
+                    ofd.FileName=dirPath.ToString();
             }
 
             // Return the result
