@@ -417,7 +417,7 @@ namespace G3Live
 			bytebuff[2] = 0;
 			bytebuff[3] = 0;
 			bytebuff[4] = 0;	// length of PDU (in bytes)
-			bytebuff[5] = 6;
+			bytebuff[5] = 5;
 			bytebuff[6] = 0;	// slave id
 			bytebuff[7] = 0x2B;	// funtion code - 43 encapsulated Modbus Interface where type is 14 reads Device Info
 			bytebuff[8] = 14;
