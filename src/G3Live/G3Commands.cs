@@ -73,6 +73,7 @@ namespace G3Live
             {
                 return ReturnCodes.CONNECT_FAILED;
             }
+            g3c.Disconnect();
             return ReturnCodes.OK;
         }
         public ReturnCodes GetCurrSiteID(string monid, ref string currsiteid)
@@ -488,10 +489,14 @@ namespace G3Live
             EPAMsg readmsg = new EPAMsg();
             if (g3c.WriteMsg(writemsg) < 0)
             {
+                inpfile.Close();
+                freshfile.Close();
                 return ReturnCodes.WRITE_FAILED;
             }
             if (g3c.ReadMsg(readmsg) < 0)
             {
+                inpfile.Close();
+                freshfile.Close();
                 return ReturnCodes.READ_FAILED;
             }
 
@@ -502,6 +507,8 @@ namespace G3Live
             freshfile.Write(data, 4, data.Length - 4);
             if (getresp.idx < 0)
             {
+                inpfile.Close();
+                freshfile.Close();
                 return ReturnCodes.FILE_NOT_FOUND;
             }
             freshfile.Close();
@@ -771,9 +778,8 @@ namespace G3Live
             fileappend.Close();
             if (forceoverwrite)
             {
-                // The full download uses the remote name as the local name, so for the overload
-                // with a separate dstfname it writes to dstpath\fname, not dstfname.
-                return DownloadFile(g3c, siteid, fname, dstpath);
+                // The full download writes to dstpath\dstfname, the same local file checked above.
+                return DownloadFile(g3c, siteid, fname, dstpath, dstfname);
             }
             return retc;
         }
