@@ -183,7 +183,13 @@ namespace SiteAnalyzer
             m_CurrentAFID = 0;
             if (File.Exists(xmlfname))
             {
-                return LoadXML();
+                if (LoadXML() == false)
+                {
+                    m_LastDT = DateTime.MinValue;
+                    m_FileDT = DateTime.MinValue;
+                    return false;
+                }
+                return true;
             }
 
             string fname = UserControl1.GetSitePath() + "\\" + m_fname;
@@ -394,7 +400,7 @@ namespace SiteAnalyzer
             if (UserControl1.GetSitePath() == "")
                 return false;
 
-            SaveXML();
+            bool xmlok = SaveXML();
 
             // Each file is written to a temp name and then moved over the real one. An interrupted
             // write then leaves the previous file in place.
@@ -482,7 +488,7 @@ namespace SiteAnalyzer
                 st.Close();
 
             // On a write error the temp file is left and the old file kept. The result still comes
-            // from SaveAnnotations2.
+            // from SaveAnnotations2 and SaveXML.
             if (writeError == false)
             {
                 try
@@ -502,7 +508,7 @@ namespace SiteAnalyzer
                     return false;
                 }
             }
-            return SaveAnnotations2();
+            return SaveAnnotations2() && xmlok;
         }
 
         /// <summary>
