@@ -631,12 +631,12 @@ namespace SiteAnalyzer
                 int idx = GetIdxFromID(m_AnnotEditID);
                 if (idx >= 0)
                 {
-                    if (m_AnnotList[idx].type == AnnotType.HORIZ_RULER)
+                    if (m_AnnotList[idx].type == AnnotType.HORIZ_RULER || m_AnnotList[idx].type == AnnotType.VERT_RULER)
                     {
                         // Ruler text is "header\r\nbody", and only the body is editable. The
                         // Substring skips the two separator characters.
                         int pos = m_OrigAnnot.IndexOf("\r\n");
-                        if (pos > 0)
+                        if (pos >= 0)
                             AnnotEdit.Text = m_OrigAnnot.Substring(pos+2);
                         else
                             AnnotEdit.Text = "";
@@ -676,7 +676,7 @@ namespace SiteAnalyzer
                     // For a ruler that has never been measured, the header has no line break and
                     // the whole original text is kept as the header.
                     int idx3 = m_OrigAnnot.IndexOf("\r\n");
-                    if (idx3 > 0)
+                    if (idx3 >= 0)
                     {
                         headerstr = m_OrigAnnot.Remove(idx3);
                     }
@@ -775,10 +775,10 @@ namespace SiteAnalyzer
         private void AnnotRedraw_Click(object sender, EventArgs e)
         {
             int x = 0, y = 0;
-            int grpidx = m_LastTTGroupID;
             int idx = GetIdxFromID(m_AnnotEditID);
             if (idx < 0)
                 return;
+            int grpidx = m_AnnotList[idx].groupindex;
 
             if (!m_Chart.ChartGroups[grpidx].DataCoordToCoord(m_AnnotList[idx].datxpt / m_XScaleMult,
                 m_AnnotList[idx].datypt, ref x, ref y))
@@ -1293,7 +1293,7 @@ namespace SiteAnalyzer
             if (m_UseDateTime && m_AnnotList[idx].type == AnnotType.HORIZ_RULER)
             {
                 DateTime dt1 = DateTime.FromOADate(m_AnnotList[idx].datxpt/m_XScaleMult);
-                DateTime dt2 = DateTime.FromOADate(m_AnnotList[idx].datypt);
+                DateTime dt2 = DateTime.FromOADate(m_AnnotList[idx].datypt/m_XScaleMult);
                 TimeSpan ts = dt2.Subtract(dt1).Duration();
                 string tsstr = "";
                 if (ts.Days > 0)
