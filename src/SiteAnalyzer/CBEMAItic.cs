@@ -262,11 +262,11 @@ namespace SiteAnalyzer
             // m_FillRequest until the form is next activated.
             m_InitFlag = true;
             ZoomSet(0, float.MinValue, float.MaxValue, float.MinValue, float.MaxValue);
-            // The stored range goes back to MinValue/MaxValue before the checkbox changes, so the
+            // The stored range goes back to MinValue/MaxValue after the checkbox changes, so the
             // deferred fill reseeds it from the event log.
+            chkDateTimeFilter.Checked = false;
             m_dtStart = DateTime.MinValue;
             m_dtEnd = DateTime.MaxValue;
-            chkDateTimeFilter.Checked = false;
             m_InitFlag = false;
         }
 
@@ -1448,7 +1448,9 @@ namespace SiteAnalyzer
 
             DataView dv = new DataView(EVTTable);
             UpdateDataView(dv, chartcfg);
+            List<int>[] savedlookup = (List<int>[])m_PtLookup.Clone();
             FillChart(chart1, dv, chartcfg);
+            m_PtLookup = savedlookup;
 
             // Annotation labels are copied onto this chart; PrintChart_Paint draws the rest of the
             // annotations when it paints.
@@ -1512,7 +1514,7 @@ namespace SiteAnalyzer
             // The logo is an embedded resource looked up by its full name. Renaming the file or
             // namespace makes the lookup return null.
             System.IO.Stream imagestream = GetType().Assembly.GetManifestResourceStream(@"SiteAnalyzer.Resources.logo.bmp");
-            System.Drawing.Image but = System.Drawing.Image.FromStream(imagestream);
+            System.Drawing.Image but = new System.Drawing.Bitmap(System.Drawing.Image.FromStream(imagestream));
             imagestream.Close();
             imagestream.Dispose();
 
@@ -1681,6 +1683,8 @@ namespace SiteAnalyzer
             chartcfg.zoomdurmax = m_ZoomEndD;
             chartcfg.charttype = cmbChartType.Text;
             chartcfg.charttitle = chartcfg.charttype;
+
+            chartcfg.zoomfull = chartcfg.zoompnommin == float.MinValue || chartcfg.zoompnommax == float.MaxValue || chartcfg.zoomdurmin == float.MinValue || chartcfg.zoomdurmax == float.MaxValue;
 
             PrintPreview PrintPreviewDlg = new PrintPreview();
             PrintPreviewDlg.m_fpath = "ITICBEMA.pdf";
