@@ -1675,8 +1675,8 @@ namespace SiteAnalyzer
 			double posvals= 0;
 			sigma[0] = sigma[1] = 0;
 
-			// With the one-element placeholder from cmbSnapshotID_SelectedValueChanged still in
-			// place, this works on a single zero sample: dc, ac and kwatt come out 0 and both
+			// With the zero-filled placeholder from cmbSnapshotID_SelectedValueChanged still in
+			// place, this works on all-zero samples: dc, ac and kwatt come out 0 and both
 			// ripples absent.
 			int nmbrPts = dcwsnap.dcwvals.Length;
 
@@ -1758,7 +1758,7 @@ namespace SiteAnalyzer
 			item.note = MainForm.Get().PeriphsForm.GetPeriphNote(item.pid);
 			// ImportDCWSnapshot replaces this placeholder on success. On failure a message is
 			// shown and loading goes on with whatever it holds.
-			item.dcwvals = new DCW_VALS[1];
+			item.dcwvals = new DCW_VALS[m_PtCt.Length];
 			item.seriescolor = new Color[2];
 
 			item.seriescolor[0] = SeriesColorTable[0];
@@ -2579,7 +2579,7 @@ namespace SiteAnalyzer
 
 			/* site header */
 			System.IO.Stream s = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-			Image sitelogoPic = Image.FromStream(s);
+			Image sitelogoPic = new Bitmap(Image.FromStream(s));
 			s.Close();
 			C1.C1Preview.RenderImage sitelogoimage = new C1.C1Preview.RenderImage(sitelogoPic);
 			sitelogoimage.Height = new C1.C1Preview.Unit("0.9in");
