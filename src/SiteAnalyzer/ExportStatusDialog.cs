@@ -85,6 +85,12 @@ namespace SiteAnalyzer
 				MessageBox.Show("Unable to open file: " + fpath);
 				return -1;
 			}
+			catch (System.UnauthorizedAccessException e)
+			{
+				Console.WriteLine(e);
+				MessageBox.Show("Unable to open file: " + fpath);
+				return -1;
+			}
 			int len = m_Headings.Length;
 			writer.Write(m_Headings[0]);
 			for (int i = 1; i < len; i++)
