@@ -370,6 +370,10 @@ namespace SiteAnalyzer
 			{
 				return;
 			}
+			if ( gridFieldNotes.Rows[gridFieldNotes.Row]["EventID"] == null || gridFieldNotes.Rows[gridFieldNotes.Row]["EventID"] is DBNull )
+			{
+				return;
+			}
 			int evid = (int)gridFieldNotes.Rows[gridFieldNotes.Row]["EventID"];
 
 			// Delete FieldNote
@@ -554,7 +558,7 @@ namespace SiteAnalyzer
 			// Image
 			// Read image from resource
 			Stream str = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-			Image img = Image.FromStream(str);
+			Image img = new Bitmap(Image.FromStream(str));
 			str.Close();
 			RenderImage ri = new RenderImage(img);
 			ri.Height = "0.9in";
