@@ -1108,7 +1108,7 @@ namespace SiteAnalyzer
                                     if (valmin < minall) minall = valmin;
                                     if (valmin > maxall) maxall = valmin;
                                 }
-                                if (avgenable && valmax != System.Single.MaxValue)
+                                if (avgenable && valmax != 0 && valmax != System.Single.MaxValue)
                                 {
                                     if (valmax > maxall) maxall = valmax;
                                     if (valmax < minall) minall = valmax;
@@ -2202,7 +2202,7 @@ namespace SiteAnalyzer
         }
 
         /// <summary>
-        /// Ctrl+A drops an annotation at the point nearest the mouse, matched on Y.
+        /// Ctrl+A drops an annotation at the point nearest the mouse, matched on X and Y.
         /// </summary>
         private void c1Chart1_KeyDown(object sender, KeyEventArgs e)
         {
@@ -2218,7 +2218,7 @@ namespace SiteAnalyzer
                     int seriesIndex = 0;
                     int pointIndex = 0;
                     int distance = 0;
-                    c1Chart1.ChartGroups[0].CoordToDataIndex(chartloc.X, chartloc.Y, C1.Win.C1Chart.CoordinateFocusEnum.YCoord, ref seriesIndex, ref pointIndex, ref distance);
+                    c1Chart1.ChartGroups[0].CoordToDataIndex(chartloc.X, chartloc.Y, C1.Win.C1Chart.CoordinateFocusEnum.XandYCoord, ref seriesIndex, ref pointIndex, ref distance);
                     if (pointIndex < 0) return;
 
                     string tiptext = GetToolTipString(0, seriesIndex, pointIndex);
@@ -2493,7 +2493,7 @@ namespace SiteAnalyzer
             // header
             const string resname = "SiteAnalyzer.Resources.logo.bmp";
             Stream myStream = this.GetType().Assembly.GetManifestResourceStream(resname);
-            Image logo = Image.FromStream(myStream);
+            Image logo = new Bitmap(Image.FromStream(myStream));
             myStream.Close();
 
             C1.C1Preview.RenderImage ri = new C1.C1Preview.RenderImage(logo);
@@ -2941,7 +2941,15 @@ namespace SiteAnalyzer
 					}
 				}
 				// Check if we've reached the end end of all the data
+				if (dt == DateTime.MaxValue) break;
 				if (dt > m_ZoomEnd) break;
+				if (dt < m_ZoomStart)
+				{
+					for (j = 0; j < valweight; j++)
+					{
+						if (idx[j] < dtlist[j].Count && dtlist[j][idx[j]] == dt) idx[j]++;
+					}
+				}
 				if (dt >= m_ZoomStart)
 				{
 					// must be less than end and greater than or equal to start
