@@ -295,6 +295,7 @@ namespace SiteAnalyzer
 				m_bw.Write((byte)0);
 
 			m_bw.Write(filever);
+			m_FileVer = filever;
 
 			return 0;
 		}
