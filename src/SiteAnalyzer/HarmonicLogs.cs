@@ -824,8 +824,16 @@ namespace SiteAnalyzer
                         {
                             if (prev < minfund) val = float.MaxValue;
                             else if (!rmsflag && val != float.MaxValue) val = (val / prev) * 100;
-                            CompVal(val, dtCmpSave, ref dtCompare, cmpsecs, ref dtlist, ref harmlist,
-                                    ref harmmin, ref harmmax, ref dtharmmin, ref dtharmmax);
+                            if (compress)
+                            {
+                                CompVal(val, dtCmpSave, ref dtCompare, cmpsecs, ref dtlist, ref harmlist,
+                                        ref harmmin, ref harmmax, ref dtharmmin, ref dtharmmax);
+                            }
+                            else
+                            {
+                                dtlist.Add(dtCmpSave);
+                                harmlist.Add(val);
+                            }
                         }
                     }
                     gap = (val == float.MaxValue);
@@ -837,8 +845,11 @@ namespace SiteAnalyzer
                     if (s == null) eof = true;
                 }
                 // add last averaging data
-                CompVal(float.MaxValue, dtCmpSave, ref dtCompare, cmpsecs, ref dtlist, ref harmlist,
-                        ref harmmin, ref harmmax, ref dtharmmin, ref dtharmmax);
+                if (compress)
+                {
+                    CompVal(float.MaxValue, dtCmpSave, ref dtCompare, cmpsecs, ref dtlist, ref harmlist,
+                            ref harmmin, ref harmmax, ref dtharmmin, ref dtharmmax);
+                }
             }
             catch (System.IO.IOException IOe)
             {
@@ -1884,7 +1895,7 @@ namespace SiteAnalyzer
             // Set up head area
             // Logo
             Stream s = this.GetType().Assembly.GetManifestResourceStream(@"SiteAnalyzer.Resources.logo.bmp");
-            Image im = Image.FromStream(s);
+            Image im = new Bitmap(Image.FromStream(s));
             s.Close();
             RenderImage ri = new RenderImage(im);
             ri.Height = (Unit)"0.9in";
@@ -2084,10 +2095,11 @@ namespace SiteAnalyzer
                 harmvals[j] = new List<float>();
             }
 
-            // When no zoom is active these are MinValue and MaxValue, so the export covers the
-            // whole log rather than the selected day.
+            // When no zoom is active, GetZoomStartEnd gives the selected day or Full Range, as
+            // on the chart.
             DateTime dtStart = m_ZoomStart;
             DateTime dtEnd = m_ZoomEnd;
+            GetZoomStartEnd(ref dtStart, ref dtEnd);
             string site_path = UserControl1.GetSitePath();
             for (int i = 0; i < nchans; i++)
             {
