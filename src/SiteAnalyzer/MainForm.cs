@@ -166,7 +166,8 @@ namespace SiteAnalyzer
             x.Close();
 
             x = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.FileNotFound.png");
-            m_FileNotFound = Image.FromStream(x);
+            using (Image img = Image.FromStream(x))
+                m_FileNotFound = new Bitmap(img);
             x.Close();
             string filenotfoundpath = Path.GetTempPath() + "FileNotFound.png";
             // The file is written to the temp folder only when absent, so an existing copy is
