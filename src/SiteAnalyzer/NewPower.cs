@@ -1092,6 +1092,11 @@ namespace SiteAnalyzer
 				Console.WriteLine(e);
 				MessageBox.Show("File I/O Exception: " + e.Message);
 			}
+			catch (FormatException e)
+			{
+				Console.WriteLine(e);
+				MessageBox.Show("Error reading file: " + fname + "\n\n" + e.Message);
+			}
 			finally
 			{
 				if (str != null)
@@ -1217,7 +1222,7 @@ namespace SiteAnalyzer
 			m_TotalDemandKW = new float[sz];
 			m_TotalDemandKVA = new float[sz];
 			// A range shorter than one slot leaves the demand arrays empty.
-			if (sz == 0)
+			if (sz == 0 || m_Totaldt.Length == 0)
 				return;
 			for (int arrayidx = 0 ; arrayidx < sz ; arrayidx++)
 			{
@@ -1857,6 +1862,8 @@ namespace SiteAnalyzer
 			// date filtering. The arrays already cover exactly dtstart to dtend.
 			if (ch.StartsWith("Total Demand"))
 			{
+				datevalsarr = new DateTime[0];
+				powvalsarr = new float[0];
 				if (chartcfg.demandint > 0)
 				{
 					datevalsarr = m_Demanddt;
@@ -2247,6 +2254,7 @@ namespace SiteAnalyzer
 				for (int i = 0 ; i < chartcfg.powerchart.logs.Count ; i++)
 				{
 					DataSeriesType ds = chartcfg.powerchart.logs[i];
+					datearr = new DateTime[0];
 
 					if (!m_SinglePhase || ValidSinglePhaseChan(ds))
 					{
@@ -3007,7 +3015,7 @@ namespace SiteAnalyzer
 				int groupidx = 0;
 				int seriesidx = 0;
 				int pointidx = 0;
-				c1Chart1.ChartGroups[0].CoordToDataIndex(curctlpos.X, curctlpos.Y, C1.Win.C1Chart.CoordinateFocusEnum.YCoord, ref groupidx, ref seriesidx, ref pointidx);
+				c1Chart1.ChartGroups[0].CoordToDataIndex(curctlpos.X, curctlpos.Y, C1.Win.C1Chart.CoordinateFocusEnum.XandYCoord, ref groupidx, ref seriesidx, ref pointidx);
 				if (seriesidx < 0)
 					return;
 				string str = GetToolTipString(0, groupidx, seriesidx);
@@ -3231,7 +3239,9 @@ namespace SiteAnalyzer
 				chartcfg);
 
 			System.IO.Stream s = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-			System.Drawing.Image img = System.Drawing.Image.FromStream(s);
+			System.Drawing.Image img;
+			using (System.Drawing.Image src = System.Drawing.Image.FromStream(s))
+				img = new Bitmap(src);
 			s.Close();
 			var ri = new RenderImage(img);
 			ri.Height = new C1.C1Preview.Unit("0.9in");
@@ -3815,7 +3825,7 @@ namespace SiteAnalyzer
 			labDate.Text = rs.startdate.ToString("MMM dd, yy HH:mm") + " - " + rs.enddate.ToString("MMM dd, yy HH:mm");
 
 			chartcfg.compress = true;
-			chartcfg.demandint = powerpage.demandint;
+			chartcfg.demandint = powerpage.demandint * 60;
 			chartcfg.kwhrate = powerpage.kwhrate;
 			// Works on a private copy, so script axis settings do not change the stored chart
 			// definition.
