@@ -761,8 +761,8 @@ namespace SiteAnalyzer
 
           diffTime = dtEnd.Subtract(dtStart);
 
-          // cnt is declared once per DW device, outside the channel loop, so a count left from one
-          // channel's final bucket carries into the next channel's first bucket.
+          // cnt is declared once per DW device, outside the channel loop, and is cleared after
+          // each channel's final flush so no count carries into the next channel's first bucket.
           int cnt = 0;
 
           int incValue = (int)diffTime.TotalSeconds / 1200;
@@ -873,6 +873,7 @@ namespace SiteAnalyzer
               if (cnt > 0)
               {
                 RMSVolts.AddToList(avgVals, dt, cnt, minMax);
+                cnt = 0;
               }
 
               #region Formatting
@@ -998,22 +999,22 @@ namespace SiteAnalyzer
 
           if (hival3 != float.MaxValue)
           {
-            // The ripple axis range here is m_DCIRipRange, while the range menu above was given
-            // m_DCVRipRange; the axis follows m_DCIRipRange.
-            SetChartRange(ch, 1, m_DCIRipRange, hival3, loval3);
+            // The ripple axis range here is m_DCVRipRange, the same setting given to the range
+            // menu above.
+            SetChartRange(ch, 1, m_DCVRipRange, hival3, loval3);
           }
           else
           {
             // With no ripple reading in span (hival3 still at its float.MaxValue start), the axis
             // falls back to fixed bounds 8 and 92 passed as the lo/hi pair.
-            SetChartRange(ch, 1, m_DCIRipRange, 8, 92);
+            SetChartRange(ch, 1, m_DCVRipRange, 8, 92);
           }
 
           m_YAxisRangeMenu.SetY2Active(true);
         }
         else
         {
-          m_YAxisRangeMenu.SetY2Active(false);
+          m_YAxisRangeMenu.SetY2Active(m_DispDCV && m_DispDCVRMS);
         }
       }
       else if (m_DispDCVRip)
@@ -1025,11 +1026,11 @@ namespace SiteAnalyzer
         {
           // Same range source and fallback as the Y2 ripple case, but drawn on the primary axis
           // because no DC or AC volts are shown.
-          SetChartRange(ch, 0, m_DCIRipRange, hival3, loval3);
+          SetChartRange(ch, 0, m_DCVRipRange, hival3, loval3);
         }
         else
         {
-          SetChartRange(ch, 0, m_DCIRipRange, 8, 92);
+          SetChartRange(ch, 0, m_DCVRipRange, 8, 92);
         }
 
         m_YAxisRangeMenu.SetY2Active(false);
