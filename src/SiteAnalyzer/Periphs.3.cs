@@ -240,6 +240,7 @@ namespace SiteAnalyzer
                             if (midcount > 0)
                             {
                                 RMSVolts.AddToList(plotvalgrp, lasttDt, midcount, midval);
+                                midcount = 0;
                             }
                             ChartDataSeries series = new ChartDataSeries();
                             C1.Win.C1Chart.ChartSymbolStyle symbolStyle2 = new C1.Win.C1Chart.ChartSymbolStyle();
@@ -339,16 +340,15 @@ namespace SiteAnalyzer
                             bool plotit = false;
                             if (valdt >= dtStart && valdt <= dtEnd)
                             {
-                                // The product with imult is taken before the MaxValue check. This
-                                // test only matches a gap marker while the product stays exactly
-                                // float.MaxValue.
+                                // The product with imult is taken before the MaxValue check, so
+                                // the check tests the stored Min value rather than the product.
                                 float min_getval = m_PeriphList[pidx].logvals[i].vals[0] * m_PeriphList[pidx].imult;
                                 float max_getval = m_PeriphList[pidx].logvals[i].vals[1] * m_PeriphList[pidx].imult;
                                 float avg_getval = m_PeriphList[pidx].logvals[i].vals[2] * m_PeriphList[pidx].imult;
                                 // Only the Min column decides whether a DA reading is a gap; when
                                 // it is, Max and Avg get gap markers as well, whatever their own
                                 // values are.
-                                if (min_getval == float.MaxValue)
+                                if (m_PeriphList[pidx].logvals[i].vals[0] == float.MaxValue)
                                 {
                                     if (midcount > 0)
                                     {   // Wants avg between missing results
@@ -583,6 +583,7 @@ namespace SiteAnalyzer
                             if (midcount > 0)
                             {
                                 RMSVolts.AddToList(plotvalgrp, lasttDt, midcount, midval);
+                                midcount = 0;
                             }
                             ChartDataSeries series = new ChartDataSeries();
                             C1.Win.C1Chart.ChartSymbolStyle symbolStyle2 = new C1.Win.C1Chart.ChartSymbolStyle();
