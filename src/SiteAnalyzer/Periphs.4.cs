@@ -297,9 +297,9 @@ namespace SiteAnalyzer
                         break;
                     }
                     dt = Utils.Time_T2DateTime(l);
-                    // Skips the rest of the record. logentrysize minus 2 here, plus the 4-byte
-                    // stamp just read, spans logentrysize + 2 bytes in total.
-                    br.ReadBytes(logentrysize - 2); 
+                    // Skips the rest of the record. logentrysize minus 4 here, plus the 4-byte
+                    // stamp just read, spans logentrysize bytes in total.
+                    br.ReadBytes(logentrysize - 4); 
                 }
                 catch (System.IO.EndOfStreamException)
                 {
@@ -404,7 +404,8 @@ namespace SiteAnalyzer
 
             if (temphum && (flag == 0))
             {
-                retval = GetTHLogIntervalBinary(br, logentrysize);
+                // The byte form's record is a 4-byte stamp and two value bytes, 6 in all.
+                retval = GetTHLogIntervalBinary(br, 6);
             }
             else
             {
@@ -746,10 +747,11 @@ namespace SiteAnalyzer
 
                 ts = dt.Subtract(prevdt);
 
-                // Only an exact time match reads a record. Otherwise dtTmp keeps the expected time
-                // and t/h stay as MaxValue placeholders.
-                if (ts.TotalSeconds == 0)
+                // A record at or before the expected time is read and keeps its own time.
+                // Otherwise dtTmp keeps the expected time and t/h stay as MaxValue placeholders.
+                if (ts.TotalSeconds <= 0)
                 {
+                    dtTmp = dt;
                     PrevWasNull = false;
 
                     try
