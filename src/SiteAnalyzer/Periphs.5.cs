@@ -90,17 +90,27 @@ namespace SiteAnalyzer
 						//read val
 						sp=ep1+1;
 						ep1=sline.IndexOf('\t',sp);
+						if(ep1<0)
+							ep1=sline.Length;
 						val=Convert.ToSingle(sline.Substring(sp,ep1-sp));
 						//read val2
+						if(ep1<sline.Length)
+						{
 						sp=ep1+1;
 						ep1=sline.IndexOf('\t',sp);
+						if(ep1<0)
+							ep1=sline.Length;
 						val2=Convert.ToSingle(sline.Substring(sp,ep1-sp));
+						}
 						//read val3
+						if(ep1<sline.Length)
+						{
 						sp=ep1+1;
 						ep1=sline.IndexOf('\t',sp);
 						if(ep1<0)
 							ep1=sline.Length;
 						val3=Convert.ToSingle(sline.Substring(sp,ep1-sp));
+						}
 
 						// Leaves sline on the next data line or null. The end-of-file test at the
 						// bottom therefore runs only after this record is stored.
@@ -668,17 +678,27 @@ namespace SiteAnalyzer
 						//read val
 						sp=ep1+1;
 						ep1=sline.IndexOf('\t',sp);
+						if(ep1<0)
+							ep1=sline.Length;
 						val=Convert.ToSingle(sline.Substring(sp,ep1-sp));
 						//read val2
+						if(ep1<sline.Length)
+						{
 						sp=ep1+1;
 						ep1=sline.IndexOf('\t',sp);
+						if(ep1<0)
+							ep1=sline.Length;
 						val2=Convert.ToSingle(sline.Substring(sp,ep1-sp));
+						}
 						//read val3
+						if(ep1<sline.Length)
+						{
 						sp=ep1+1;
 						ep1=sline.IndexOf('\t',sp);
 						if(ep1<0)
 							ep1=sline.Length;
 						val3=Convert.ToSingle(sline.Substring(sp,ep1-sp));
+						}
 
 						last_missing=false;
 						//read in the next time
@@ -845,7 +865,7 @@ namespace SiteAnalyzer
 					StartDate=end_dt;
 				ts=end_dt.Subtract(prev_dt);
 
-				if(ts.TotalSeconds==0)
+				if(ts.TotalSeconds<=0)
 				{
 					dt=end_dt;
 					//read data here
@@ -1016,6 +1036,7 @@ namespace SiteAnalyzer
 						string sval="";
 						for(int i=0;i<10;i++)
 						{
+						int chsp=ep1;
 						try
 						{
 						//read val
@@ -1044,6 +1065,12 @@ namespace SiteAnalyzer
 						catch(Exception e)
 						{
 							Console.WriteLine(e);
+							// Skip past this channel's three fields so later channels stay aligned.
+							ep1=chsp;
+							for(int k=0;k<3&&ep1>=0&&ep1<sline.Length;k++)
+								ep1=sline.IndexOf('\t',ep1+1);
+							if(ep1<0)
+								ep1=sline.Length;
 						}
 						readextra=true;
 						}
