@@ -211,10 +211,9 @@ namespace SiteAnalyzer {
                 if (dt < StartDate) StartDate = dt;
                 ts = dt.Subtract(logtime);
 
-                // Only an exact match of record time and expected time consumes a record; any
-                // other difference emits a gap slot and keeps the current record for the next
-                // pass.
-                if (ts.TotalSeconds == 0) {
+                // A record at or before the expected time is consumed; a later one emits a gap
+                // slot and keeps the current record for the next pass.
+                if (ts.TotalSeconds <= 0) {
                     printtime = dt;
                     bgap = false;
                     try {
@@ -331,14 +330,20 @@ namespace SiteAnalyzer {
                         logtime = dtlog;
                         idx = tabpos + 1;
                         tabpos = line.IndexOf('\t', idx);
-                        val1 = Convert.ToSingle(line.Substring(idx, tabpos - idx));
-                        idx = tabpos + 1;
-                        tabpos = line.IndexOf('\t', idx);
-                        val2 = Convert.ToSingle(line.Substring(idx, tabpos - idx));
-                        idx = tabpos + 1;
-                        tabpos = line.IndexOf('\t', idx);
                         if (tabpos < 0) tabpos = line.Length;
-                        val3 = Convert.ToSingle(line.Substring(idx, tabpos - idx));
+                        val1 = Convert.ToSingle(line.Substring(idx, tabpos - idx));
+                        if (tabpos < line.Length) {
+                            idx = tabpos + 1;
+                            tabpos = line.IndexOf('\t', idx);
+                            if (tabpos < 0) tabpos = line.Length;
+                            val2 = Convert.ToSingle(line.Substring(idx, tabpos - idx));
+                            if (tabpos < line.Length) {
+                                idx = tabpos + 1;
+                                tabpos = line.IndexOf('\t', idx);
+                                if (tabpos < 0) tabpos = line.Length;
+                                val3 = Convert.ToSingle(line.Substring(idx, tabpos - idx));
+                            }
+                        }
                         bgap = false;
                         while (true) {
                             line = sr.ReadLine();
@@ -454,7 +459,7 @@ namespace SiteAnalyzer {
                 if (dt < StartDate) StartDate = dt;
                 ts = dt.Subtract(logtime);
 
-                if (ts.TotalSeconds == 0) {
+                if (ts.TotalSeconds <= 0) {
                     printtime = dt;
                     bgap = false;
                     try {
