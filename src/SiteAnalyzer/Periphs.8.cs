@@ -462,7 +462,9 @@ namespace SiteAnalyzer {
 
       // Display logo
       Stream mstr = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-      Image im = System.Drawing.Image.FromStream(mstr);
+      Image im;
+      using (Image src = System.Drawing.Image.FromStream(mstr))
+        im = new Bitmap(src);
 
       mstr.Close();
       RenderImage ri = new RenderImage(im);
