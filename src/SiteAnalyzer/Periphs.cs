@@ -668,8 +668,11 @@ namespace SiteAnalyzer
                             // add series to series list
                             ch.ChartGroups.ChartGroupsCollection[0].ChartData.SeriesList.Add(ttData);
                         }
+                    }
 
-                        //Add Hum CPH Series
+                    //Add Hum CPH Series
+                    if (m_PeriphList[i].dispvals[3] == true)
+                    {
                         if (m_PeriphList[i].dispvals[1] == true && CPHHumLo != float.MaxValue)
                         {
                             ttData = new C1.Win.C1Chart.ChartDataSeries();
