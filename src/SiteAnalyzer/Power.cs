@@ -628,8 +628,8 @@ namespace SiteAnalyzer
                     int p2 = strRead.IndexOf('\t');
                     // Convert.ToDateTime and Convert.ToSingle parse with the current culture, so
                     // dates and decimals in the file must match the machine's regional settings. A
-                    // malformed field throws FormatException, which the IOException handler below
-                    // does not catch.
+                    // malformed field throws FormatException, which ends this file's import with a
+                    // message, keeping the rows added so far.
                     DateTime rtime = Convert.ToDateTime(strRead.Substring(n, p2));
 
                     TimeSpan tsDiff = rtime.Subtract(lastDate);
@@ -740,6 +740,16 @@ namespace SiteAnalyzer
             {
                 Console.WriteLine(err);
                 MessageBox.Show("File I/O Exception: " + err.Message);
+            }
+            catch (FormatException err)
+            {
+                Console.WriteLine(err);
+                MessageBox.Show("Error reading file: " + fname + "\n\n" + err.Message);
+            }
+            catch (ArgumentOutOfRangeException err)
+            {
+                Console.WriteLine(err);
+                MessageBox.Show("Error reading file: " + fname + "\n\n" + err.Message);
             }
             finally
             {
@@ -1900,7 +1910,7 @@ namespace SiteAnalyzer
                 }
 
                 sw.Write("\"" + time.ToString("MMM dd, yy HH:mm:ss") + "\",");
-                if (kva == float.MaxValue)
+                if (kva >= float.MaxValue)
                 {
                     sw.Write(",\r\n");
                 }
