@@ -251,7 +251,10 @@ namespace SiteAnalyzer
             if (index < 0 || index == ListBox.NoMatches) 
                 index = listPowerLogs.Items.Count - 1;
 
-            string item = e.Data.GetData(typeof(string)).ToString();            
+            string item = e.Data.GetData(typeof(string)) as string;
+            if (item == null || listPowerLogs.Items.IndexOf(item) < 0)
+                return;
+
             listPowerLogs.Items.Remove(item);
             listPowerLogs.Items.Insert(index, item);
 
