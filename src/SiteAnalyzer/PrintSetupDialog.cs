@@ -31,7 +31,7 @@ namespace SiteAnalyzer
         public bool  m_EnableComment = true;    // Flag to determine if the comment is enabled
         public string  m_Comment  = "";         // Comment string
         public int   m_CommentID   = -1;        // Current IEEE comment record number
-        public bool  m_Canceled   = false;      // Has this dialog been canceled
+        public bool  m_Canceled   = true;       // Has this dialog been canceled
 
         public SiteInfo m_SiteInfo = new SiteInfo();
 
