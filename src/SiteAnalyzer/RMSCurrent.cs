@@ -211,8 +211,8 @@ namespace SiteAnalyzer
 			m_ChanCheckBoxes[2] = chkL3Current;
 			m_ChanCheckBoxes[3] = chkNCurrent;
 			m_ChanCheckBoxes[4] = chkGCurrent;
-            m_ChanCheckBoxes[5] = chkDCCurrent;
-			m_ChanCheckBoxes[6] = chkResidual;
+            m_ChanCheckBoxes[5] = chkResidual;
+			m_ChanCheckBoxes[6] = chkDCCurrent;
 
 			// Radio button index i selects channel i+1.
 			m_ChanRadioButtons[0] = radioButton1;
@@ -866,20 +866,29 @@ namespace SiteAnalyzer
 				if (timespan.TotalSeconds <= 0)
 				{
 					dt1 = lastdt;
-					rmsmin = br.ReadSingle();
-					// The float.MaxValue sentinel is left unscaled so later checks still recognise
-					// it as a gap.
-					if (rmsmin != float.MaxValue)
-						rmsmin *= adjvalue;
-					rmsmax = br.ReadSingle();
-					if (rmsmax != float.MaxValue)
-						rmsmax *= adjvalue;
-					rmsavg = br.ReadSingle();
-					if (rmsavg != float.MaxValue)
-						rmsavg *= adjvalue;
-					peak = br.ReadSingle();
-					if (peak != float.MaxValue)
-						peak *= adjvalue;
+					try
+					{
+						rmsmin = br.ReadSingle();
+						// The float.MaxValue sentinel is left unscaled so later checks still recognise
+						// it as a gap.
+						if (rmsmin != float.MaxValue)
+							rmsmin *= adjvalue;
+						rmsmax = br.ReadSingle();
+						if (rmsmax != float.MaxValue)
+							rmsmax *= adjvalue;
+						rmsavg = br.ReadSingle();
+						if (rmsavg != float.MaxValue)
+							rmsavg *= adjvalue;
+						peak = br.ReadSingle();
+						if (peak != float.MaxValue)
+							peak *= adjvalue;
+					}
+					catch (EndOfStreamException)
+					{
+						// A record cut short is treated as a gap, and reading ends.
+						rmsmin = rmsmax = rmsavg = peak = float.MaxValue;
+						eof = true;
+					}
 					nextPoint = false;
 					try
 					{
@@ -2459,7 +2468,7 @@ namespace SiteAnalyzer
 			tmpchart.Legend.Location = new Point(5 + 5 + tmpchart.Legend.Location.X, tmpchart.ChartArea.Location.Y + tmpchart.ChartArea.Size.Height);
 			Utils.CalcYMajorUnit(tmpchart, tmpchart.ChartArea.AxisY);
 			Utils.CalcXMajorUnit(tmpchart, tmpchart.ChartArea.AxisX);
-			c1Chart1.EndUpdate();
+			tmpchart.EndUpdate();
 		}
 
 
@@ -2517,7 +2526,7 @@ namespace SiteAnalyzer
 
 			Stream strmLogo = this.GetType().Assembly.GetManifestResourceStream(
 														 "SiteAnalyzer.Resources.logo.bmp");
-			Image imagelogo = Image.FromStream(strmLogo);
+			Image imagelogo = new Bitmap(Image.FromStream(strmLogo));
 			strmLogo.Close();
 			RenderImage rimagelogo = new RenderImage(imagelogo);
 			rimagelogo.Height = "0.9in";
@@ -3203,10 +3212,17 @@ namespace SiteAnalyzer
 							}
 						}
 					}
-					list[0].Add(xlsentry);
-					// Stops after a row built when every column was already used up.
+					// Stops without a row once every column is used up.
 					if (eof)
 						break;
+					list[0].Add(xlsentry);
+				}
+				else
+				{
+					// Points before the zoom start are skipped.
+					for (idx = 0; idx < nentries; idx++)
+						if (listidxlist[idx] < dtvallist[idx].Count && dtvallist[idx][listidxlist[idx]] == mindt)
+							listidxlist[idx]++;
 				}
 			}
 			if (list[0].Count > 65532 && (m_ExportFile.ToLower().EndsWith(".xls")))
