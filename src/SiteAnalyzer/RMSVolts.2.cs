@@ -129,9 +129,15 @@ namespace SiteAnalyzer
                     xval = dt;
                     // Every value is scaled by the voltage correction before it is stored or
                     // compared, so the lo/hi values are in corrected units.
-                    min = br.ReadSingle() * voltageCorrection;
-                    max = br.ReadSingle() * voltageCorrection;
-                    avg1 = br.ReadSingle() * voltageCorrection;
+                    try {
+                        min = br.ReadSingle() * voltageCorrection;
+                        max = br.ReadSingle() * voltageCorrection;
+                        avg1 = br.ReadSingle() * voltageCorrection;
+                    } catch {
+                        br.Close();
+                        fs.Close();
+                        throw;
+                    }
                     fillin = false;
                     try {
                         // This reads ahead to the next record's time stamp so the gap test can run
@@ -607,9 +613,17 @@ namespace SiteAnalyzer
                         xval[i] = dt;
                         // Each record holds phase, nln and gln values. Only gln feeds the
                         // imbalance, while phase is also checked against the minimum.
-                        phase[i] = br[i].ReadSingle();
-                        nln[i] = br[i].ReadSingle();
-                        gln[i] = br[i].ReadSingle();
+                        try {
+                            phase[i] = br[i].ReadSingle();
+                            nln[i] = br[i].ReadSingle();
+                            gln[i] = br[i].ReadSingle();
+                        } catch {
+                            for (int j = 0; j < 3; j++) {
+                                br[j].Close();
+                                fs[j].Close();
+                            }
+                            throw;
+                        }
                     }
                     fillin = false;
                     try {
@@ -722,7 +736,7 @@ namespace SiteAnalyzer
             // Text files use the same names with the ".log" extension.
             for (int i = 0; i < VImbChans.Length; i++) fpath[i] = dir + "RMSV" + VImbChans[i] + ".log";
             StreamReader[] srdr = new StreamReader[3];
-            m_LogInterval = GetLogIntervalBinary(fpath[0]);
+            m_LogInterval = GetLogIntervalASCII(fpath[0]);
             int opencnt = 0;
             try {
                 // opencnt tracks which file failed so the message can name it.
@@ -832,6 +846,7 @@ namespace SiteAnalyzer
                     if (!fillin || gln[0] != float.MaxValue) {
                         if (dt[0] >= chartcfg.dtstart && dt[0] <= chartcfg.dtend) {
                             if (gln[0] < IMBALANCE_VOLTAGE_MIN || gln[1] < IMBALANCE_VOLTAGE_MIN || gln[2] < IMBALANCE_VOLTAGE_MIN ||
+                                gln[1] == float.MaxValue || gln[2] == float.MaxValue ||
                                 phase[0] < IMBALANCE_VOLTAGE_MIN || phase[1] < IMBALANCE_VOLTAGE_MIN || phase[2] < IMBALANCE_VOLTAGE_MIN) gln[0] = float.MaxValue; // gln[0] == float.MaxValue => vimb == float.MaxValue
                             if (gln[0] != float.MaxValue) {
                                 float avg = (gln[0] + gln[1] + gln[2]) / 3.0f;
