@@ -44,9 +44,9 @@ namespace SiteAnalyzer
                 int iPoint  = 0;
                 int iGroup  = 0;
 
-                // Ctrl+A drops a tooltip label at the point under the cursor. The YCoord focus
-                // picks the nearest point by vertical distance.
-                c1Chart1.ChartGroups[0].CoordToDataIndex(formLoc.X, formLoc.Y, CoordinateFocusEnum.YCoord, ref iSeries, ref iPoint, ref iGroup);
+                // Ctrl+A drops a tooltip label at the point under the cursor. The XandYCoord focus
+                // picks the nearest point by distance in both directions.
+                c1Chart1.ChartGroups[0].CoordToDataIndex(formLoc.X, formLoc.Y, CoordinateFocusEnum.XandYCoord, ref iSeries, ref iPoint, ref iGroup);
 
                 if (iPoint < 0)
                 {
