@@ -22,6 +22,7 @@ namespace SiteAnalyzer
 
 		private int m_DragIdx = 0;
 		private int m_DropIdx = 0;
+		private bool m_InternalDrag = false;  // True while a drag started from this list box is in progress.
 		private System.Drawing.Rectangle m_DragRec = new Rectangle();
 
 		private RedrawFunc m_Redraw = null;  // Function to use to redraw the chart.
@@ -416,7 +417,7 @@ namespace SiteAnalyzer
 
 		private void listRegions_DragDrop(object sender, DragEventArgs e)
 		{
-			if (e.Data.GetDataPresent(DataFormats.StringFormat))
+			if (m_InternalDrag && e.Data.GetDataPresent(DataFormats.StringFormat))
 			{
 				// Remove the dragged item.
 				listRegions.Items.RemoveAt(m_DragIdx);
@@ -527,7 +528,9 @@ namespace SiteAnalyzer
 					{
 						// The dragged row's text is the drag data, and DragDrop inserts that same
 						// text back into the list box.
+						m_InternalDrag = true;
 						listRegions.DoDragDrop(listRegions.Items[m_DragIdx], DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link | DragDropEffects.Scroll);
+						m_InternalDrag = false;
 					}
 				}
 			}
