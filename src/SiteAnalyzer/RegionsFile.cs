@@ -173,6 +173,7 @@ namespace SiteAnalyzer
 
 			// Stays -1 in the output header if the version could not be read.
 			int				version = -1;
+		OpenInput:
 			try
 			{
 				infile = Utils.MyFileOpen (infullname, FileMode.Open, FileAccess.Read, FileShare.Read);
@@ -196,6 +197,7 @@ namespace SiteAnalyzer
 				{
 					return false;
 				}
+				goto OpenInput;
 			}
 
 
