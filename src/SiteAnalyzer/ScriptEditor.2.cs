@@ -678,10 +678,10 @@ namespace SiteAnalyzer
 		public static void GetSortSettings()
 		{
 			if (Registry.GetValue(MainForm.ProgKey,SCRIPT_SORT_COL,0) == null)
-				Registry.SetValue(MainForm.ProgKey,SCRIPT_SORT_COL,"");
+				Registry.SetValue(MainForm.ProgKey,SCRIPT_SORT_COL,0);
 			m_ScriptSortCol = (int)Registry.GetValue(MainForm.ProgKey,SCRIPT_SORT_COL,0);
 			if (Registry.GetValue(MainForm.ProgKey,SCRIPT_SORT_ORDER,0) == null)
-				Registry.SetValue(MainForm.ProgKey,SCRIPT_SORT_ORDER,"");
+				Registry.SetValue(MainForm.ProgKey,SCRIPT_SORT_ORDER,0);
 			m_ScriptSortOrder = (int)Registry.GetValue(MainForm.ProgKey,SCRIPT_SORT_ORDER,0);
 		}
 		
