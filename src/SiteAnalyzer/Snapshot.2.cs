@@ -87,10 +87,15 @@ namespace SiteAnalyzer {
 					evlogversion = m_br.ReadInt16();
 					if (evlogversion >= 3) {
 						short spc = m_br.ReadInt16();
-						// A non-positive samples-per-cycle value is taken as it stands here. The
-						// Snapshots.lgd branch below falls back to the defaults for that case.
-						m_CurrSamplesPerCycle = spc;
-						m_VoltsSamplesPerCycle = spc;
+						// A non-positive samples-per-cycle value falls back to the defaults, as in
+						// the Snapshots.lgd branch below.
+						if (spc > 0) {
+							m_CurrSamplesPerCycle = spc;
+							m_VoltsSamplesPerCycle = spc;
+						} else {
+							m_VoltsSamplesPerCycle = DEFAULT_VSPC;
+							m_CurrSamplesPerCycle = DEFAULT_CSPC;
+						}
 					}
 				}
 				else m_stream.Seek(-2,SeekOrigin.Current);		//rebackup
@@ -327,7 +332,7 @@ namespace SiteAnalyzer {
 
 				while (line != null)
 				{
-					line.Trim();
+					line = line.Trim();
 					if ((line != "") && (line.Substring(0,1) != ","))
 					{
 						vptct[index]=index/(m_VoltsSamplesPerCycle*freq)*1000f;
