@@ -46,7 +46,7 @@ namespace SiteAnalyzer
 			// add logo
 
 			System.IO.Stream myStream = this.GetType().Assembly.GetManifestResourceStream( "SiteAnalyzer.Resources.logo.bmp" );
-			Image myImage = Image.FromStream( myStream );
+			Image myImage = new Bitmap( Image.FromStream( myStream ) );
 			myStream.Close();
 
 			// The logo is fixed at 0.9in high, which stays inside the 1in header base.
@@ -608,7 +608,7 @@ namespace SiteAnalyzer
 					tbl.Cells[3,5].Style.FontBold = false;
 					tbl.Cells[3,5].Style.TextAlignHorz = cellAllign;
 
-					tbl.Cells[3,7].Text = "V1:";
+					tbl.Cells[3,7].Text = "V0:";
 					tbl.Cells[3,7].Style.FontBold = true;
 					tbl.Cells[3,7].Style.TextAlignHorz = AlignHorzEnum.Right;
 
@@ -620,7 +620,7 @@ namespace SiteAnalyzer
 					tbl.Cells[3,9].Style.FontBold = false;
 					tbl.Cells[3,9].Style.TextAlignHorz = cellAllign;
 
-					tbl.Cells[3,10].Text = "I1:";
+					tbl.Cells[3,10].Text = "I0:";
 					tbl.Cells[3,10].Style.FontBold = true;
 					tbl.Cells[3,10].Style.TextAlignHorz = AlignHorzEnum.Right;
 
