@@ -202,6 +202,11 @@ namespace SiteAnalyzer
                     CSVHeadings.Add(timeScale);
                     shrinkArrayBy++;
                 }
+                if (VChans[CHARTIDX_TOTAL_KW])
+                {
+                    CSVHeadings.Add(MainForm.GetVoltChanLabel(CHARTIDX_TOTAL_KW + 1));
+                    shrinkArrayBy++;
+                }
                 for (int c = 0; c < CChans.Length; c++)
                     if (CChans[c])
                     {
@@ -256,8 +261,8 @@ namespace SiteAnalyzer
                         if (VChans[CHARTIDX_TOTAL_KW])
                         {
                             // Total kW comes from current series 4 and is written only when its
-                            // voltage-chart slot is selected. No header is added for this column
-                            // here, and the row width does not count it.
+                            // voltage-chart slot is selected. Its header and row width are set up
+                            // with the current column headings above.
                             newentry.vals[v] = m_WD.RMSCVals[4][cpLoc];
                             v++;
                         }
@@ -951,8 +956,8 @@ namespace SiteAnalyzer
                 Point point = c1Chart1.PointToClient(pt);
                 int series = 0, index = 0, groupIndex = 0;
                 // Ctrl+A drops a persistent tooltip at the data point nearest the mouse, matched
-                // on the Y coordinate. A negative index means no point was found.
-                c1Chart1.ChartGroups[0].CoordToDataIndex(point.X, point.Y, CoordinateFocusEnum.YCoord, ref series, ref index, ref groupIndex);
+                // on the X coordinate. A negative index means no point was found.
+                c1Chart1.ChartGroups[0].CoordToDataIndex(point.X, point.Y, CoordinateFocusEnum.XCoord, ref series, ref index, ref groupIndex);
                 if (index < 0)
                     return;
                 string aLine = this.GetToolTipString1(0, series, index);
