@@ -28,8 +28,8 @@ namespace SiteAnalyzer
                 int sNum = 0;
                 int vNum = 0;
                 int tNum = 0;
-                c1Chart2.ChartGroups[0].CoordToDataIndex(cp.X, cp.Y, CoordinateFocusEnum.YCoord, ref sNum, ref vNum, ref tNum); //find time index
-                // A negative point index means no data point lies near the cursor's Y position.
+                c1Chart2.ChartGroups[0].CoordToDataIndex(cp.X, cp.Y, CoordinateFocusEnum.XCoord, ref sNum, ref vNum, ref tNum); //find time index
+                // A negative point index means no data point lies near the cursor's X position.
                 if(vNum < 0)
                 {
                     return; //have to be pretty close to a mark for this to work.
