@@ -377,8 +377,8 @@ namespace SiteAnalyzer
                 if (chartpos + m_SingleCycle > m_ZoomSetting.zoomend)
                 {
                     // Places the window so its cycle ends at the zoom end. The index comes from
-                    // DataLocToIndex after scaling to chart units.
-                    double d = ((m_ZoomSetting.zoomend - m_SingleCycle) * m_TimeScaleMult);
+                    // DataLocToIndex in unscaled VPtCt units.
+                    double d = (m_ZoomSetting.zoomend - m_SingleCycle);
                     m_WindowPosIdx = DataLocToIndex(d);
                     return;
                 }
@@ -614,9 +614,10 @@ namespace SiteAnalyzer
             float[] harmonics_out_im = new float[m_WindowSize];
 
             // Pulls the start back so the window ends inside the record. This keeps the start plus
-            // m_WindowSize below VoltVals[0].Length.
-            if ((idx + m_WindowSize) >= m_WD.VoltVals[0].Length)
-                idx = m_WD.VoltVals[0].Length - m_WindowSize;
+            // the larger of m_WindowSize and one cycle of samples below VoltVals[0].Length.
+            int span = Math.Max(m_WindowSize, (int)m_WD.spc);
+            if ((idx + span) >= m_WD.VoltVals[0].Length)
+                idx = m_WD.VoltVals[0].Length - span;
 
             // subvals is so sample points match FourierTransform points
 
