@@ -132,6 +132,14 @@ namespace SiteAnalyzer
 					volt_seg_t = 8;
 					seg = 2;
 				}
+				else if(volt_seg_t == 6)
+				{
+					seg = 1;
+				}
+				else if(volt_seg_t == 8)
+				{
+					seg = 2;
+				}
 			}
 			else if(m_PowerSource == UserControl1.PowerSourceType.SINGLE)
 			{
@@ -308,13 +316,13 @@ namespace SiteAnalyzer
             {
                 c[wind] = new float[vl];
             }
-            // Keeps startidx + vl within channel 3's length. This uses vl rather than
-            // vl*timewindow, so it does not bound the stepped readings the way ComputePower does.
-            if (startidx + vl >= m_WD.VoltVals[3].Length)
-            {
-                startidx = m_WD.VoltVals[3].Length - vl;
-            }
+            // Keeps startidx + vl*timewindow within channel 3's length, so the stepped readings
+            // stay inside the record the way ComputePower does.
             timewindow = m_WD.spc / vl;
+            if (startidx + (vl * timewindow) >= m_WD.VoltVals[3].Length)
+            {
+                startidx = m_WD.VoltVals[3].Length - (vl * timewindow);
+            }
             for (int i = 0; i < vl; i++)
             {
                 if (m_SymmCompChans == 0)
