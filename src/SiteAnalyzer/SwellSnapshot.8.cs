@@ -52,9 +52,9 @@ namespace SiteAnalyzer
 
 			// Add logo
 			Stream stream = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-			Image bmp = Image.FromStream(stream);
-			// The logo image is created before the stream is closed. Image.FromStream normally
-			// expects its stream to stay open while the image is in use.
+			Image bmp = new Bitmap(Image.FromStream(stream));
+			// The logo is copied into a Bitmap, so it does not depend on the stream closed
+			// below.
 			stream.Close();
 			RenderImage rim = new RenderImage(bmp);
 			rim.Height = new Unit("0.9in");
