@@ -203,6 +203,7 @@ namespace SiteAnalyzer
             if (type == m_DisplayType)
                 return;
 
+            InfoTypeEnum prevType = m_DisplayType;
             m_DisplayType = type;
             if (m_DisplayType == InfoTypeEnum.NONE)
             {
@@ -215,11 +216,12 @@ namespace SiteAnalyzer
                 double xmax = c1Chart1.ChartArea.AxisX.Max;
                 // The zoomed X range is in display time units, so the single-cycle length is
                 // scaled by m_TimeScaleMult before the comparison. A range shorter than one cycle
-                // leaves m_DisplayType already set to the new overlay and returns without
+                // restores the previous m_DisplayType and returns without
                 // refilling the chart.
                 if (xmax - xmin < m_SingleCycle * m_TimeScaleMult) // single cycle
                 {
                     MessageBox.Show("Chart must be at least one full cycle\nin duration to compute THD.\n\n Please reset the zoom and try again.");
+                    m_DisplayType = prevType;
                     return;
                 }
 
@@ -232,9 +234,9 @@ namespace SiteAnalyzer
                 }
                 else if (dataplaceloc + m_SingleCycle > m_ZoomSetting.zoomend)
                 {
-                    // Example: with zoomend 100, m_SingleCycle 16.67 and m_TimeScaleMult 1, the
-                    // window starts at 83.33 and its cycle ends exactly at zoomend.
-                    double datalocloc = (m_ZoomSetting.zoomend - m_SingleCycle) * m_TimeScaleMult;
+                    // Example: with zoomend 100 and m_SingleCycle 16.67, the window starts at
+                    // 83.33 and its cycle ends exactly at zoomend.
+                    double datalocloc = (m_ZoomSetting.zoomend - m_SingleCycle);
                     m_WindowPosIdx = DataLocToIndex(datalocloc);
                 }
 
