@@ -708,6 +708,8 @@ namespace SiteAnalyzer
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                if (str != null)
+                    str.Close();
                 return -1;
             }
 
@@ -731,12 +733,16 @@ namespace SiteAnalyzer
                     if (tg != ((Int16)0x1234))
                     {
                         MessageBox.Show("The SwellSnapshots file is corrupted so\nsome SwellSnapshots may be missing.", "Error");
+                        br.Close();
                         return 0;
                     }
 
                     // A truncated last block ends indexing quietly. Earlier entries remain listed.
                     if (idstart + bsz > str.Length)
+                    {
+                        br.Close();
                         break;		//File too short, therefore index incomplete
+                    }
 
                     short nsamples = 0;
                     // This Int16 is treated as a format version. Only version 3 or later stores a
@@ -762,6 +768,7 @@ namespace SiteAnalyzer
                 {
                     //while inside this function catch the more unspecific exception
                     //and just break out of the loop
+                    br.Close();
                     break;
                 }
             }      
