@@ -50,6 +50,7 @@ namespace SiteAnalyzer
                     {
                         FType = SnapFile.ReadInt16();
                         if (FType >= 3) spc = SnapFile.ReadInt16();
+                        if (spc <= 0) spc = DEFAULT_SPC;
                     }
                     else
                     {
@@ -821,9 +822,9 @@ namespace SiteAnalyzer
                     float endidx = startidx + spc;
                     float thd = CalcTHD(startidx, wd.VoltVals[chan], spc, wd.freqsync);
                     wd.THDVVals[chan][idx] = thd;
-                    // The point times here use a divisor of acfreq * 64, not acfreq * spc, so they
-                    // line up with the other series only while spc is 64.
-                    if (chan == 0) wd.THDVPtCt[idx] = endidx * (1f / (wd.acfreq * 64) * 1000) - wd.prebuff - fp2;
+                    // The point times here use a divisor of acfreq * wd.spc, so they line up with
+                    // the other series.
+                    if (chan == 0) wd.THDVPtCt[idx] = endidx * (1f / (wd.acfreq * wd.spc) * 1000) - wd.prebuff - fp2;
 
                     // Only voltage channels 0–4 have a matching current channel, since THDCVals
                     // has 5 rows.
