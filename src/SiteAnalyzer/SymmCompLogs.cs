@@ -1955,9 +1955,13 @@ namespace SiteAnalyzer
 			}
 			DateTime dtStart = m_ZoomStart;
 			DateTime dtEnd = m_ZoomEnd;
+			GetZoomStartEnd(ref dtStart, ref dtEnd);
 			int chan = 0;
 			SymmCompData symmcompd = new SymmCompData();
-			GetData(dtStart, dtEnd, false, ref symmcompd);
+			if (!GetData(dtStart, dtEnd, false, ref symmcompd))
+			{
+				return;
+			}
 			int searchidx = 0;
 
 			while (searchidx < symmcompd.dtList[pivotChannel].Count)
@@ -1966,11 +1970,11 @@ namespace SiteAnalyzer
 
 				// Reading stops at the first time past the zoom end. Times before the zoom start
 				// are skipped.
-				if (dt > m_ZoomEnd)
+				if (dt > dtEnd)
 				{
 					break;
 				}
-				if (dt >= m_ZoomStart)
+				if (dt >= dtStart)
 				{
 					ExportStatusDialog.XLSListEntry ob = new ExportStatusDialog.XLSListEntry();
 					ob.vals = new double[idxCol];
@@ -2217,7 +2221,7 @@ namespace SiteAnalyzer
 			RenderChart(m_PrintChart, plotWidth, plotHeight, dtBegin, dtEnd, ref hdr);
 
 			Stream imgStream = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-			Image miniLogo = Image.FromStream(imgStream);
+			Image miniLogo = new Bitmap(Image.FromStream(imgStream));
 			imgStream.Close();
 
 			RenderImage logo = new RenderImage(miniLogo);
