@@ -291,6 +291,8 @@ namespace SiteAnalyzer
 					return;
 				}
 			}
+			else
+				g3c.Disconnect();
 
 			// save the site path
 			Registry.SetValue(MainForm.ProgKey, "SitePath", m_syncstate.sitepath);
