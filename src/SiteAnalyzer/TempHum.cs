@@ -201,9 +201,6 @@ namespace SiteAnalyzer
 
 		public bool ImportPeriphASCII(string fname, UInt16 pid)
 		{
-			EndDate = DateTime.MinValue;
-			StartDate = DateTime.MaxValue;
-
 			if (!File.Exists(fname))
 				return false;
 
@@ -399,6 +396,7 @@ namespace SiteAnalyzer
 						// Assume that if time is more than loginterval (5 minutes) ahead,
 						// we should not read any more data from the peripherla file
 						byte temp=0, hum=0;
+						DateTime rectime = timestamp;
 
 						try
 						{
@@ -419,7 +417,7 @@ namespace SiteAnalyzer
 							return(false);
 						}
 
-						newrow["TimeStamp"] = timestamp;
+						newrow["TimeStamp"] = rectime;
 						newrow["Temp"] = temp;
 						newrow["Hum"] = hum;
 					}
@@ -513,8 +511,21 @@ namespace SiteAnalyzer
 
 			// After each header comes a UInt32 time, then repeating value byte and next UInt32
 			// time.
-			DateTime tmtime = Utils.Time_T2DateTime(m_brT.ReadUInt32());
-			DateTime humtime = Utils.Time_T2DateTime(m_brH.ReadUInt32());
+			DateTime tmtime;
+			DateTime humtime;
+			try
+			{
+				tmtime = Utils.Time_T2DateTime(m_brT.ReadUInt32());
+				humtime = Utils.Time_T2DateTime(m_brH.ReadUInt32());
+			}
+			catch (EndOfStreamException)
+			{
+				m_brT.Close();
+				m_streamT.Close();
+				m_brH.Close();
+				m_streamH.Close();
+				return(false);
+			}
 
 			// Slots start at midnight of the first temperature record's day.
 			CurrDate = new DateTime(tmtime.Year, tmtime.Month, tmtime.Day, 0, 0, 0); 
@@ -545,10 +556,10 @@ namespace SiteAnalyzer
 						// Assume that if time is more than loginterval (5 minutes) ahead,
 						// we should not read any more data from the peripherla file
 						newrow["TimeStamp"] = tmtime;
-						byte tt = m_brT.ReadByte();	// temp
-						newrow["Temp"] = tt;
 						try
 						{
+							byte tt = m_brT.ReadByte();	// temp
+							newrow["Temp"] = tt;
 							tmtime = Utils.Time_T2DateTime(m_brT.ReadUInt32());
 						}
 						catch (EndOfStreamException)
@@ -565,10 +576,10 @@ namespace SiteAnalyzer
 						// When both readings are consumed, the humidity time replaces the
 						// temperature time in the row.
 						newrow["TimeStamp"] = humtime;
-						byte hh = m_brH.ReadByte();	// Humidity
-						newrow["Hum"] = hh;
 						try
 						{
+							byte hh = m_brH.ReadByte();	// Humidity
+							newrow["Hum"] = hh;
 							humtime = Utils.Time_T2DateTime(m_brH.ReadUInt32());
 						}
 						catch (EndOfStreamException)
