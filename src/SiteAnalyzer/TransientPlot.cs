@@ -731,7 +731,7 @@ namespace SiteAnalyzer
 
 				if (radDuration.Checked == true)
 				{
-					cds.X.DataType = Type.GetType("System.Int32");
+					cds.X.DataType = Type.GetType("System.Single");
                     cds.X.CopyDataIn(durlist[i].ToArray());
 				}
 				else
@@ -2245,7 +2245,7 @@ namespace SiteAnalyzer
             RenderChart(m_PrintChart, ReportWidth, RowHeight, dtStart, dtEnd);
 
             System.IO.Stream logostream = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-            Image logo = Image.FromStream(logostream);
+            Image logo = new Bitmap(Image.FromStream(logostream));
             logostream.Close();
 
             // Logo
