@@ -154,7 +154,7 @@ namespace SiteAnalyzer
         {
             if (Registry.GetValue(MainForm.ProgKey, HFMODE, 0) == null)
             {
-                Registry.SetValue(MainForm.ProgKey, HFMODE, "");
+                Registry.SetValue(MainForm.ProgKey, HFMODE, 0);
             }
 
             int mode = (int)Registry.GetValue(MainForm.ProgKey, HFMODE, 0);
@@ -820,8 +820,9 @@ namespace SiteAnalyzer
                     }
                 }
 
-                hfec.Close();
             }
+
+            hfec.Close();
 
             ch.EndUpdate();
             ch.Update();
@@ -2597,7 +2598,7 @@ namespace SiteAnalyzer
 
             // Add the logo to the document by reading the logo bmp file stored as an embedded resource
             Stream str = GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-            Image img = Image.FromStream(str);
+            Image img = new Bitmap(Image.FromStream(str));
             str.Close();
 
             RenderImage ri = new RenderImage(img);
