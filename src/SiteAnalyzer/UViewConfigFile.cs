@@ -28,14 +28,16 @@ namespace SiteAnalyzer
                 {
                     // FileMode.Create truncates an existing file, so a failed write can leave it
                     // partial or empty.
-                    FileStream fs = new FileStream(fpath, FileMode.Create);
-                    // serialize
-                    m_Serializer.Serialize(fs, uviewconfig);
-                    // Flush(true) pushes the data through the OS cache to disk before the stream
-                    // is closed.
-                    fs.Flush(true);
-                    fs.Close();
-                    fs.Dispose();
+                    using (FileStream fs = new FileStream(fpath, FileMode.Create))
+                    {
+                        // serialize
+                        m_Serializer.Serialize(fs, uviewconfig);
+                        // Flush(true) pushes the data through the OS cache to disk before the stream
+                        // is closed.
+                        fs.Flush(true);
+                        fs.Close();
+                        fs.Dispose();
+                    }
                 }
                 catch (IOException ex)
                 {
