@@ -1027,7 +1027,7 @@ namespace SiteAnalyzer
             siteid = 0;
             week = "";
 
-            int ix = fpath2.IndexOf(@"\site");
+            int ix = fpath2.LastIndexOf(@"\site");
             if (ix <= 0)
                 return false;
             // Skips the five characters of "\site".
