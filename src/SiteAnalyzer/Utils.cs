@@ -459,9 +459,11 @@ namespace SiteAnalyzer {
       }
       else if (axis.AnnoFormat == FormatEnum.FloatNumber) {
         // Leave unit alone
+        return;
       }
       else {
         System.Console.WriteLine("OOPS - Unsupported AnnoFormat.");
+        return;
       }
 
       // AutoMajor is switched off so the chart uses the UnitMajor computed here.
