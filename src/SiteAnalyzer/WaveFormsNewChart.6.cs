@@ -232,7 +232,7 @@ namespace SiteAnalyzer
 			// The logo is read from an embedded resource. This fails if the resource name does not
 			// match the manifest name.
 			Stream GotFile = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-			Image CompanyLogo = Image.FromStream(GotFile);
+			Image CompanyLogo = new Bitmap(Image.FromStream(GotFile));
 			GotFile.Close();
 			RenderImage ri = new RenderImage(CompanyLogo);
 			ri.Height = new Unit("0.9in");
