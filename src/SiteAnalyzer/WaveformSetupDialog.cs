@@ -529,7 +529,7 @@ namespace SiteAnalyzer
 				j = m_DropIdx;
 				if (j < 0)
 					j = listWaveformCharts.Items.Count - 1;
-				MainForm.Get().WaveformsNewChartForm.MoveChart(txtPageName.Text, m_DragIdx, j);
+				MainForm.Get().WaveformsNewChartForm.MoveChart(m_Name, m_DragIdx, j);
 				m_DropIdx = -1;
 			}
 		}
