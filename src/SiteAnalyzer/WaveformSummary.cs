@@ -537,6 +537,7 @@ namespace SiteAnalyzer
 
             // Count the number of waveforms flagged - so if 0 we can error back
             int waveformCount = 0;
+            List<String> usedFolders = new List<String>();
 
             // go the the flexgrid / underlying datatable so we can access our "enabled" cells
             // The waveform snapshot data is also stored in this table, so we can use that data
@@ -565,7 +566,13 @@ namespace SiteAnalyzer
                     }
 
                     // See if this folder already exists.
-                    folder = FindWaveformFolder(fpath, folder.Trim());
+                    String found = FindWaveformFolder(fpath, folder.Trim());
+                    if (usedFolders.Contains(found))
+                    {
+                        found = folder.Trim();
+                    }
+                    folder = found;
+                    usedFolders.Add(folder);
 
                     // Complete and create waveform folder
                     if (!fpath.EndsWith("\\"))
@@ -1095,7 +1102,7 @@ namespace SiteAnalyzer
             }
             // Percentages are computed once, after all rows exist. The filter and selection are
             // then reapplied.
-            ProcPowerPerc();
+            Invoke(new MethodInvoker(ProcPowerPerc));
             UpdateDataView();
         }
 
@@ -1595,7 +1602,7 @@ namespace SiteAnalyzer
 
             // Logo
             System.IO.Stream logoStream = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-            Image img = Image.FromStream(logoStream);
+            Image img = new Bitmap(Image.FromStream(logoStream));
             logoStream.Close();
             RenderImage rImage = new RenderImage(img);
             rImage.Height = "0.9in";
