@@ -97,10 +97,10 @@ namespace SiteAnalyzer
                 try
                 {
                     m_dt = (DateTime)cmbSnapshotID.Columns[0].Value;
+                    labDateTime2.Text = labDateTime.Text = cmbSnapshotID.Columns[0].Text;
                     // Column 1 holds seconds as a fraction, so it is multiplied by 1000; 0.023
                     // adds 23 ms to the timestamp.
                     m_dt = m_dt.AddMilliseconds((float)cmbSnapshotID.Columns[1].Value*1000.0);
-                    labDateTime2.Text = labDateTime.Text = cmbSnapshotID.Columns[0].Text;
                 }
                 catch (Exception ex)
                 {
@@ -440,9 +440,9 @@ namespace SiteAnalyzer
                         if ((m_ChartInfo[i].zoomsetting.zoomstart == float.MinValue) ||
                             (m_ChartInfo[i].zoomsetting.zoomend == float.MaxValue))
                         {
-                            // This span is taken from VPtCt without m_TimeScaleMult, while a
+                            // This span is taken from VPtCt without m_TimeScaleMult, and a
                             // stored zoom width is a difference of stored zoom values; both are
-                            // then compared against limits scaled by m_TimeScaleMult.
+                            // in milliseconds, as are the limits they are compared against.
                             range = (float)(m_WD.VPtCt[m_WD.VPtCt.Length - 1] - m_WD.VPtCt[0]);
                         }
                         else
@@ -465,17 +465,17 @@ namespace SiteAnalyzer
                         // newx; dragging right gives a positive dataxend - dataxstart, so the
                         // window moves left in time, which is how a grabbed plot follows the
                         // mouse.
-                        float newstart = m_ChartInfo[i].movestart + (float)(dataxstart - dataxend);
+                        float newstart = m_ChartInfo[i].movestart + (float)(dataxstart - dataxend) / m_TimeScaleMult;
                         // The start is clamped to the first sample and the end to the last sample,
-                        // both in chart units (ms times m_TimeScaleMult), so panning never leaves
+                        // both in milliseconds, so panning never leaves
                         // the captured data while the width stays equal to range.
-                        if (newstart < m_WD.VPtCt[0] * m_TimeScaleMult)
+                        if (newstart < m_WD.VPtCt[0])
                         {
-                            newstart = (float)m_WD.VPtCt[0] * m_TimeScaleMult;
+                            newstart = (float)m_WD.VPtCt[0];
                         }
-                        if ((newstart + range) > m_WD.VPtCt[m_WD.VPtCt.Length - 1] * m_TimeScaleMult)
+                        if ((newstart + range) > m_WD.VPtCt[m_WD.VPtCt.Length - 1])
                         {
-                            newstart = ((float)(m_WD.VPtCt[m_WD.VPtCt.Length - 1] * m_TimeScaleMult) - range);
+                            newstart = ((float)m_WD.VPtCt[m_WD.VPtCt.Length - 1] - range);
                         }
                         m_ChartInfo[i].zoomsetting.zoomstart = newstart;
                         m_ChartInfo[i].zoomsetting.zoomend = newstart + range;
