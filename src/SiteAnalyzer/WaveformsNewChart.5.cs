@@ -1023,7 +1023,7 @@ namespace SiteAnalyzer
 						chi.annot.SetVertUnit("");
 						m_YAxisSettings.Get(pagedef,i,0,ref chi.yaxisranges[0]);
 						m_YAxisSettings.Get(pagedef,i,1,ref chi.yaxisranges[1]);
-						m_ZoomSettings.Get(m_SnapshotID,pagedef,i,ref chi.zoomsetting);
+						m_ZoomSettings.Get(snapshotid,pagedef,i,ref chi.zoomsetting);
 						chinfo.Add(chi);
 					}
 					return;
