@@ -339,6 +339,11 @@ namespace SiteAnalyzer
                     CSVFields.Add(strTime);
                     ++tot_fields;
                 }
+                if (m_ChartInfo[chidx].chartdef.vchans[10])
+                {
+                    CSVFields.Add(GetVoltChanLabel(10 + 1));
+                    ++tot_fields;
+                }
                 for (int j = 0; j < m_ChartInfo[chidx].chartdef.cchans.Length; j++)
                 {
                     if (!m_ChartInfo[chidx].chartdef.cchans[j])
@@ -404,8 +409,8 @@ namespace SiteAnalyzer
                                 ++j;
                             }
                             // When vchans[10] is set, DC voltage comes from current RMS array 4 on
-                            // the current time base. No header column is added for it in this
-                            // branch, so the header is one column short of the values.
+                            // the current time base. Its header column is added ahead of the
+                            // current channel columns.
                             if (m_ChartInfo[chidx].chartdef.vchans[10])
                             {
                                 xcurr.vals[j] = (m_WD.RMSCVals[4])[refidx2];
