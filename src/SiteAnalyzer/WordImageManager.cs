@@ -351,8 +351,9 @@ namespace SiteAnalyzer {
             // Converts pixels to inches at the image's DPI and keeps two decimals by truncating.
             // For example, 1000 px at 96 dpi gives 1041.67 + 0.1, which is cut to 1041, so 10.41.
             // The 0.1 keeps an exact value such as 499.9999 from dropping to 4.99 instead of 5.00.
-            wd = (int)((wd / Image.FromStream(stream).HorizontalResolution * 100.0f) + 0.1) / 100.0f;
-            ht = (int)((ht / Image.FromStream(stream).VerticalResolution * 100.0f) + 0.1) / 100.0f;
+            wd = (int)((wd / image.HorizontalResolution * 100.0f) + 0.1) / 100.0f;
+            ht = (int)((ht / image.VerticalResolution * 100.0f) + 0.1) / 100.0f;
+            image.Dispose();
             stream.Close();
             return true;
         } // GetImageSize
