@@ -200,8 +200,10 @@ namespace SiteAnalyzer
                     int version = br.ReadInt32();
                     if (version != YAXISRANGE_VER)
                     {
-                        // On a version mismatch the reader and stream are not closed before
+                        // On a version mismatch the reader and stream are closed before
                         // returning.
+                        br.Close();
+                        file.Close();
                         return -2;
                     }
                 }
