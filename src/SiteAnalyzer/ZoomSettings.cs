@@ -244,8 +244,15 @@ namespace SiteAnalyzer
                     int version = br.ReadInt32();
                     if (version != ZS_VER)
                     {
+                        br.Close();
+                        file.Close();
                         return -2;
                     }
+                }
+                catch (EndOfStreamException)
+                {
+                    file.Close();
+                    return -2;
                 }
                 catch (IOException e)
                 {
