@@ -138,11 +138,14 @@ namespace SitePrep
 				version = 0;
 				// The marker is looked for right after the binary header; if it is not there, the
 				// two bytes are pushed back so they are read as the first time stamp.
-				markerCheck = fin.ReadInt16();
-				if(markerCheck == ACFREQ_MARKER)
-					version = fin.ReadInt16();
-				else
-					fsin.Seek(-2, SeekOrigin.Current);
+				try {
+					markerCheck = fin.ReadInt16();
+					if(markerCheck == ACFREQ_MARKER)
+						version = fin.ReadInt16();
+					else
+						fsin.Seek(-2, SeekOrigin.Current);
+				} catch(EndOfStreamException) {
+				}
 
 				fout.Write(",,Date/Time\tMin\tMax\tAverage\r\n");
 				bool bEOF = false;
@@ -285,6 +288,8 @@ namespace SitePrep
 			// The version comes from the text layout, not from any marker, so editing the column
 			// count changes the binary format.
 			int ascVer = GetASCIIFVer(ascpath);
+			if (ascVer < 0)
+				return -2;
 	
 			string binpath = dstpath;
 			if(!binpath.EndsWith("\\")) binpath += "\\";	
@@ -399,15 +404,19 @@ namespace SitePrep
 							favg = fmin = fmax = float.NaN; 
 							if(end < record.Length) {
 								beg = end + 1; end = record.IndexOf('\t', beg);
-								// In three-column lines the average and min must be followed by a
-								// tab; only the last column may end the line.
-								favg = Convert.ToSingle( record.Substring(beg, end-beg) );
-								beg = end + 1; end = record.IndexOf('\t', beg);
-								fmin = Convert.ToSingle( record.Substring(beg, end-beg) );
-								beg = end + 1; end = record.IndexOf('\t', beg);
+								// Trailing empty columns may have been trimmed, so any column may
+								// end the line; an empty column is read as NaN.
 								if(end < 0)
 									end = record.Length;
-								fmax = Convert.ToSingle( record.Substring(beg, end-beg) );
+								favg = ToSingleOrNaN( record.Substring(beg, end-beg) );
+								beg = Math.Min(end + 1, record.Length); end = record.IndexOf('\t', beg);
+								if(end < 0)
+									end = record.Length;
+								fmin = ToSingleOrNaN( record.Substring(beg, end-beg) );
+								beg = Math.Min(end + 1, record.Length); end = record.IndexOf('\t', beg);
+								if(end < 0)
+									end = record.Length;
+								fmax = ToSingleOrNaN( record.Substring(beg, end-beg) );
 							}
 							fout.Write(favg);
 							fout.Write(fmin);
@@ -434,6 +443,11 @@ namespace SitePrep
 
 			}
 			return -2;			/* report error */
+		}
+
+		private static float ToSingleOrNaN(string s)
+		{
+			return s.Length == 0 ? float.NaN : Convert.ToSingle(s);
 		}
 
 		/// <summary>
