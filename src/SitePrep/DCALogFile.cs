@@ -464,6 +464,7 @@ namespace SitePrep
 					float zero1 = 0;
 					bw.Write(zero1);
 					bw.Write(zero1);
+					bw.Write(zero1);
 				}
 				line = inputfile.ReadLine();
 				if (line != null)
@@ -555,7 +556,8 @@ namespace SitePrep
 			int byteslen = periphnote.Length;
 			// The note is padded with zeros to the fixed 32 bytes that the reader expects.
 			Array.Resize(ref periphnote, 32);
-			periphnote[byteslen] = 0x00; // null terminate the string
+			if (byteslen < 32)
+				periphnote[byteslen] = 0x00; // null terminate the string
 			bw.Write(periphnote);
 
 			string line = inputfile.ReadLine();
