@@ -528,7 +528,7 @@ namespace SitePrep
 
 		/// <summary>
 		/// Both PerDC and PerDX text files go through PeriphFileToBinary, which writes the
-		/// single-note, 3-value layout.
+		/// layout that matches the file name prefix.
 		/// </summary>
 		public static bool PeriphToBinary(string destpath)
 		{
@@ -675,8 +675,8 @@ namespace SitePrep
 		}
 
 		/// <summary>
-		/// Writes the one-note peripheral layout: header, a version word, a 32-byte note, then
-		/// 16-byte records.
+		/// Writes the peripheral layout: header, a version word, one 32-byte note (ten for PerDX),
+		/// then 16-byte records (124-byte for PerDX).
 		/// </summary>
 		public static int PeriphFileToBinary(string srcpath, string dstpath, ref string fname)
 		{
@@ -750,13 +750,18 @@ namespace SitePrep
 			// positive value.
 			outWriter.Write((int)PERIPH_VER);
 
-			byte[] arr_byte = Utils.StrToByteArray(fheader.m_PeriphNote);
-			int notlen = arr_byte.Length;
-			// The note bytes are padded with zeros to exactly 32, the fixed note size the readers
-			// expect.
-			Array.Resize(ref arr_byte, 32);
-			arr_byte[notlen] = 0;
-			outWriter.Write(arr_byte);
+			bool isDX = fname.ToLower().StartsWith("perdx");
+			string[] notes = isDX ? fheader.m_PeriphNote.Split(',') : new string[] { fheader.m_PeriphNote };
+			for (int n = 0; n < (isDX ? 10 : 1); n++)
+			{
+				byte[] arr_byte = Utils.StrToByteArray(n < notes.Length ? notes[n].Trim() : "");
+				int notlen = arr_byte.Length;
+				// The note bytes are padded with zeros to exactly 32, the fixed note size the readers
+				// expect.
+				Array.Resize(ref arr_byte, 32);
+				if (notlen < 32) arr_byte[notlen] = 0;
+				outWriter.Write(arr_byte);
+			}
 
 			string sline = inpReader.ReadLine();
 			if (sline != null) sline = sline.Trim();
@@ -768,15 +773,16 @@ namespace SitePrep
 					int val_end = sline.IndexOf('\t');
 					UInt32 timeval = Utils.DateTime2Time_T(Convert.ToDateTime(sline.Substring(startpos, (val_end-startpos))));
 					outWriter.Write(timeval);
-					// Each of the 3 values ends at the next tab, or at the end of the line for the
-					// last one.
-					for (int t = 0; t < 3; t++)
+					// Each value ends at the next tab, or at the end of the line for the last one;
+					// an empty or missing field is stored as NaN.
+					for (int t = 0; t < (isDX ? 30 : 3); t++)
 					{
-						startpos = val_end+1;
+						startpos = Math.Min(val_end+1, sline.Length);
 
 						val_end = sline.IndexOf('\t', startpos);
 						if (val_end < 0) val_end = sline.Length;
-						Single meanvalue = Convert.ToSingle(sline.Substring(startpos, (val_end-startpos)));
+						string sval = sline.Substring(startpos, (val_end-startpos)).Trim();
+						Single meanvalue = (sval == "") ? Single.NaN : Convert.ToSingle(sval);
 						outWriter.Write(meanvalue);
 					}
 				}
@@ -786,8 +792,8 @@ namespace SitePrep
 					Int32 Inerval = Convert.ToInt32(sline.Substring(sline.IndexOf(':')+1));
 					outWriter.Write(Inerval);
 					Single dummy = 0;
-					outWriter.Write(dummy);
-					outWriter.Write(dummy);
+					for (int d = 0; d < (isDX ? 29 : 2); d++)
+						outWriter.Write(dummy);
 				}
 				sline = inpReader.ReadLine();
 				if (sline != null) sline = sline.Trim();
@@ -1177,6 +1183,7 @@ namespace SitePrep
 					Console.WriteLine(e);
 					MessageBox.Show("File I/O error ", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 					eofile = true;						//Set end of file to indicate error
+					break;
 				}
 			}
 
