@@ -305,7 +305,8 @@ namespace SitePrep
             // Pads or truncates to exactly 32 bytes, the fixed note length PeriphFileToASCII reads
             // back.
             Array.Resize(ref notearray, 32);
-            notearray[notelen] = 0;
+            if (notelen < notearray.Length)
+                notearray[notelen] = 0;
             bwrite.Write(notearray);
 
             //write log msgs
@@ -516,12 +517,14 @@ namespace SitePrep
                 {	/* normal to get here, however need this catch
                          * or will get out of range exc.
                          */
+                    break;
                 }
                 catch (IOException ioe)
                 { /* got here due to seek error */
                     Console.WriteLine(ioe);
                     MessageBox.Show("File I/O error ", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     error = true;
+                    break;
                 }
             }
             bwrite.Close();
