@@ -1289,7 +1289,7 @@ namespace SitePrep
                             outputFile.Write(time);
                             outputFile.Write(eventid.ToString("0\t"));
                             outputFile.Write("Line Impedance\t");
-                            outputFile.Write(chanid.ToString("0\r\n"));
+                            outputFile.Write(chanid.ToString("0\t"));
                             fval0 = (float)vals[0] / 10000.0f;
                             outputFile.Write(fval0.ToString("0\t"));
                             fval0 = (float)vals[1] / 1000.0f;
@@ -1883,7 +1883,10 @@ namespace SitePrep
                         {
                             etype_t = 7;
                         }
-                        cnt_t = Convert.ToUInt32(line.Substring(20, 3));
+                        if (line[19] == '.')
+                        {
+                            cnt_t = Convert.ToUInt32(line.Substring(20, 3));
+                        }
                         sidx = eidx + 1;
                         eidx = line.IndexOf('\t', sidx);
                         // The channel is the rest of the line after the type.
@@ -1930,6 +1933,16 @@ namespace SitePrep
                             eidx = line.Length;
                         }
                         vals[1] = Convert.ToInt32(line.Substring(sidx, eidx - sidx));
+                        if (eidx < line.Length)
+                        {
+                            sidx = eidx + 1;
+                            eidx = line.IndexOf('\t', sidx);
+                            if (eidx < 0)
+                            {
+                                eidx = line.Length;
+                            }
+                            vals[2] = (Convert.ToInt32(line.Substring(sidx, eidx - sidx))) * 1000;
+                        }
                     }
                     else if (etype == "Manual Trigger")
                     {
@@ -2005,6 +2018,10 @@ namespace SitePrep
                         etype_t = 38;
                         sidx = eidx + 1;
                         eidx = line.IndexOf('\t', sidx);
+                        if (eidx < 0)
+                        {
+                            eidx = line.Length;
+                        }
                         vals[0] = Convert.ToInt32(line.Substring(sidx, eidx - sidx));
                     }
                     else
