@@ -377,37 +377,29 @@ namespace SitePrep {
             if (s != null) { s = s.Trim(); }
 
             // Header lines start with a comma and are skipped, except ",,LogInterval:". Other
-            // lines are parsed as tab-separated date and three floats. That is not the note record
-            // layout ReadFieldNoteEntry reads back.
+            // lines are parsed as tab-separated date, optional event id and quoted note, and
+            // written in the note record layout ReadFieldNoteEntry reads back.
             while (s != null){
                 if (s != "" && s.Substring(0, 1) != ","){
                     Int32 index = 0;
                     Int32 dindex = s.IndexOf('\t');
                     // IndexOf gives -1 when there is no tab, and Substring then throws. Malformed
                     // lines are not caught anywhere in this method.
-                    UInt32 dt = Utils.DateTime2Time_T(Convert.ToDateTime(s.Substring(index, dindex)));
-
-                    bw.Write(dt);
-
-                    index = dindex + 1;
-                    dindex = s.IndexOf('\t', index);
-                    float minor = Convert.ToSingle(s.Substring(index, dindex - index));
-
-                    bw.Write(minor);
+                    FieldNote fn = new FieldNote();
+                    fn.dt = Convert.ToDateTime(s.Substring(index, dindex));
 
                     index = dindex + 1;
                     dindex = s.IndexOf('\t', index);
-                    float major = Convert.ToSingle(s.Substring(index, dindex - index));
+                    string evstr = s.Substring(index, dindex - index).Trim();
+                    fn.evid = -1;
+                    if (evstr != "") { fn.evid = Convert.ToInt32(evstr); }
 
-                    bw.Write(major);
+                    string txt = s.Substring(dindex + 1);
+                    if (txt.StartsWith("\"")) { txt = txt.Substring(1); }
+                    if (txt.EndsWith("\"")) { txt = txt.Substring(0, txt.Length - 1); }
+                    fn.fieldnote = txt;
 
-                    index = dindex + 1;
-                    dindex = s.IndexOf('\t', index);
-                    // The last column may end the line without a trailing tab.
-                    if (dindex < 0) { dindex = s.Length; }
-                    float oe = Convert.ToSingle(s.Substring(index, dindex - index));
-
-                    bw.Write(oe);
+                    WriteFieldNoteEntry(bw, fn);
                 }
                 else if (s.StartsWith(",,LogInterval:")){
                     // write marker
