@@ -227,7 +227,7 @@ namespace SitePrep
 				MessageBox.Show("You do not have access to file: " + text2, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return -2;
 			}
-			// Nothing here writes the 4-byte word that FileToASCII skips after the header.
+			// Writes the 4-byte word that FileToASCII skips after the header.
 			if (fileHeader.WriteBinaryHeader(binaryWriter) < 0)
 			{
 				binaryWriter.Close();
@@ -235,6 +235,7 @@ namespace SitePrep
 				streamReader.Close();
 				return -2;
 			}
+			binaryWriter.Write((int)0);
 			string text3 = streamReader.ReadLine();
 			if (text3 != null)
 			{
