@@ -159,8 +159,8 @@ namespace SitePrep
 
 		public static int FileToBinary(string srcpath, string dstpath, ref string fname)
 		{
-			string text = dstpath + @"\" + fname.Substring(0, fname.Length - 4) + ".log";
-			string text2 = srcpath + @"\" + fname.Substring(0, fname.Length - 4) + ".lgd";
+			string text = srcpath + @"\" + fname.Substring(0, fname.Length - 4) + ".log";
+			string text2 = dstpath + @"\" + fname.Substring(0, fname.Length - 4) + ".lgd";
 			fname = fname.Substring(0, fname.Length - 4) + ".lgd";
 			if (!File.Exists(text))
 			{
