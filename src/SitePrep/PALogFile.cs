@@ -285,20 +285,37 @@ namespace SitePrep
 					{
 						istart = iend + 1;
 						iend = line.IndexOf('\t', istart);
-						// Once a tab follows the date, the min and max fields must each end in a
-						// tab, and every field must parse as a number. Empty or malformed fields
-						// throw, and nothing here catches that.
-						min = Convert.ToSingle(line.Substring(istart, iend - istart));
-						istart = iend + 1;
-						iend = line.IndexOf('\t', istart);
-						max = Convert.ToSingle(line.Substring(istart, iend - istart));
-						istart = iend + 1;
+						// Once a tab follows the date, empty or missing fields stay NaN, and every
+						// other field must parse as a number. Malformed fields throw, and nothing
+						// here catches that.
+						if (iend < 0)
+						{
+							iend = line.Length;
+						}
+						if (iend > istart)
+						{
+							min = Convert.ToSingle(line.Substring(istart, iend - istart));
+						}
+						istart = Math.Min(iend + 1, line.Length);
 						iend = line.IndexOf('\t', istart);
 						if (iend < 0)
 						{
 							iend = line.Length;
 						}
-						avg = Convert.ToSingle(line.Substring(istart, iend - istart));
+						if (iend > istart)
+						{
+							max = Convert.ToSingle(line.Substring(istart, iend - istart));
+						}
+						istart = Math.Min(iend + 1, line.Length);
+						iend = line.IndexOf('\t', istart);
+						if (iend < 0)
+						{
+							iend = line.Length;
+						}
+						if (iend > istart)
+						{
+							avg = Convert.ToSingle(line.Substring(istart, iend - istart));
+						}
 					}
 					binWriter.Write(min);
 					binWriter.Write(max);
