@@ -35,13 +35,18 @@ namespace SitePrep {
                 if (line == null)
                     eof = true;
                 // Each remaining line must hold a point number, a comma and space, then the note;
-                // blank or comma-led lines after the first data line are not skipped.
+                // lines lacking ", " after the first data line are skipped, comma-led lines are not.
                 while (!eof) {
                     PeriphNote p = new PeriphNote();
                     int ind = line.IndexOf(", ");
-                    // When a line lacks ", ", IndexOf gives -1 and Substring throws; non-numeric
-                    // ids throw FormatException. Neither is an IOException, so both escape the
-                    // catch.
+                    if (ind < 0) {
+                        line = sr.ReadLine();
+                        if (line == null)
+                            eof = true;
+                        continue;
+                    }
+                    // Non-numeric ids throw FormatException. It is not an IOException, so it
+                    // escapes the catch.
                     p.pid = Convert.ToInt32(line.Substring(0, ind));
                     p.note = "";
                     if (ind > 0)
