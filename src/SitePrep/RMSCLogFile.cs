@@ -266,35 +266,20 @@ namespace SitePrep
 					int istart = 0;
 					int iend = line.IndexOf('\t');
 					// A tab is needed after the date for the values to be read. Once the date is
-					// followed by a tab, min and max must each end in a tab, but avg and peak may
-					// end the line.
+					// followed by a tab, any value may be empty or cut off by the end of the line,
+					// and is then written as float.MaxValue.
 					if (iend > 0)
 					{
 						uint uintTime32 = Utils.DateTime2Time_T(Convert.ToDateTime(line.Substring(istart, iend)));
 						binWriter.Write(uintTime32);
 						istart = iend + 1;
-						iend = line.IndexOf('\t', istart);
-						float min = Convert.ToSingle(line.Substring(istart, iend - istart));
+						float min = ReadValueField(line, ref istart);
 						binWriter.Write(min);
-						istart = iend + 1;
-						iend = line.IndexOf('\t', istart);
-						float max = Convert.ToSingle(line.Substring(istart, iend - istart));
+						float max = ReadValueField(line, ref istart);
 						binWriter.Write(max);
-						istart = iend + 1;
-						iend = line.IndexOf('\t', istart);
-						if (iend < 0)
-						{
-							iend = line.Length;
-						}
-						float avg = Convert.ToSingle(line.Substring(istart, iend - istart));
+						float avg = ReadValueField(line, ref istart);
 						binWriter.Write(avg);
-						istart = iend + 1;
-						iend = line.IndexOf('\t', istart);
-						if (iend < 0)
-						{
-							iend = line.Length;
-						}
-						float peak = Convert.ToSingle(line.Substring(istart, iend - istart));
+						float peak = ReadValueField(line, ref istart);
 						binWriter.Write(peak);
 					}
 					else
@@ -330,6 +315,23 @@ namespace SitePrep
 			binWriter.Close();
 			ostream.Close();
 			return 0;
+		}
+
+		private static float ReadValueField(string line, ref int istart)
+		{
+			if (istart >= line.Length)
+			{
+				istart = line.Length + 1;
+				return float.MaxValue;
+			}
+			int iend = line.IndexOf('\t', istart);
+			if (iend < 0)
+			{
+				iend = line.Length;
+			}
+			string s = line.Substring(istart, iend - istart).Trim();
+			istart = iend + 1;
+			return s == "" ? float.MaxValue : Convert.ToSingle(s);
 		}
 
 		/// <summary>
