@@ -725,9 +725,11 @@ namespace SitePrep
 								// line.
 								if (tabit < 0)
 									tabit = readline.Length;
-								// The value is parsed with the current culture. Empty or
-								// non-numeric text throws, and that exception is not caught here.
-								float xval = Convert.ToSingle(readline.Substring(dataitem, tabit - dataitem));
+								// The value is parsed with the current culture. An empty field is
+								// written as NaN. Non-numeric text throws, and that exception is not
+								// caught here.
+								string field = readline.Substring(dataitem, tabit - dataitem);
+								float xval = field.Length == 0 ? Single.NaN : Convert.ToSingle(field);
 								bwrtr.Write(xval);
 								dataitem = tabit+1;
 							}
@@ -881,6 +883,7 @@ namespace SitePrep
 			uint underscore = 0;
 			uint numevents =0;
 			short version = 0;
+			uint hdrbytes = 0;
 			while(true)
 			{
 				try
@@ -889,8 +892,11 @@ namespace SitePrep
 					numevents = brdr.ReadUInt32();
 					textfile.WriteLine(",,Event ID: " + underscore.ToString());
 					textfile.WriteLine(",,Data Size: " + numevents.ToString());
+					version = 0;
+					hdrbytes = 0;
 					if(brdr.ReadInt16() == SNAPSHOT_MARKER)
 					{
+						hdrbytes = 4;
 						version = brdr.ReadInt16();		//read the version
 						if (version >= 2)
 						{
@@ -916,9 +922,10 @@ namespace SitePrep
 				{
 					blleof = true;
 				}
-				// Each row is 15 values of 4 bytes, or 60 bytes, and the 4 bytes are the marker
-				// and version. For example, a size of 604 gives (604 - 4) / 60 = 10 rows.
-				int numinstances = (int)((numevents-4)/60);
+				// Each row is 15 values of 4 bytes, or 60 bytes (30 bytes of Int16 in version 0),
+				// and the 4 header bytes, when present, are the marker and version. For example,
+				// a size of 604 gives (604 - 4) / 60 = 10 rows.
+				int numinstances = (int)((numevents-hdrbytes)/(uint)(version == 0 ? 30 : 60));
 				int m=0;
 				while(!blleof)
 				{
@@ -1265,9 +1272,8 @@ namespace SitePrep
 					blleof = true;
 				}
 				// The arithmetic is the same as for the master converter: 4 bytes for marker and
-				// version, then 60 bytes per row. Version 0 rows are 30 bytes, but the count still
-				// uses 60.
-				int numpts = (int)((numevents-4)/60);	//count number of items per event
+				// version, then 60 bytes per row, or 30 bytes per row for version 0.
+				int numpts = (int)((numevents-4)/(uint)(version == 0 ? 30 : 60));	//count number of items per event
 				int pts=0;
 				while(!blleof)
 				{
@@ -1595,6 +1601,7 @@ namespace SitePrep
 					Console.WriteLine(ioex);
 					MessageBox.Show("File I/O error ", "Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 					blproblem = true;
+					break;
 				}
 			}
 			bwrtr.Close();
@@ -1727,6 +1734,7 @@ namespace SitePrep
 					Console.WriteLine(ioex);
 					MessageBox.Show("File I/O error ", "Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 					blproblem = true;
+					break;
 				}
 			}
 			bwrtr.Close();
