@@ -95,14 +95,18 @@ internal class TempHumLogFile {
 		// The version word is skipped and not checked; this reader assumes one byte value after
 		// each time.
 		inBinFile.ReadInt32();  /* First value is periph file version */
-		logTime = Utils.Time_T2DateTime(inBinFile.ReadUInt32());
-		sLogTime = logTime.ToString("MMM dd, yy HH:mm:ss\t");
-		outASCII.Write(sLogTime);
+		bool EOF = false;
+		try {
+			logTime = Utils.Time_T2DateTime(inBinFile.ReadUInt32());
+			sLogTime = logTime.ToString("MMM dd, yy HH:mm:ss\t");
+			outASCII.Write(sLogTime);
+			} catch (EndOfStreamException) {
+				EOF = true;
+				}
 
 		// Every time is followed by one value byte, so the loop ends only when reading the next
 		// time fails at end of stream. A file cut short after a time makes ReadByte throw outside
 		// the try.
-		bool EOF = false;
 		while (!EOF) {
                         /* Write data */
 			Byte val = inBinFile.ReadByte();
@@ -263,8 +267,8 @@ internal class TempHumLogFile {
         public static bool TempToBinary(string fpath) {  // Directory where the files are placed
                 string fname;
                 int err;
-                // Tries Temp1 to Temp9 only, one fewer than TempToASCII.
-                for (int z = 1; (z < 10); ++z) {
+                // Tries Temp1 to Temp10, as TempToASCII does.
+                for (int z = 1; (z <= 10); ++z) {
                         fname = "Temp" + z + ".log";
                         err = TempFileToBinary(fpath, ref fname);
                         if (err < -1)  // == -1 if file does not exist
@@ -340,11 +344,15 @@ internal class TempHumLogFile {
 		DateTime logTime;
 		string sLogTime;
                 inBinFile.ReadInt32();  /* First value is periph file version */
-		logTime = Utils.Time_T2DateTime(inBinFile.ReadUInt32());
-		sLogTime = logTime.ToString("MMM dd, yy HH:mm:ss\t");
-		outASCII.Write(sLogTime);
-
 		bool EOF = false;
+		try {
+			logTime = Utils.Time_T2DateTime(inBinFile.ReadUInt32());
+			sLogTime = logTime.ToString("MMM dd, yy HH:mm:ss\t");
+			outASCII.Write(sLogTime);
+			} catch (EndOfStreamException) {
+				EOF = true;
+				}
+
 		while (!EOF) {
                         /* Write data */
 			Byte val = inBinFile.ReadByte();
@@ -488,8 +496,8 @@ internal class TempHumLogFile {
         public static bool HumToBinary(string fpath) {  // Directory where the files are placed
                 string fname;
                 int err;
-                // Tries Hum1 to Hum9 only, one fewer than HumToASCII.
-                for (int z = 1; (z < 10); ++z) {
+                // Tries Hum1 to Hum10, as HumToASCII does.
+                for (int z = 1; (z <= 10); ++z) {
                         fname = "Hum" + z + ".log";
                         err = HumFileToBinary(fpath, ref fname);
                         if (err < -1)  // == -1 if file does not exist
@@ -572,10 +580,10 @@ internal class TempHumLogFile {
                         byte[] note = Utils.StrToByteArray(fheader.m_PeriphNote);
 			int count = note.Length;
                         // Resize pads with zero bytes up to 32; a note longer than 32 bytes is cut
-                        // off. If the note is exactly 32 bytes, the next line indexes past the end
-                        // and throws.
+                        // off. A note of 32 bytes or more gets no terminating null.
                         Array.Resize<byte>(ref note, 32);  // pad with nulls
-			note[count] = 0;
+			if (count < 32)
+				note[count] = 0;
 
                         outBinFile.Write(note);
                         
@@ -585,7 +593,7 @@ internal class TempHumLogFile {
                                 input = input.Trim();
 			// The note line starts with ',' and is skipped here; the note already comes from
 			// fheader.m_PeriphNote.
-			while ((input != null) && ((input == "") || (input.Substring(0, 1) == ","))) {
+			while ((input != null) && !input.StartsWith(",,LogInterval:") && ((input == "") || (input.Substring(0, 1) == ","))) {
 			        input = inASCII.ReadLine();
 			        if (input != null)
                                         input = input.Trim();
@@ -974,10 +982,10 @@ internal class TempHumLogFile {
 
                 byte[] inote = new byte[32];
                 // The 32-byte array is replaced by the result of StrToByteArray; the padding loop
-                // then fills the note to 32 bytes. A note longer than 32 bytes is written in full
-                // and shifts every entry after it.
+                // then fills the note to 32 bytes. A note longer than 32 bytes is cut to its first
+                // 32 bytes.
                 inote = Utils.StrToByteArray(note);
-                outBinFile.Write(inote);
+                outBinFile.Write(inote, 0, Math.Min(inote.Length, 32));
                 for (int z = 0; (z < 32 - inote.Length); z++)
                         outBinFile.Write((byte)0);
                 
@@ -1207,6 +1215,7 @@ internal class TempHumLogFile {
 						Console.WriteLine(e);
 						MessageBox.Show("File I/O error ", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						readError = true;
+						break;
                         			}
 			}
 		
