@@ -466,6 +466,7 @@ namespace SitePrep
                     MessageBox.Show("File I/O error ", 
                         "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     readerror = true;
+                    break;
                 }
             }
 
