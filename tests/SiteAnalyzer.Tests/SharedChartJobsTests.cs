@@ -86,6 +86,12 @@ namespace SiteAnalyzer.Tests
                     Assert.Equal(Reach.T(i), DateTime.Parse(c[0], System.Globalization.CultureInfo.InvariantCulture));
                     Assert.Equal(new[] { A(i) - 1, A(i) + 1, A(i) }, c.Skip(1).Select(s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture)));
                 }
+                // A target that cannot be opened for writing (here a folder) is reported on the export's thread.
+                string folder = ProgramFixture.NewFolder("csvdir");
+                p.ClearMessages();
+                p.Ui(() => Reach.Set(v, "m_ExportFile", folder));
+                p.Modal(() => Reach.Call(v, "ExportData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+                Assert.True(p.WaitMessage("Unable to open file: " + folder, 5000));
             }
             finally { p.Ui(() => Reach.Click(v, "butResetZoom_Click")); }
         }
