@@ -92,6 +92,16 @@ namespace SiteAnalyzer.Tests
             string rec = SiteMaker.Start.AddHours(3).ToString("MMM dd, yy HH:mm:ss") + "\t" + (a - 1).ToString("0.000") + "\t" + (a + 1).ToString("0.000") + "\t" + a.ToString("0.000");
             Assert.Contains(rec, File.ReadAllLines(dump));
             Assert.True((File.GetAttributes(dump) & FileAttributes.ReadOnly) != 0);
+
+            string dir = ProgramFixture.NewFolder("notemps");     // a temperature log with no entries yet
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(dir, "Temp1.lgd"))))
+            {
+                new SitePrep.FileHeader().WriteBinaryHeader(bw);
+                bw.Write(0);
+            }
+            string empty = p.Ui(() => (string)Reach.Call(U, "GenerateTempLogfile", dir, "Temp1.lgd"));
+            Assert.EndsWith("Temp1.log", empty);
+            Assert.True(File.Exists(empty));
         }
 
         [Fact]
