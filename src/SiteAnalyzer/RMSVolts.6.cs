@@ -244,8 +244,8 @@ namespace SiteAnalyzer
 					}
 				}
 
-                // Once every list is used up, minim stays DateTime.MaxValue, which is past
-                // m_ZoomEnd, so this break also ends the loop.
+                // Once every list is used up, minim stays DateTime.MaxValue. Without a zoom,
+                // m_ZoomEnd is MaxValue too, and the done test below ends the loop.
                 if (minim > m_ZoomEnd)
 				{
 					//we are out of range
@@ -280,11 +280,22 @@ namespace SiteAnalyzer
 						}
 					}
 
-					rowList[0].Add(entry);
-
 					if (done)
 					{
 						break;
+					}
+
+					rowList[0].Add(entry);
+				}
+				else
+				{
+					// Samples before the zoom start are skipped.
+					for (count = 0; count < numselected; count++)
+					{
+						if (counters[count] < dtArr[count].Count && dtArr[count][counters[count]] == minim)
+						{
+							counters[count]++;
+						}
 					}
 				}
 
