@@ -43,6 +43,21 @@ namespace SiteAnalyzer.Tests
             finally { p.Ui(() => Reach.Click(v, "butResetZoom_Click")); }
         }
 
+        /// <summary>In multi-channel mode the Residual box draws the Residual log, RMSC6.</summary>
+        [Fact]
+        public void RMSCurrentResidualBoxDrawsTheResidualLog()
+        {
+            RMSCurrent v = p.Main.RMSCurrForm;
+            C1Chart ch = Reach.Field<C1Chart>(v, "c1Chart1");
+            CheckBox multi = Reach.Field<CheckBox>(v, "chkMultiChan"), resid = Reach.Field<CheckBox>(v, "chkResidual");
+            p.Ui(() => { v.ZoomAdd(Reach.T(5), Reach.T(20)); multi.Checked = true; resid.Checked = true; });
+            try
+            {
+                Reach.AssertSeries(ch, "Residual Avg", 5, 20, i => A(10, 6, i));
+            }
+            finally { p.Ui(() => { resid.Checked = false; multi.Checked = false; Reach.Click(v, "butResetZoom_Click"); }); }
+        }
+
         /// <summary>
         /// Each content shows the first peripheral (by file name) of its kind: the DW probe, read
         /// after PerDA1 and PerDC1, keeps its own kW bank (its 7th channel, logged in W).
