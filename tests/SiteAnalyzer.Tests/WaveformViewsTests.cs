@@ -349,6 +349,40 @@ namespace SiteAnalyzer.Tests
         }
 
         /// <summary>
+        /// A capture of 128 samples a cycle (twice the 64-point window): THD and Symm Comp at the
+        /// last sample take the record's last whole cycle, every second sample of it.
+        /// </summary>
+        [Fact]
+        public void SwellTHDAndSymmCompAtTheEndOfA128SampleCapture()
+        {
+            SwellSnapshot v = p.Main.SwellSnapshotForm;
+            const int spc = 2 * SiteMaker.SPC, len = 4 * spc;
+            Func<int, float[]> wave = a => Enumerable.Range(0, len).Select(n => (float)(a * (Math.Sin(2 * Math.PI * n / spc) + 0.1 * Math.Sin(6 * Math.PI * n / spc)))).ToArray();
+            SwellSnapshot.WaveformData wd = new SwellSnapshot.WaveformData { spc = spc,
+                VoltVals = Enumerable.Range(0, 10).Select(k => wave(100 + 10 * k)).ToArray(),
+                CurrVals = Enumerable.Range(0, 6).Select(k => wave(10 + k)).ToArray() };
+            SwellSnapshot.WaveformData shown = Reach.Field<SwellSnapshot.WaveformData>(v, "m_WD");
+            try
+            {
+                p.Ui(() =>
+                {
+                    Reach.Set(v, "m_WD", wd);
+                    Reach.Set(v, "m_THDChan", 0);
+                    Reach.Set(v, "m_SymmCompChans", 0);
+                    Reach.Call(v, "ComputeTHD", len - 1);
+                    Reach.Call(v, "ComputeSymmComp", len - 1);
+                });
+                Assert.Equal("10.00%", Text(v, "txtTotalTHD"));
+                // L1-N, L3-N (channels 3 and 8, A 130 and 180): RMS of the fundamental.
+                Assert.Equal(new[] { "91.9", "127.3" }, new[] { Text(v, "txtVAMag"), Text(v, "txtVCMag") });
+            }
+            finally
+            {
+                p.Ui(() => Reach.Set(v, "m_WD", shown));
+            }
+        }
+
+        /// <summary>
         /// The summary's column order is kept under the key that also holds its checkbox states;
         /// with only those states there, the grid keeps the fields' own order.
         /// </summary>
