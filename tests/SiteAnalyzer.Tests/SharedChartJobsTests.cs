@@ -164,6 +164,24 @@ namespace SiteAnalyzer.Tests
                 // Placed at the edit box's centre, just right of and below the click.
                 Assert.InRange(DateTime.FromOADate(item.datx), Reach.T(6), Reach.T(9));
                 Assert.InRange(item.daty, A(6) - 1, A(6));
+
+                // A load that failed (the file held elsewhere) is done again when the view next
+                // asks, so a note added then keeps the stored ones.
+                using (File.Open(Path.Combine(p.SitePath, "Annotations.xml"), FileMode.Open, FileAccess.Read, FileShare.None))
+                    p.Ui(() => { p.Main.m_AnnotFile.NewSite(); p.Main.m_AnnotFile.Load(); });
+                bool kept = p.Ui(() =>
+                {
+                    an.Load(AnnotationFile.ChartID.RMSVolts);
+                    Annotations.AnnotationItem other = p.Main.m_AnnotFile.GetNewAnnotItem(AnnotationFile.ChartID.RMSVolts);
+                    other.str = other.chan = other.pagedef = "";
+                    p.Main.m_AnnotFile.UpdateAnnotItem(AnnotationFile.ChartID.RMSVolts, other);
+                    p.Main.m_AnnotFile.DeleteAnnotItem(other);
+                    p.Main.m_AnnotFile.NewSite();
+                    p.Main.m_AnnotFile.Load();
+                    an.Load(AnnotationFile.ChartID.RMSVolts);
+                    return an.GetAnnotList().Any(a => a.str == "Sag here");
+                });
+                Assert.True(kept);
             }
             finally { p.Ui(() => { p.Main.m_AnnotFile.DeleteAnnotItem(item); an.Load(AnnotationFile.ChartID.RMSVolts); }); }
         }
