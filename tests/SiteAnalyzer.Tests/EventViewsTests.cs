@@ -201,6 +201,15 @@ namespace SiteAnalyzer.Tests
             notes = read();
             Assert.Equal(before, notes.Count);
             Assert.DoesNotContain(notes, n => n.evid == SiteMaker.EvTrans1);
+
+            // Delete on the empty add-new row at the bottom deletes nothing.
+            p.Ui(() =>
+            {
+                C1.Win.C1FlexGrid.C1FlexGrid grid = Reach.Field<C1.Win.C1FlexGrid.C1FlexGrid>(p.Main.FieldNotesForm, "gridFieldNotes");
+                grid.Row = grid.Rows.Count - 1;
+                Reach.Click(p.Main.FieldNotesForm, "butDelete_Click");
+            });
+            Assert.Equal(before, read().Count);
         }
 
         [Fact]
