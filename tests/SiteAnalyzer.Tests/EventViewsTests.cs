@@ -247,6 +247,52 @@ namespace SiteAnalyzer.Tests
         }
 
         [Fact]
+        public void EventLogTextWrittenByToASCIIConvertsBackToTheSameRecords()
+        {
+            // evid, ms, type, chan, args: a Power Failure at 0 ms (a tab right after the seconds),
+            // a Line Impedance, a Current Trigger with three values and a DCW Snapshot (no channel; its value ends the line).
+            object[][] recs =
+            {
+                new object[] { 5u, 0u, EventLogFile.EventType.EVT_POWER_FAIL, 0, new[] { 0, 0, 0, 0 } },
+                new object[] { 6u, 0u, EventLogFile.EventType.EVT_LINE_IMPED, 0, new[] { 10000, 2000, 3000, 4000 } },
+                new object[] { 7u, 250u, EventLogFile.EventType.EVT_RMS_CURR_SURGE, 1, new[] { 50000, 100, 10000, 0 } },
+                new object[] { 8u, 0u, EventLogFile.EventType.EVT_DCW_SNAPSHOT, -1, new[] { 3, 0, 0, 0 } },
+            };
+            string src = ProgramFixture.NewFolder("eventbin"), txt = ProgramFixture.NewFolder("eventtxt"), dst = ProgramFixture.NewFolder("eventback");
+            uint t = Utils.DateTime2Time_T(SiteMaker.Start);
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(src, "Event.lgd"))))
+            {
+                EventLogFileHeader eh = new EventLogFileHeader();
+                eh.m_EPAID = SiteMaker.EPAID; eh.m_SiteID = SiteMaker.SiteID; eh.m_EPAVersion = SiteMaker.Version; eh.m_Model = SiteMaker.Model;
+                eh.WriteBinaryHeader(bw);
+                foreach (object[] r in recs)
+                {
+                    bw.Write(t); bw.Write((uint)r[1]); bw.Write((uint)r[0]); bw.Write((int)(EventLogFile.EventType)r[2]); bw.Write((int)r[3]);
+                    foreach (int a in (int[])r[4])
+                        bw.Write(a);
+                    bw.Write(0f); bw.Write(0f);
+                }
+            }
+            Assert.True(p.Ui(() => EventLogFile.ToASCII(src, txt) && EventLogFile.ToBinary(txt, dst)));
+
+            Dictionary<uint, int[]> back = new Dictionary<uint, int[]>();
+            using (BinaryReader br = new BinaryReader(File.OpenRead(Path.Combine(dst, "Event.lgd"))))
+            {
+                br.ReadBytes(83);
+                while (br.BaseStream.Position < br.BaseStream.Length)
+                {
+                    uint time = br.ReadUInt32(), ms = br.ReadUInt32(), evid = br.ReadUInt32();
+                    int[] rec = { (int)(time - t), (int)ms, br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32() };
+                    br.ReadBytes(8);
+                    back[evid] = rec;
+                }
+            }
+            Assert.Equal(new[] { 0, 0, (int)EventLogFile.EventType.EVT_POWER_FAIL, 0, 0, 0, 0, 0 }, back[5]);
+            Assert.Equal(new[] { 0, 250, (int)EventLogFile.EventType.EVT_RMS_CURR_SURGE, 1, 50000, 100, 10000, 0 }, back[7]);
+            Assert.Equal(new[] { 0, 0, (int)EventLogFile.EventType.EVT_DCW_SNAPSHOT, -1, 3, 0, 0, 0 }, back[8]);
+        }
+
+        [Fact]
         public void GetACFreqIsSixtyUntilTheMasterACFreqEventThenItsValue()
         {
             OnCopy(dir =>
