@@ -454,7 +454,7 @@ namespace SiteAnalyzer
                                             }
                                         }
                                     }
-                                    else if (m_PerType == PERIPH_TYPE.DA) {
+                                    else if (m_PerType == PERIPH_TYPE.DA && fval != float.MaxValue) {
                                         // DA readings are scaled by the unit's imult.
                                         fval *= (float)m_PeriphList[id].imult;
                                     }
@@ -485,14 +485,14 @@ namespace SiteAnalyzer
                                 float fval = m_PeriphList[id].logvals[dataptr[curcol]].vals[j + dispstart];
                                 if (m_PeriphList[id].logvals[dataptr[curcol]].dt == mindt) {
                                     if (mindt >= m_ZoomStart) {
-                                        if (m_PerType == PERIPH_TYPE.DA) {
+                                        if (m_PerType == PERIPH_TYPE.DA && fval != float.MaxValue) {
                                             // In the DA view, only the first six values of a DW
                                             // unit are scaled by imult.
                                             if (j < 6) {
                                                 fval *= m_PeriphList[id].imult;
                                             }
                                         }
-                                        else if (m_PerType == PERIPH_TYPE.DW) {
+                                        else if (m_PerType == PERIPH_TYPE.DW && fval != float.MaxValue) {
                                             fval *= (float)m_PeriphList[id].imult;
                                         }
                                         entry.vals[curcol] = fval;
