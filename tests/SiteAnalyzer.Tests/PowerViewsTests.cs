@@ -88,6 +88,28 @@ namespace SiteAnalyzer.Tests
             });
         }
 
+        /// <summary>With PowerC4 missing the totals are empty, and the demand interval (15 minutes) is still computed on each fill.</summary>
+        [Fact]
+        public void PowerChartDrawsALineWhenTheChannel4LogIsMissing()
+        {
+            string dir = ProgramFixture.NewFolder("nopc4");
+            SiteMaker.Make(dir);
+            File.Delete(Path.Combine(dir, "PowerC4.lgd"));
+            try
+            {
+                p.LoadSite(dir);
+                p.Ui(() =>
+                {
+                    try
+                    {
+                        AssertRecords(Reach.Field<C1Chart>(ShowChart("T4", "L2 KW Avg"), "c1Chart1"), "L2 KW Avg", i => Kilo(8000, 2, i));
+                    }
+                    finally { RemoveChart("T4"); }
+                });
+            }
+            finally { p.LoadSite(p.SitePath); }
+        }
+
         [Fact]
         public void PowerChartDialogNewSavesTheChartAndDeleteRemovesIt()
         {
