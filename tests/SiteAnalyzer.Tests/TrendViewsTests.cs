@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
@@ -77,6 +79,20 @@ namespace SiteAnalyzer.Tests
                 Reach.AssertSeries(ch, "1 - DC note - Min", 0, 23, i => A(10, 1, i) - 1);
             }
             finally { p.Ui(() => v.cmbContentSet("AirP")); }
+        }
+
+        /// <summary>A DA text log whose last line ends after its first value keeps that line, its other values missing.</summary>
+        [Fact]
+        public void PeripheralDATextLogKeepsALastLineCutShort()
+        {
+            Func<int, string> t = h => Reach.T(h).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            string log = Path.Combine(ProgramFixture.NewFolder("perda"), "PerDA2.log");
+            File.WriteAllLines(log, new[] { ",,LogInterval:3600", t(1) + "\t1\t3\t2", t(2) + "\t4" });
+            Periphs.PeriphItem item = new Periphs.PeriphItem();
+            p.Ui(() => p.Main.PeriphsForm.ImportDCAASCII(log, item));
+            Assert.Equal(new[] { Reach.T(1), Reach.T(2) }, item.logvals.Select(e => e.dt));
+            Assert.Equal(new[] { 1f, 3f, 2f }, item.logvals[0].vals.Take(3));
+            Assert.Equal(new[] { 4f, float.MaxValue, float.MaxValue }, item.logvals[1].vals.Take(3));
         }
 
         /// <summary>Harmonic h is logged as fund / h: 100/h % of the fundamental, or fund / h in RMS.</summary>
