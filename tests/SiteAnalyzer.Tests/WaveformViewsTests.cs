@@ -93,6 +93,25 @@ namespace SiteAnalyzer.Tests
             // At or below 10 A of mean current no ripple is given.
             Assert.Equal(float.MaxValue, rip[1]);
             Assert.Equal(x.Select(a => (48 + a) * a).Average() / 1000, Reach.Field<float>(item, "kwatt"), 0.0001);
+
+            // Without DCWSnapshots.lgd the event is drawn from the placeholder: all 768 samples 0.
+            string lgd = Path.Combine(p.SitePath, "DCWSnapshots.lgd");
+            File.Move(lgd, lgd + ".bak");
+            try
+            {
+                item = p.Ui(() =>
+                {
+                    Reach.Click(p.Main.m_DCWSnapshotForm, "cmbSnapshotID_SelectedValueChanged");
+                    return Reach.Field<System.Collections.IList>(p.Main.m_DCWSnapshotForm, "m_DCWSnapshotList")[0];
+                });
+                Assert.Equal(new float[] { 0, 0 }, Reach.Field<float[]>(item, "dc"));
+                Assert.Equal(0, Reach.Field<float>(item, "kwatt"));
+            }
+            finally
+            {
+                File.Move(lgd + ".bak", lgd);
+                p.Ui(() => Reach.Click(p.Main.m_DCWSnapshotForm, "cmbSnapshotID_SelectedValueChanged"));
+            }
         }
 
         /// <summary>
