@@ -272,6 +272,29 @@ namespace SiteAnalyzer.Tests
                     return Reach.Field<ToolTip>(ch.ToolTip, "tip").GetToolTip(ch);
                 });
                 Assert.Equal(new[] { "L1->N", Convert.ToSingle(s.Y[SiteMaker.SPC / 4]).ToString("0.0") }, tip.Split('\n').Skip(1).Select(l => l.Split(' ')[0].Trim()));
+
+                // An RMS chart with the DC voltage channel exports a DCV column for its values.
+                string csv = Path.Combine(Path.GetDirectoryName(cfg), "rms.csv");
+                p.Ui(() =>
+                {
+                    WaveformsNewChart.ChartDef rms = new WaveformsNewChart.ChartDef { content = WaveformsNewChart.CHART_RMS };
+                    rms.vchans[2] = rms.vchans[10] = true;
+                    defs[0].charts.Add(rms);
+                    Reach.Click(v, "cmbPageDefs_SelectedIndexChanged");
+                    Reach.Set(v, "m_DestFile", csv);
+                });
+                p.Modal(() => Reach.Call(v, "ExportWSCustomData", 1), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+                string[] lines = File.ReadAllLines(csv);
+                Assert.Equal("Time(ms),L1->N,Time(ms),DCV", lines[0]);
+                Assert.All(lines, l => Assert.Equal(4, l.Split(',').Length));
+                // The page goes back to its one chart, and the charts repaint before it is cleared.
+                p.Ui(() =>
+                {
+                    defs[0].charts.RemoveAt(1);
+                    Reach.Click(v, "cmbPageDefs_SelectedIndexChanged");
+                });
+                System.Threading.Thread.Sleep(500);
+                p.Ui(() => v.Refresh());
             }
             finally
             {
