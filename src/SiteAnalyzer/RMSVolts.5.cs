@@ -71,7 +71,7 @@ namespace SiteAnalyzer
 			// - if you created a new folder for the images, it must be in this path:
 			Stream bm = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
 
-			System.Drawing.Image image = System.Drawing.Image.FromStream(bm);
+			System.Drawing.Image image = new System.Drawing.Bitmap(System.Drawing.Image.FromStream(bm));
 			bm.Close();
 
 			RenderImage rimage = new RenderImage(image);
