@@ -2924,7 +2924,7 @@ namespace SiteAnalyzer
             RenderCharts(m_PrintMagChart, m_PrintAngleChart, chtwd, chtht, dtStart, dtEnd);
 
             System.IO.Stream stm = this.GetType().Assembly.GetManifestResourceStream("SiteAnalyzer.Resources.logo.bmp");
-            System.Drawing.Image im = System.Drawing.Image.FromStream(stm);
+            System.Drawing.Image im = new System.Drawing.Bitmap(System.Drawing.Image.FromStream(stm));
             stm.Close();
             RenderImage ri = new RenderImage(im);
             ri.Height = "0.9in";
