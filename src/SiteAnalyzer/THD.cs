@@ -1225,7 +1225,7 @@ namespace SiteAnalyzer
             fra.Height = (Unit)(fHeight.ToString() + "in");
 
             Stream s = typeof(THD).Assembly.GetManifestResourceStream(@"SiteAnalyzer.Resources.logo.bmp");
-            Image im = Image.FromStream(s);
+            Image im = new Bitmap(Image.FromStream(s));
             s.Close();
             RenderImage ri = new RenderImage(im);
             ri.Height = (Unit)"0.9in";
