@@ -220,6 +220,7 @@ namespace SitePrep
                 read.Close();
                 return -2;
             }
+            binwrite.Write((int)0);
 
             tempstr = read.ReadLine();
             if (tempstr != null) tempstr = tempstr.Trim();
