@@ -195,16 +195,16 @@ namespace SitePrep
 		}
 
 		/// <summary>
-		/// The reverse of FileToASCII: reads the .log text in dstpath and writes the .lgd binary in
-		/// srcpath, overwriting any existing file. The return codes match FileToASCII.
+		/// The reverse of FileToASCII: reads the .log text in srcpath and writes the .lgd binary in
+		/// dstpath, overwriting any existing file. The return codes match FileToASCII.
 		/// </summary>
 		public static int FileToBinary(String srcpath, String dstpath, ref String fname)
 		{
 			/* Build filenames */
-			/* dstpath is for where the headers will be retrieved */
-			String ofname = dstpath + '\\' + fname.Substring(0, fname.Length - 4) + ".log";
-			/* srcpath for source of data */
-			String romfname = srcpath + '\\' + fname.Substring(0, fname.Length - 4) + ".lgd";
+			/* srcpath is for where the headers will be retrieved */
+			String ofname = srcpath + '\\' + fname.Substring(0, fname.Length - 4) + ".log";
+			/* dstpath for destination of data */
+			String romfname = dstpath + '\\' + fname.Substring(0, fname.Length - 4) + ".lgd";
 			/* fname must be the binary version from here on out */
 			fname = fname.Substring(0, fname.Length - 4) + ".lgd";
 
