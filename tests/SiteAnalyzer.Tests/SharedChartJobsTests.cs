@@ -86,8 +86,26 @@ namespace SiteAnalyzer.Tests
                     Assert.Equal(Reach.T(i), DateTime.Parse(c[0], System.Globalization.CultureInfo.InvariantCulture));
                     Assert.Equal(new[] { A(i) - 1, A(i) + 1, A(i) }, c.Skip(1).Select(s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture)));
                 }
+                // A target that cannot be opened for writing (here a folder) is reported on the export's thread.
+                string folder = ProgramFixture.NewFolder("csvdir");
+                p.ClearMessages();
+                p.Ui(() => Reach.Set(v, "m_ExportFile", folder));
+                p.Modal(() => Reach.Call(v, "ExportData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+                Assert.True(p.WaitMessage("Unable to open file: " + folder, 5000));
             }
             finally { p.Ui(() => Reach.Click(v, "butResetZoom_Click")); }
+        }
+
+        /// <summary>Without a zoom the day's records are exported, and the file ends at the last one.</summary>
+        [Fact]
+        public void CsvExportWithoutZoomEndsAtTheLastRecord()
+        {
+            string csv = Path.Combine(ProgramFixture.NewFolder("csv"), "rmsv.csv");
+            p.Ui(() => { Reach.Click(v, "butResetZoom_Click"); Reach.Set(v, "m_ExportFile", csv); });
+            p.Modal(() => Reach.Call(v, "ExportData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+            string[] lines = File.ReadAllLines(csv);
+            Assert.Equal(SiteMaker.Records + 1, lines.Length);
+            Assert.Equal(Reach.T(SiteMaker.Records - 1), DateTime.Parse(lines.Last().Split(',')[0], System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>Capture to a file: the chart panel with its chart drawn in it.</summary>
@@ -146,6 +164,24 @@ namespace SiteAnalyzer.Tests
                 // Placed at the edit box's centre, just right of and below the click.
                 Assert.InRange(DateTime.FromOADate(item.datx), Reach.T(6), Reach.T(9));
                 Assert.InRange(item.daty, A(6) - 1, A(6));
+
+                // A load that failed (the file held elsewhere) is done again when the view next
+                // asks, so a note added then keeps the stored ones.
+                using (File.Open(Path.Combine(p.SitePath, "Annotations.xml"), FileMode.Open, FileAccess.Read, FileShare.None))
+                    p.Ui(() => { p.Main.m_AnnotFile.NewSite(); p.Main.m_AnnotFile.Load(); });
+                bool kept = p.Ui(() =>
+                {
+                    an.Load(AnnotationFile.ChartID.RMSVolts);
+                    Annotations.AnnotationItem other = p.Main.m_AnnotFile.GetNewAnnotItem(AnnotationFile.ChartID.RMSVolts);
+                    other.str = other.chan = other.pagedef = "";
+                    p.Main.m_AnnotFile.UpdateAnnotItem(AnnotationFile.ChartID.RMSVolts, other);
+                    p.Main.m_AnnotFile.DeleteAnnotItem(other);
+                    p.Main.m_AnnotFile.NewSite();
+                    p.Main.m_AnnotFile.Load();
+                    an.Load(AnnotationFile.ChartID.RMSVolts);
+                    return an.GetAnnotList().Any(a => a.str == "Sag here");
+                });
+                Assert.True(kept);
             }
             finally { p.Ui(() => { p.Main.m_AnnotFile.DeleteAnnotItem(item); an.Load(AnnotationFile.ChartID.RMSVolts); }); }
         }

@@ -92,6 +92,30 @@ namespace SiteAnalyzer.Tests
             string rec = SiteMaker.Start.AddHours(3).ToString("MMM dd, yy HH:mm:ss") + "\t" + (a - 1).ToString("0.000") + "\t" + (a + 1).ToString("0.000") + "\t" + a.ToString("0.000");
             Assert.Contains(rec, File.ReadAllLines(dump));
             Assert.True((File.GetAttributes(dump) & FileAttributes.ReadOnly) != 0);
+
+            string dir = ProgramFixture.NewFolder("notemps");     // a temperature log with no entries yet
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(dir, "Temp1.lgd"))))
+            {
+                new SitePrep.FileHeader().WriteBinaryHeader(bw);
+                bw.Write(0);
+            }
+            string empty = p.Ui(() => (string)Reach.Call(U, "GenerateTempLogfile", dir, "Temp1.lgd"));
+            Assert.EndsWith("Temp1.log", empty);
+            Assert.True(File.Exists(empty));
+        }
+
+        [Fact]
+        public void TextDumpOfAFreqLogWithNoEntriesYetIsItsHeader()
+        {
+            // A log holding only its header, as the monitor has it before the first entry.
+            string dir = ProgramFixture.NewFolder("freqdump");
+            SitePrep.FileHeader fh = new SitePrep.FileHeader();
+            fh.m_EPAID = SiteMaker.EPAID; fh.m_SiteID = SiteMaker.SiteID; fh.m_EPAVersion = SiteMaker.Version; fh.m_Model = SiteMaker.Model;
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(dir, "Freq1.lgd"))))
+                fh.WriteBinaryHeader(bw);
+            string fname = "Freq1.lgd";
+            Assert.Equal(0, p.Ui(() => SitePrep.ACFreqLogFile.FileToASCII(dir, dir, ref fname)));
+            Assert.Equal(",,Date/Time\tMin\tMax\tAverage", File.ReadAllLines(Path.Combine(dir, "Freq1.log")).Last());
         }
 
         [Fact]

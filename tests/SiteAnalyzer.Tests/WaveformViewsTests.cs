@@ -93,6 +93,25 @@ namespace SiteAnalyzer.Tests
             // At or below 10 A of mean current no ripple is given.
             Assert.Equal(float.MaxValue, rip[1]);
             Assert.Equal(x.Select(a => (48 + a) * a).Average() / 1000, Reach.Field<float>(item, "kwatt"), 0.0001);
+
+            // Without DCWSnapshots.lgd the event is drawn from the placeholder: all 768 samples 0.
+            string lgd = Path.Combine(p.SitePath, "DCWSnapshots.lgd");
+            File.Move(lgd, lgd + ".bak");
+            try
+            {
+                item = p.Ui(() =>
+                {
+                    Reach.Click(p.Main.m_DCWSnapshotForm, "cmbSnapshotID_SelectedValueChanged");
+                    return Reach.Field<System.Collections.IList>(p.Main.m_DCWSnapshotForm, "m_DCWSnapshotList")[0];
+                });
+                Assert.Equal(new float[] { 0, 0 }, Reach.Field<float[]>(item, "dc"));
+                Assert.Equal(0, Reach.Field<float>(item, "kwatt"));
+            }
+            finally
+            {
+                File.Move(lgd + ".bak", lgd);
+                p.Ui(() => Reach.Click(p.Main.m_DCWSnapshotForm, "cmbSnapshotID_SelectedValueChanged"));
+            }
         }
 
         /// <summary>
@@ -253,6 +272,29 @@ namespace SiteAnalyzer.Tests
                     return Reach.Field<ToolTip>(ch.ToolTip, "tip").GetToolTip(ch);
                 });
                 Assert.Equal(new[] { "L1->N", Convert.ToSingle(s.Y[SiteMaker.SPC / 4]).ToString("0.0") }, tip.Split('\n').Skip(1).Select(l => l.Split(' ')[0].Trim()));
+
+                // An RMS chart with the DC voltage channel exports a DCV column for its values.
+                string csv = Path.Combine(Path.GetDirectoryName(cfg), "rms.csv");
+                p.Ui(() =>
+                {
+                    WaveformsNewChart.ChartDef rms = new WaveformsNewChart.ChartDef { content = WaveformsNewChart.CHART_RMS };
+                    rms.vchans[2] = rms.vchans[10] = true;
+                    defs[0].charts.Add(rms);
+                    Reach.Click(v, "cmbPageDefs_SelectedIndexChanged");
+                    Reach.Set(v, "m_DestFile", csv);
+                });
+                p.Modal(() => Reach.Call(v, "ExportWSCustomData", 1), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+                string[] lines = File.ReadAllLines(csv);
+                Assert.Equal("Time(ms),L1->N,Time(ms),DCV", lines[0]);
+                Assert.All(lines, l => Assert.Equal(4, l.Split(',').Length));
+                // The page goes back to its one chart, and the charts repaint before it is cleared.
+                p.Ui(() =>
+                {
+                    defs[0].charts.RemoveAt(1);
+                    Reach.Click(v, "cmbPageDefs_SelectedIndexChanged");
+                });
+                System.Threading.Thread.Sleep(500);
+                p.Ui(() => v.Refresh());
             }
             finally
             {
@@ -346,6 +388,40 @@ namespace SiteAnalyzer.Tests
             double a = 120 * R;
             Assert.Equal(a, wd.RMSVNominal[2], 0.001);
             Assert.Equal(new[] { a, 1.5 * a, 1.5 * a }, wd.RMSVVals[2].Select(x => (double)x), new Tol(1e-5));
+        }
+
+        /// <summary>
+        /// A capture of 128 samples a cycle (twice the 64-point window): THD and Symm Comp at the
+        /// last sample take the record's last whole cycle, every second sample of it.
+        /// </summary>
+        [Fact]
+        public void SwellTHDAndSymmCompAtTheEndOfA128SampleCapture()
+        {
+            SwellSnapshot v = p.Main.SwellSnapshotForm;
+            const int spc = 2 * SiteMaker.SPC, len = 4 * spc;
+            Func<int, float[]> wave = a => Enumerable.Range(0, len).Select(n => (float)(a * (Math.Sin(2 * Math.PI * n / spc) + 0.1 * Math.Sin(6 * Math.PI * n / spc)))).ToArray();
+            SwellSnapshot.WaveformData wd = new SwellSnapshot.WaveformData { spc = spc,
+                VoltVals = Enumerable.Range(0, 10).Select(k => wave(100 + 10 * k)).ToArray(),
+                CurrVals = Enumerable.Range(0, 6).Select(k => wave(10 + k)).ToArray() };
+            SwellSnapshot.WaveformData shown = Reach.Field<SwellSnapshot.WaveformData>(v, "m_WD");
+            try
+            {
+                p.Ui(() =>
+                {
+                    Reach.Set(v, "m_WD", wd);
+                    Reach.Set(v, "m_THDChan", 0);
+                    Reach.Set(v, "m_SymmCompChans", 0);
+                    Reach.Call(v, "ComputeTHD", len - 1);
+                    Reach.Call(v, "ComputeSymmComp", len - 1);
+                });
+                Assert.Equal("10.00%", Text(v, "txtTotalTHD"));
+                // L1-N, L3-N (channels 3 and 8, A 130 and 180): RMS of the fundamental.
+                Assert.Equal(new[] { "91.9", "127.3" }, new[] { Text(v, "txtVAMag"), Text(v, "txtVCMag") });
+            }
+            finally
+            {
+                p.Ui(() => Reach.Set(v, "m_WD", shown));
+            }
         }
 
         /// <summary>
