@@ -32,9 +32,9 @@ namespace SitePrep
 		public struct ACFreqLogEntryType
 		{
 			public uint logdate;	// utime_t
-			public float avgval;
 			public float minval;
 			public float maxval;
+			public float avgval;
 		};
 
 		/// <summary>
@@ -168,24 +168,24 @@ namespace SitePrep
 								float f = fin.ReadSingle();
 								fout.Write(f.ToString("0.000") + "\r\n");
 							} else {
-								float favg = fin.ReadSingle();
+								float fmin = fin.ReadSingle();
 								// NaN values become empty columns, the same way FileToBinary
 								// stores missing values as NaN, so missing values survive a round
 								// trip.
-								if(float.IsNaN(favg))
-									fout.Write("\t");
-								else
-									fout.Write(favg.ToString("0.000\t"));
-								float fmin = fin.ReadSingle();
 								if(float.IsNaN(fmin))
 									fout.Write("\t");
 								else
 									fout.Write(fmin.ToString("0.000\t"));
 								float fmax = fin.ReadSingle();
 								if(float.IsNaN(fmax))
+									fout.Write("\t");
+								else
+									fout.Write(fmax.ToString("0.000\t"));
+								float favg = fin.ReadSingle();
+								if(float.IsNaN(favg))
 									fout.Write("\r\n");
 								else
-									fout.Write(fmax.ToString("0.000\r\n"));
+									fout.Write(favg.ToString("0.000\r\n"));
 							}
 						}
 					} catch(EndOfStreamException) {
@@ -400,16 +400,12 @@ namespace SitePrep
 							}
 							fout.Write(freq);
 						} else {
-							float favg, fmin, fmax;
-							favg = fmin = fmax = float.NaN; 
+							float fmin, fmax, favg;
+							fmin = fmax = favg = float.NaN; 
 							if(end < record.Length) {
 								beg = end + 1; end = record.IndexOf('\t', beg);
 								// Trailing empty columns may have been trimmed, so any column may
 								// end the line; an empty column is read as NaN.
-								if(end < 0)
-									end = record.Length;
-								favg = ToSingleOrNaN( record.Substring(beg, end-beg) );
-								beg = Math.Min(end + 1, record.Length); end = record.IndexOf('\t', beg);
 								if(end < 0)
 									end = record.Length;
 								fmin = ToSingleOrNaN( record.Substring(beg, end-beg) );
@@ -417,10 +413,14 @@ namespace SitePrep
 								if(end < 0)
 									end = record.Length;
 								fmax = ToSingleOrNaN( record.Substring(beg, end-beg) );
+								beg = Math.Min(end + 1, record.Length); end = record.IndexOf('\t', beg);
+								if(end < 0)
+									end = record.Length;
+								favg = ToSingleOrNaN( record.Substring(beg, end-beg) );
 							}
-							fout.Write(favg);
 							fout.Write(fmin);
 							fout.Write(fmax);
+							fout.Write(favg);
 						}
 					} else if(record.StartsWith(",,LogInterval:")) {
 						fout.Write(UInt32.MaxValue);
