@@ -931,14 +931,14 @@ namespace SiteAnalyzer
 
         void c1Chart1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            int cgidx = 0;
             int seriesidx = 0;
             int pointidx = 0;
-            c1Chart1.ChartGroups[0].CoordToDataIndex(e.X, e.Y, CoordinateFocusEnum.XandYCoord, ref cgidx, ref seriesidx, ref pointidx);
-            // A negative series index means the click did not land on a plotted point.
-            if (seriesidx < 0) return;
+            int distance = 0;
+            c1Chart1.ChartGroups[0].CoordToDataIndex(e.X, e.Y, CoordinateFocusEnum.XandYCoord, ref seriesidx, ref pointidx, ref distance);
+            // A negative point index means the click did not land on a plotted point.
+            if (pointidx < 0) return;
 
-            int i = m_PtLookup[cgidx][seriesidx];
+            int i = m_PtLookup[seriesidx][pointidx];
 
             int evid = Convert.ToInt32(EVTDataView[i]["EventID"]);
             string evttype = Convert.ToString(EVTDataView[i]["EventType"]);

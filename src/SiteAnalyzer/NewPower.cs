@@ -3012,15 +3012,15 @@ namespace SiteAnalyzer
 
 				Point curscreenpos = Cursor.Position;
 				Point curctlpos = c1Chart1.PointToClient(curscreenpos);
-				int groupidx = 0;
 				int seriesidx = 0;
 				int pointidx = 0;
-				c1Chart1.ChartGroups[0].CoordToDataIndex(curctlpos.X, curctlpos.Y, C1.Win.C1Chart.CoordinateFocusEnum.XandYCoord, ref groupidx, ref seriesidx, ref pointidx);
-				if (seriesidx < 0)
+				int distance = 0;
+				c1Chart1.ChartGroups[0].CoordToDataIndex(curctlpos.X, curctlpos.Y, C1.Win.C1Chart.CoordinateFocusEnum.XandYCoord, ref seriesidx, ref pointidx, ref distance);
+				if (pointidx < 0)
 					return;
-				string str = GetToolTipString(0, groupidx, seriesidx);
-				ChartDataSeries ser = c1Chart1.ChartGroups[0].ChartData.SeriesList[groupidx];
-				m_c1Chart1Annot.SetLastToolTip(0, seriesidx, str, 0, ser);
+				string str = GetToolTipString(0, seriesidx, pointidx);
+				ChartDataSeries ser = c1Chart1.ChartGroups[0].ChartData.SeriesList[seriesidx];
+				m_c1Chart1Annot.SetLastToolTip(0, pointidx, str, 0, ser);
 				m_c1Chart1Annot.DropTooltip(curctlpos.X, curctlpos.Y);
 			}
 		}

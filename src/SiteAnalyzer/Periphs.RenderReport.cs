@@ -233,17 +233,17 @@ namespace SiteAnalyzer {
         System.Drawing.Point formp = Cursor.Position;
         System.Drawing.Point p = c1Chart1.PointToClient(formp);
 
-        int groupidx = 0, seriesidx = 0, pointidx = 0;
+        int seriesidx = 0, pointidx = 0, distance = 0;
 
-        c1Chart1.ChartGroups[0].CoordToDataIndex(p.X, p.Y, CoordinateFocusEnum.XCoord, ref groupidx, ref seriesidx, ref pointidx);
+        c1Chart1.ChartGroups[0].CoordToDataIndex(p.X, p.Y, CoordinateFocusEnum.XCoord, ref seriesidx, ref pointidx, ref distance);
 
-        if (seriesidx < 0)
+        if (pointidx < 0)
           return;
 
-        string strtt = GetToolTipString(0, groupidx, seriesidx);
-        ChartDataSeries ch = c1Chart1.ChartGroups[0].ChartData.SeriesList[groupidx];
+        string strtt = GetToolTipString(0, seriesidx, pointidx);
+        ChartDataSeries ch = c1Chart1.ChartGroups[0].ChartData.SeriesList[seriesidx];
 
-        GetActiveAnnotations().SetLastToolTip(0, seriesidx, strtt, 0, ch);
+        GetActiveAnnotations().SetLastToolTip(0, pointidx, strtt, 0, ch);
         GetActiveAnnotations().DropTooltip(p.X, p.Y);
       }
     }

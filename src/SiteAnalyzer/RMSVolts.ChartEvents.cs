@@ -42,11 +42,11 @@ namespace SiteAnalyzer
 
                 int iSeries = 0;
                 int iPoint  = 0;
-                int iGroup  = 0;
+                int iDistance  = 0;
 
                 // Ctrl+A drops a tooltip label at the point under the cursor. The XandYCoord focus
                 // picks the nearest point by distance in both directions.
-                c1Chart1.ChartGroups[0].CoordToDataIndex(formLoc.X, formLoc.Y, CoordinateFocusEnum.XandYCoord, ref iSeries, ref iPoint, ref iGroup);
+                c1Chart1.ChartGroups[0].CoordToDataIndex(formLoc.X, formLoc.Y, CoordinateFocusEnum.XandYCoord, ref iSeries, ref iPoint, ref iDistance);
 
                 if (iPoint < 0)
                 {

@@ -954,10 +954,10 @@ namespace SiteAnalyzer
                     return;
                 Point pt = Cursor.Position;
                 Point point = c1Chart1.PointToClient(pt);
-                int series = 0, index = 0, groupIndex = 0;
+                int series = 0, index = 0, distance = 0;
                 // Ctrl+A drops a persistent tooltip at the data point nearest the mouse, matched
                 // on the X coordinate. A negative index means no point was found.
-                c1Chart1.ChartGroups[0].CoordToDataIndex(point.X, point.Y, CoordinateFocusEnum.XCoord, ref series, ref index, ref groupIndex);
+                c1Chart1.ChartGroups[0].CoordToDataIndex(point.X, point.Y, CoordinateFocusEnum.XCoord, ref series, ref index, ref distance);
                 if (index < 0)
                     return;
                 string aLine = this.GetToolTipString1(0, series, index);

@@ -55,18 +55,18 @@ namespace SiteAnalyzer
                 Point p = System.Windows.Forms.Cursor.Position;
                 Point p2 = m_Charts[cidx].PointToClient(p);
 
-                int iserieslists = 0, iseries = 0, ip = 0;
-                m_Charts[cidx].ChartGroups[0].CoordToDataIndex(p2.X, p2.Y, C1.Win.C1Chart.CoordinateFocusEnum.XandYCoord, ref iserieslists, ref iseries, ref ip);
+                int iseries = 0, ipoint = 0, idistance = 0;
+                m_Charts[cidx].ChartGroups[0].CoordToDataIndex(p2.X, p2.Y, C1.Win.C1Chart.CoordinateFocusEnum.XandYCoord, ref iseries, ref ipoint, ref idistance);
 
                 // Return when no data point was resolved at the cursor.
-                if (iseries < 0)
+                if (ipoint < 0)
                     return;
 
-                ChartDataSeries s = m_Charts[cidx].ChartGroups[0].ChartData.SeriesList[iserieslists];
+                ChartDataSeries s = m_Charts[cidx].ChartGroups[0].ChartData.SeriesList[iseries];
 
                 // X values are stored multiplied by m_TimeScaleMult, so dividing gives the offset
                 // in milliseconds from m_dt.
-                double val = Convert.ToDouble(s.X[iseries]) / m_TimeScaleMult;
+                double val = Convert.ToDouble(s.X[ipoint]) / m_TimeScaleMult;
                 DateTime dt3 = m_dt.AddMilliseconds(val);
                 string fmt = "0.0";
                 // Power factor shows two decimals, frequency three, and everything else one.
@@ -76,9 +76,9 @@ namespace SiteAnalyzer
 
                 string tooltip = dt3.ToString("MMM dd, yy HH:mm:ss.fff") + "\r\n" +
                     s.Label + "\r\n" +
-                    Convert.ToSingle(s.Y[iseries]).ToString(fmt) + " " + MainForm.GetUnitFromLabel(s.Label);
+                    Convert.ToSingle(s.Y[ipoint]).ToString(fmt) + " " + MainForm.GetUnitFromLabel(s.Label);
 
-                m_ChartInfo[cidx].annot.SetLastToolTip(0, iseries, tooltip, GetEventID(), s);
+                m_ChartInfo[cidx].annot.SetLastToolTip(0, ipoint, tooltip, GetEventID(), s);
 
                 m_ChartInfo[cidx].annot.DropTooltip(p2.X, p2.Y, m_TimeScaleMult);
             }
