@@ -1407,7 +1407,7 @@ namespace SiteAnalyzer
 				try
 				{
 					DCWSnapshotsID item = new DCWSnapshotsID();
-					uint id = (uint)br.ReadUInt32();
+					uint id = br.ReadUInt32();
 					item.eventid = id;
 					// offset is the position of the size field, just past the event id.
 					// ImportDCWSnapshot seeks here and starts by reading the size.
@@ -1488,7 +1488,7 @@ namespace SiteAnalyzer
 
 				/* seek to event id and read */
 				stream.Seek(m_DCWSnapshotsIndexList[index].offset, SeekOrigin.Begin); 
-				uint sz = (uint)br.ReadUInt32();
+				uint sz = br.ReadUInt32();
 				short val = br.ReadInt16();
 				if(val != 0x1234)
 				{

@@ -343,7 +343,7 @@ namespace SiteAnalyzer
 				}
 				else
 				{
-					hfdat.EventID = (int)m_br.ReadInt32();
+					hfdat.EventID = m_br.ReadInt32();
 				}
 				hfdat.ChanNum = (UInt16)m_br.ReadUInt16();
 				// The sample count here is fixed at 500 regardless of file version, matching
@@ -447,7 +447,7 @@ namespace SiteAnalyzer
 				}
 				else
 				{
-					int id = (int)m_br.ReadInt32();
+					int id = m_br.ReadInt32();
 
 					evidx[id] = (int)(m_stream.Position) - 4;
 				}
@@ -528,7 +528,7 @@ namespace SiteAnalyzer
 			}
 			else
 			{
-				hfdat.EventID = (int)m_br.ReadInt32();
+				hfdat.EventID = m_br.ReadInt32();
 			}
 			hfdat.ChanNum = (UInt16)m_br.ReadUInt16();
 			hfdat.HFData = new float[loops*2];
@@ -608,7 +608,7 @@ namespace SiteAnalyzer
 				}
 				else
 				{
-					int id = (int)m_br.ReadInt32();
+					int id = m_br.ReadInt32();
 					
 					evidx[id] = (int)(m_stream.Position) - 4;
 				}
@@ -692,7 +692,7 @@ namespace SiteAnalyzer
 			}
 			else
 			{
-				hfdat.EventID = (int)m_br.ReadInt32();
+				hfdat.EventID = m_br.ReadInt32();
 			}
 			hfdat.ChanNum = (UInt16)m_br.ReadUInt16();
 			hfdat.HFData = new float[loops*2];
@@ -767,7 +767,7 @@ namespace SiteAnalyzer
 				}
 				else
 				{
-					int id = (int)m_br.ReadInt32();
+					int id = m_br.ReadInt32();
 					
 					evidx[id] = (int)(m_stream.Position) - 4;
 				}

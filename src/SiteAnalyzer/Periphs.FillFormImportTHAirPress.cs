@@ -763,8 +763,8 @@ namespace SiteAnalyzer
                         }
                         else
                         {
-                            t = (float)br.ReadSingle();
-                            h = (float)br.ReadSingle();
+                            t = br.ReadSingle();
+                            h = br.ReadSingle();
 
                             // Only the float form treats 0/0 as missing. With bytes, zero is kept
                             // as a reading.
@@ -791,7 +791,7 @@ namespace SiteAnalyzer
                                 }
                                 else
                                 {
-                                    m_LogInterval = (int)br.ReadInt32();
+                                    m_LogInterval = br.ReadInt32();
                                     br.ReadSingle();
                                 }
                             }

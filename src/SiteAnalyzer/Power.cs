@@ -470,8 +470,8 @@ namespace SiteAnalyzer
 
                         // Raw values are divided by 1000 to give kVA, kW and kVAR. The power
                         // factor fields are stored unscaled.
-                        kvaMin = (float)br.ReadSingle() / 1000.0f;
-                        kvaMax = (float)br.ReadSingle() / 1000.0f;
+                        kvaMin = br.ReadSingle() / 1000.0f;
+                        kvaMax = br.ReadSingle() / 1000.0f;
                         // Channels 1–3 feed the three-phase axis maxima and channel 4 feeds the
                         // single-phase ones. Apparent power is tracked by its maximum, reactive
                         // power by its average.
@@ -479,13 +479,13 @@ namespace SiteAnalyzer
                             MaxApparentVal = kvaMax;
                         else if (kvaMax > MaxSPApparentVal && chnum == 4)
                             MaxSPApparentVal = kvaMax;
-                        kvaAvg = (float)br.ReadSingle() / 1000.0f;
-                        kwMin = (float)br.ReadSingle() / 1000.0f;
-                        kwMax = (float)br.ReadSingle() / 1000.0f;
-                        kwAvg = (float)br.ReadSingle() / 1000.0f;
-                        kvarMin = (float)br.ReadSingle() / 1000.0f;
-                        kvarMax = (float)br.ReadSingle() / 1000.0f;
-                        kvarAvg = (float)br.ReadSingle() / 1000.0f;
+                        kvaAvg = br.ReadSingle() / 1000.0f;
+                        kwMin = br.ReadSingle() / 1000.0f;
+                        kwMax = br.ReadSingle() / 1000.0f;
+                        kwAvg = br.ReadSingle() / 1000.0f;
+                        kvarMin = br.ReadSingle() / 1000.0f;
+                        kvarMax = br.ReadSingle() / 1000.0f;
+                        kvarAvg = br.ReadSingle() / 1000.0f;
                         if (kvarAvg > MaxReactVal && chnum < 4)
                             MaxReactVal = kvarAvg;
                         else if (kvarAvg > MaxSPReactVal && chnum == 4)
