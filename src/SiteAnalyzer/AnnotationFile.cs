@@ -162,7 +162,7 @@ namespace SiteAnalyzer
         /// </summary>
         public bool Load()
         {
-            string xmlfname = UserControl1.GetSitePath() + "\\" + m_xmlfname;
+            string xmlfname = SitePanel.GetSitePath() + "\\" + m_xmlfname;
 
             DateTime fdt = File.GetLastWriteTime(xmlfname); //used to prevent multiple loads for the same file date
 
@@ -192,7 +192,7 @@ namespace SiteAnalyzer
                 return true;
             }
 
-            string fname = UserControl1.GetSitePath() + "\\" + m_fname;
+            string fname = SitePanel.GetSitePath() + "\\" + m_fname;
 
             if(File.Exists(fname) == false)
                 return false;
@@ -298,7 +298,7 @@ namespace SiteAnalyzer
         /// </summary>
         public DateTime GetLastDT()
         {
-            string xmlfname = UserControl1.GetSitePath() + "\\" + m_xmlfname;
+            string xmlfname = SitePanel.GetSitePath() + "\\" + m_xmlfname;
             DateTime fdt = File.GetLastWriteTime(xmlfname); //used to prevent multiple loads for the same file date
 
             if (DateTime.Compare(m_FileDT, fdt) != 0)
@@ -313,7 +313,7 @@ namespace SiteAnalyzer
         /// </summary>
         private bool LoadAnnotations2()
         {
-            string fname = UserControl1.GetSitePath() + "\\" + m_fname2;
+            string fname = SitePanel.GetSitePath() + "\\" + m_fname2;
 
             if (File.Exists(fname) == false)
                 return false;
@@ -397,14 +397,14 @@ namespace SiteAnalyzer
         /// </summary>
         public bool Save()
         {
-            if (UserControl1.GetSitePath() == "")
+            if (SitePanel.GetSitePath() == "")
                 return false;
 
             bool xmlok = SaveXML();
 
             // Each file is written to a temp name and then moved over the real one. An interrupted
             // write then leaves the previous file in place.
-            string fname = UserControl1.GetSitePath() + "\\" + m_tempfname;
+            string fname = SitePanel.GetSitePath() + "\\" + m_tempfname;
 
             Stream st = null;
             BinaryWriter sw = null;
@@ -493,7 +493,7 @@ namespace SiteAnalyzer
             {
                 try
                 {
-                    string dstpath = UserControl1.GetSitePath() + "\\" + m_fname;
+                    string dstpath = SitePanel.GetSitePath() + "\\" + m_fname;
                     File.Delete(dstpath);
                     File.Move(fname, dstpath);
                 }
@@ -517,7 +517,7 @@ namespace SiteAnalyzer
         /// </summary>
         private bool SaveAnnotations2()
         {
-            string fname = UserControl1.GetSitePath() + "\\" + m_tempfname2;
+            string fname = SitePanel.GetSitePath() + "\\" + m_tempfname2;
 
             Stream st = null;
             BinaryWriter sw = null;
@@ -598,7 +598,7 @@ namespace SiteAnalyzer
             {
                 try
                 {
-                    string dstpath = UserControl1.GetSitePath() + "\\" + m_fname2;
+                    string dstpath = SitePanel.GetSitePath() + "\\" + m_fname2;
                     File.Delete(dstpath);
                     File.Move(fname, dstpath);
                 }
@@ -623,8 +623,8 @@ namespace SiteAnalyzer
         /// </summary>
         private bool SaveXML()
         {
-            string tmpxmlfname = UserControl1.GetSitePath() + "\\" + m_tempxmlfname;
-            string xmlfname = UserControl1.GetSitePath() + "\\" + m_xmlfname;
+            string tmpxmlfname = SitePanel.GetSitePath() + "\\" + m_tempxmlfname;
+            string xmlfname = SitePanel.GetSitePath() + "\\" + m_xmlfname;
 
             AnnotationXMLFile xmlfile = new AnnotationXMLFile();
             xmlfile.version = m_xmlfile.version;
@@ -721,7 +721,7 @@ namespace SiteAnalyzer
         /// </summary>
         private bool LoadXML()
         {
-            string xmlfname = UserControl1.GetSitePath() + "\\" + m_xmlfname;
+            string xmlfname = SitePanel.GetSitePath() + "\\" + m_xmlfname;
 
             if (System.IO.File.Exists(xmlfname) == false)
                 return true;

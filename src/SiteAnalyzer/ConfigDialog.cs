@@ -77,7 +77,7 @@ namespace SiteAnalyzer
             // The cast needs a DWORD value, which is what SetValue writes for an int.
             m_MergeDefs = (int)Microsoft.Win32.Registry.GetValue(MainForm.ProgKey, MERGEDEFS_KEY, 0) != 0;
 
-            String defPath = UserControl1.GetSitePath();
+            String defPath = SitePanel.GetSitePath();
             if (Microsoft.Win32.Registry.GetValue(MainForm.ProgKey, PAGEDEF_FPATH_KEY, "") == null)
             {
                 Microsoft.Win32.Registry.SetValue(MainForm.ProgKey, PAGEDEF_FPATH_KEY, defPath);
@@ -86,13 +86,13 @@ namespace SiteAnalyzer
             // A stored empty string also falls back to the site path.
             if (m_PageDefsFPath == "")
             {
-                m_PageDefsFPath = UserControl1.GetSitePath();
+                m_PageDefsFPath = SitePanel.GetSitePath();
             }
         }
 
         private String GetConfigPath()
         {
-            String defPath = UserControl1.GetSitePath();
+            String defPath = SitePanel.GetSitePath();
             if (Microsoft.Win32.Registry.GetValue(MainForm.ProgKey, CONFIG_FPATH_KEY, "") == null)
             {
                 Microsoft.Win32.Registry.SetValue(MainForm.ProgKey, CONFIG_FPATH_KEY, defPath);
@@ -101,7 +101,7 @@ namespace SiteAnalyzer
             // As with the page definition path, an empty stored value means the site path.
             if (defPath == "")
             {
-                defPath = UserControl1.GetSitePath();
+                defPath = SitePanel.GetSitePath();
             }
             return defPath;
         }

@@ -1370,7 +1370,7 @@ namespace SiteAnalyzer
 			m_DCWListTable.Clear();
 			m_DCWSnapshotsIndexList.Clear();
 
-			string fpath = UserControl1.GetSitePath() +  "\\DCWSnapshots.lgd";
+			string fpath = SitePanel.GetSitePath() +  "\\DCWSnapshots.lgd";
 
 			if(!File.Exists(fpath))
 				return 0;
@@ -1471,7 +1471,7 @@ namespace SiteAnalyzer
 				return -1;
 			}
 
-			string fpath = UserControl1.GetSitePath() +  "\\DCWSnapshots.lgd";
+			string fpath = SitePanel.GetSitePath() +  "\\DCWSnapshots.lgd";
 
 			if(!File.Exists(fpath))
 				return 0;

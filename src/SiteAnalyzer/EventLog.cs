@@ -119,7 +119,7 @@ namespace SiteAnalyzer
         /// </summary>
         public bool ValidateLogDataVersion()
         {
-            string fpath = UserControl1.GetSitePath() + "\\" + EVENTLOG_FNAME;
+            string fpath = SitePanel.GetSitePath() + "\\" + EVENTLOG_FNAME;
             if (!File.Exists(fpath))
                 return true;
             Stream s = Utils.MyFileOpen(fpath, FileMode.Open, FileAccess.Read, FileShare.Read);
@@ -153,7 +153,7 @@ namespace SiteAnalyzer
             m_ZBMode = false;
             m_ACFreqDates.Clear();
             m_ACFreqVals.Clear();
-            string sitepath = UserControl1.GetSitePath();
+            string sitepath = SitePanel.GetSitePath();
             string fpath = sitepath + "\\" + EVENTLOG_FNAME;
             string loaded = fpath;
             if (File.Exists(sitepath + "\\Event.log"))
@@ -567,7 +567,7 @@ namespace SiteAnalyzer
         public bool LogFileUpdated()
         {
             string file = m_LoadedFile;
-            if (MainForm.m_Syncing || UserControl1.GetSitePath() == "" || file == "" || !File.Exists(file))
+            if (MainForm.m_Syncing || SitePanel.GetSitePath() == "" || file == "" || !File.Exists(file))
                 return false;
             return File.GetLastWriteTime(file) != m_LastLoadedDT;
         }

@@ -237,7 +237,7 @@ namespace SiteAnalyzer
 			}
 			else
 			{
-				bool ret = FieldNotesLogFile.LoadFieldNotesFile(UserControl1.GetSitePath() + "\\" + FIELDNOTES_FNAME);
+				bool ret = FieldNotesLogFile.LoadFieldNotesFile(SitePanel.GetSitePath() + "\\" + FIELDNOTES_FNAME);
 				UpdateDataTable(FieldNotesTable);
 				return ret;
 			}

@@ -291,7 +291,7 @@ namespace SiteAnalyzer
 
             if (MainForm.m_InHouse == true)
             {
-                string sitepath = UserControl1.GetSitePath();
+                string sitepath = SitePanel.GetSitePath();
                 if (sitepath.EndsWith("\\") == false) sitepath += "\\";
                 sitepath += "Freq";
                 string msg = "AC Frequency log file is missing.\n";
@@ -441,7 +441,7 @@ namespace SiteAnalyzer
 		/// </summary>
 		private bool GetData(int chan, ChartCfg chartcfg, ref FreqData freqd)
 		{
-			string fname = UserControl1.GetSitePath();
+			string fname = SitePanel.GetSitePath();
             if (fname.EndsWith("\\") == false) fname += "\\";
 			fname = fname + "Freq" + chan.ToString();
             if (System.IO.File.Exists(fname + ".log") == true)
@@ -1611,12 +1611,12 @@ namespace SiteAnalyzer
         /// </summary>
         private bool GetStartEnd()
         {
-            string fpath = UserControl1.GetSitePath() + "\\Freq1.log";
+            string fpath = SitePanel.GetSitePath() + "\\Freq1.log";
             if (System.IO.File.Exists(fpath))
             {
                 return GetStartEndASCII(fpath);
             }
-            fpath = UserControl1.GetSitePath() + "\\Freq1.lgd";
+            fpath = SitePanel.GetSitePath() + "\\Freq1.lgd";
             if (System.IO.File.Exists(fpath))
             {
                 return GetStartEndBinary(fpath);
@@ -1670,8 +1670,8 @@ namespace SiteAnalyzer
 
             for (int i = 0; i < 3; i++)
             {
-                string sfpath = UserControl1.GetSitePath() + "\\Freq" + (i + 1).ToString() + ".log";
-                string bfpath = UserControl1.GetSitePath() + "\\Freq" + (i + 1).ToString() + ".lgd";
+                string sfpath = SitePanel.GetSitePath() + "\\Freq" + (i + 1).ToString() + ".log";
+                string bfpath = SitePanel.GetSitePath() + "\\Freq" + (i + 1).ToString() + ".lgd";
                 m_Enabled[i] = System.IO.File.Exists(sfpath) || System.IO.File.Exists(bfpath);
             }
             if (m_Enabled[1] || m_Enabled[2]) m_FVer = 1;

@@ -195,7 +195,7 @@ namespace SiteAnalyzer
         public bool CheckForMissingFiles()
         {
             int cnt = 0;
-            string dir = UserControl1.GetSitePath();
+            string dir = SitePanel.GetSitePath();
             string mstr = "";
             if (!dir.EndsWith("\\")) dir += "\\";
             for (int i = 0; i < FileList.Length; i++)
@@ -239,7 +239,7 @@ namespace SiteAnalyzer
         public bool NoData()
         {
             // Only the V1 file is checked, as .lgd or .log.
-            string basepath = UserControl1.GetSitePath() + "\\" + "HarmonicsV1.";
+            string basepath = SitePanel.GetSitePath() + "\\" + "HarmonicsV1.";
             if (File.Exists(basepath + "lgd")) return false;
             if (File.Exists(basepath + "log")) return false;
             return true;
@@ -385,11 +385,11 @@ namespace SiteAnalyzer
         }
         private bool GetStartEnd(string chan)
         {
-            string fname = UserControl1.GetSitePath() + "\\" + "Harmonics" + chan + ".log";
+            string fname = SitePanel.GetSitePath() + "\\" + "Harmonics" + chan + ".log";
             // A .log file is preferred over a .lgd file with the same name, here and wherever
             // harmonic files are opened.
             if (File.Exists(fname)) return GetStartEndASCII(fname);
-            fname = UserControl1.GetSitePath() + "\\" + "Harmonics" + chan + ".lgd";
+            fname = SitePanel.GetSitePath() + "\\" + "Harmonics" + chan + ".lgd";
             if (File.Exists(fname)) return GetStartEndBinary(fname);
             return false;
         }
@@ -1085,7 +1085,7 @@ namespace SiteAnalyzer
             cmbChan.Items.Add(ChanLabels[0]);
             cmbChan.Items.Add(ChanLabels[1]);
             cmbChan.Items.Add(ChanLabels[2]);
-            string basepath = UserControl1.GetSitePath() + "\\HarmonicsV4.";
+            string basepath = SitePanel.GetSitePath() + "\\HarmonicsV4.";
             if (File.Exists(basepath + "lgd") || File.Exists(basepath + "log"))
             {
                 cmbChan.Items.Add(ChanLabels[3]);
@@ -1493,7 +1493,7 @@ namespace SiteAnalyzer
         {
             List<DateTime> dt = new List<DateTime>();
             List<float> hval = new List<float>();
-            string dir = UserControl1.GetSitePath();
+            string dir = SitePanel.GetSitePath();
             int chan = 0;
             bool currchan = false;
             int harmidx = 0;
@@ -2100,7 +2100,7 @@ namespace SiteAnalyzer
             DateTime dtStart = m_ZoomStart;
             DateTime dtEnd = m_ZoomEnd;
             GetZoomStartEnd(ref dtStart, ref dtEnd);
-            string site_path = UserControl1.GetSitePath();
+            string site_path = SitePanel.GetSitePath();
             for (int i = 0; i < nchans; i++)
             {
                 string chanlab = listSelChans.Items[i].ToString();

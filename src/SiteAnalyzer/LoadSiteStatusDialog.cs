@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SiteAnalyzer
 {
 	/// <summary>
-	/// Progress of a site load. UserControl1.LoadSite shows this dialog modally and runs
+	/// Progress of a site load. SitePanel.LoadSite shows this dialog modally and runs
 	/// LoadSiteThread once it is shown; the load reports through SetLoadStatus/SetProgress, polls
 	/// Canceled() between stages and closes the dialog with LoadComplete.
 	/// </summary>

@@ -62,7 +62,7 @@ namespace SiteAnalyzer
         public ChartRangeValsManager m_RangeValsManager;
         public LoadSiteStatusDialog StatusDialog;
 
-        public UserControl1 UserControls;
+        public SitePanel UserControls;
         ContainerControl containercontrol;
 
         public const int VERT_SPACING = 8;
@@ -198,12 +198,12 @@ namespace SiteAnalyzer
             }
             this.dataSet = new System.Data.DataSet();
 
-            UserControls = new UserControl1();
+            UserControls = new SitePanel();
             containercontrol = new ContainerControl();
             containercontrol.Controls.Add(UserControls);
             containercontrol.Dock = DockStyle.Left;
-            containercontrol.Width = UserControl1.m_Width;
-            containercontrol.Height = UserControl1.m_Height;
+            containercontrol.Width = SitePanel.m_Width;
+            containercontrol.Height = SitePanel.m_Height;
             containercontrol.AutoScroll = true;
             this.Controls.AddRange(new Control[] { (Control)containercontrol });
 
@@ -414,7 +414,7 @@ namespace SiteAnalyzer
         public void CheckForNewConfig()
         {
             //read file date of the site's config file
-            string fpath = UserControl1.GetSitePath();
+            string fpath = SitePanel.GetSitePath();
             if (!fpath.EndsWith("\\"))
             {
                 fpath += "\\";
@@ -447,7 +447,7 @@ namespace SiteAnalyzer
         public void LoadConfig()
         {
             m_Config = new UViewConfigDef.UViewConfig();
-            string fpath = UserControl1.GetSitePath();
+            string fpath = SitePanel.GetSitePath();
             if (!fpath.EndsWith("\\"))
             {
                 fpath += "\\";
@@ -562,8 +562,8 @@ namespace SiteAnalyzer
         public void SaveConfig()
         {
             // Nothing is saved when there is no site path.
-            if (UserControl1.GetSitePath() == null) return;
-            string fpath = UserControl1.GetSitePath();
+            if (SitePanel.GetSitePath() == null) return;
+            string fpath = SitePanel.GetSitePath();
             if (!fpath.EndsWith("\\"))
             {
                 fpath += "\\";
@@ -824,7 +824,7 @@ namespace SiteAnalyzer
             m_ZoomSettings.Save();
             m_YAxisRangeSettings.Save();
             PeriphsForm.FormClosing();
-            UserControl1.Closing();
+            SitePanel.Closing();
        }
 
         /// <summary>

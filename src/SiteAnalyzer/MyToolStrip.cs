@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace SiteAnalyzer
 {
     /// <summary>
-    /// The view toolbar of UserControl1.
+    /// The view toolbar of SitePanel.
     /// </summary>
     public class MyToolStrip : ToolStrip
     {

@@ -75,7 +75,7 @@ namespace SiteAnalyzer
 		float m_KWHRate;
 		string m_KWHRateStr;
 
-		UserControl1.PowerSourceType m_PowerSource;
+		SitePanel.PowerSourceType m_PowerSource;
 
 		private Label[] m_EnergyNoteLabels;
 		private Label[] m_DemandNoteLabels;
@@ -1377,7 +1377,7 @@ namespace SiteAnalyzer
 		//**************
 		public bool ImportData()
 		{
-			string sitepath = UserControl1.GetSitePath();
+			string sitepath = SitePanel.GetSitePath();
 			m_NoData = true;
 			for (int i = 1 ; i <= 4 ; i++)
 			{
@@ -1481,7 +1481,7 @@ namespace SiteAnalyzer
 			int chnum = 1;
 			// The date range comes from channel 1 alone. StartDate = DateTime.MaxValue means no
 			// range, and the fills check for it.
-			string fname = UserControl1.GetSitePath() + "\\PowerC" + chnum.ToString() + ".log";
+			string fname = SitePanel.GetSitePath() + "\\PowerC" + chnum.ToString() + ".log";
 			StartDate = DateTime.MaxValue;
 			EndDate = DateTime.MinValue;
 
@@ -1491,7 +1491,7 @@ namespace SiteAnalyzer
 			}
 			else
 			{
-				fname = UserControl1.GetSitePath() + "\\PowerC" + chnum.ToString() + ".lgd";
+				fname = SitePanel.GetSitePath() + "\\PowerC" + chnum.ToString() + ".lgd";
 				if (File.Exists(fname))
 					return GetStartEndBinary(fname);
 			}
@@ -3522,25 +3522,25 @@ namespace SiteAnalyzer
 		//**************
 		public void PowerSourceChanged()
 		{
-			UserControl1.PowerSourceType ps = UserControl1.GetPowerSource();
+			SitePanel.PowerSourceType ps = SitePanel.GetPowerSource();
 			if (ps == m_PowerSource)
 				return;
 			// A source change needs a reimport: delta reads other files, and single phase totals
 			// come from channel 4.
 			if (m_PowerCharts.Count <= m_CurrChartIdx)
 				return;
-			if (ps == UserControl1.PowerSourceType.WYE)
+			if (ps == SitePanel.PowerSourceType.WYE)
 				labPowerSource.Text = "Wye";
-			else if (ps == UserControl1.PowerSourceType.DELTA)
+			else if (ps == SitePanel.PowerSourceType.DELTA)
 				labPowerSource.Text = "Delta";
-			else if (ps == UserControl1.PowerSourceType.SINGLE)
+			else if (ps == SitePanel.PowerSourceType.SINGLE)
 				labPowerSource.Text = "Single";
 			else
 				labPowerSource.Text = "";
 			m_PowerSource = ps;
 			// Both flags must be set before ImportData, which uses m_DeltaPower to pick files.
-			m_SinglePhase = (m_PowerSource == UserControl1.PowerSourceType.SINGLE);
-			m_DeltaPower = (m_PowerSource == UserControl1.PowerSourceType.DELTA);
+			m_SinglePhase = (m_PowerSource == SitePanel.PowerSourceType.SINGLE);
+			m_DeltaPower = (m_PowerSource == SitePanel.PowerSourceType.DELTA);
 			this.ImportData();
 			FillChart();
 			for (int i = 0 ; i < m_PowerCharts[m_CurrChartIdx].logs.Count ; i++)

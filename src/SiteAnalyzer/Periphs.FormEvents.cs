@@ -39,7 +39,7 @@ namespace SiteAnalyzer
 
 			MainForm.Get().StatusDialog.SetProgress(0);
 
-			string path = UserControl1.GetSitePath();
+			string path = SitePanel.GetSitePath();
 			string[] files_en = Directory.GetFiles(path);
 			// In name order as Windows lists them; the order decides which item shows first.
 			Array.Sort(files_en, StringComparer.OrdinalIgnoreCase);

@@ -164,7 +164,7 @@ namespace SiteAnalyzer
         #region Chart Drawing
         private string GetChanFileBase(int chan)
         {
-            return UserControl1.GetSitePath() + "\\PA" + chan.ToString();
+            return SitePanel.GetSitePath() + "\\PA" + chan.ToString();
         }
         private bool ChanFileExists(int chan)
         {

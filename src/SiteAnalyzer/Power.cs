@@ -765,9 +765,9 @@ namespace SiteAnalyzer
         private bool TestForSinglePhase()
         {
             // Single phase is offered only when a channel-4 log exists, in either form.
-            if (File.Exists(UserControl1.GetSitePath() + "\\PowerC4.Log"))
+            if (File.Exists(SitePanel.GetSitePath() + "\\PowerC4.Log"))
                 return true;
-            if (File.Exists(UserControl1.GetSitePath() + "\\PowerC4.lgd"))
+            if (File.Exists(SitePanel.GetSitePath() + "\\PowerC4.lgd"))
                 return true;
             return false;
         }
@@ -792,7 +792,7 @@ namespace SiteAnalyzer
             DateTime dtStart = DateTime.MinValue;
             DateTime dtEnd = DateTime.MaxValue;
             PowerTable.Clear();
-            string sitePath = UserControl1.GetSitePath();
+            string sitePath = SitePanel.GetSitePath();
             m_NoData = true;
             // Channels 1–4 map to PowerC1..PowerC4, and the text .Log file is used when both forms
             // exist. A missing channel adds no rows. m_NoData stays true only when no channel file
@@ -890,11 +890,11 @@ namespace SiteAnalyzer
             // the text one, the reverse of ImportData. With no channel-1 file, false is returned
             // and the date list is left as it was.
             int chan = 1;
-            string fname = UserControl1.GetSitePath() + "\\POWERC" + chan.ToString() + ".lgd";
+            string fname = SitePanel.GetSitePath() + "\\POWERC" + chan.ToString() + ".lgd";
             if (File.Exists(fname))
                 return GetStartEndBinary(fname);
 
-            fname = UserControl1.GetSitePath() + "\\POWERC" + chan.ToString() + ".log";
+            fname = SitePanel.GetSitePath() + "\\POWERC" + chan.ToString() + ".log";
             if (File.Exists(fname))
                 return GetStartEndASCII(fname);
 
@@ -1927,7 +1927,7 @@ namespace SiteAnalyzer
 
         private void butExport_Click(object sender, EventArgs e)
         {
-            string fpath = UserControl1.GetSitePath() + "\\TotalPower.csv";
+            string fpath = SitePanel.GetSitePath() + "\\TotalPower.csv";
             if (!ExportTotalPower(fpath))
                 return;
 

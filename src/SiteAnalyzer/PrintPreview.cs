@@ -42,7 +42,7 @@ namespace SiteAnalyzer
 		{
 			string dir = MainForm.GetReportsPath();
 			if (dir == null || dir == "" || !Directory.Exists(dir))
-				dir = UserControl1.GetSitePath();
+				dir = SitePanel.GetSitePath();
 
 			SaveFileDialog dlg = new SaveFileDialog();
 			dlg.Filter = "PDF files (*.pdf)|*.pdf";

@@ -397,7 +397,7 @@ namespace SiteAnalyzer
 			m_ZoomEnd = DateTime.MaxValue;
 			labDate.Text = "";
 			labChannel.Text = "";
-			string path = UserControl1.GetSitePath();
+			string path = SitePanel.GetSitePath();
 			if (!path.EndsWith(@"\"))
 				path += @"\";
 
@@ -587,10 +587,10 @@ namespace SiteAnalyzer
 		private bool GetStartEnd()
 		{
 			int chan = 1;
-			string fname = UserControl1.GetSitePath() + @"\RMSC" + chan.ToString() + ".log";
+			string fname = SitePanel.GetSitePath() + @"\RMSC" + chan.ToString() + ".log";
 			if (File.Exists(fname))
 				return GetStartEndASCII(fname, ref StartDate, ref EndDate);
-			fname = UserControl1.GetSitePath() + @"\RMSC" + chan.ToString() + ".lgd";
+			fname = SitePanel.GetSitePath() + @"\RMSC" + chan.ToString() + ".lgd";
 			if (File.Exists(fname))
 				return GetStartEndBinary(fname);
 			return false;
@@ -716,7 +716,7 @@ namespace SiteAnalyzer
 		/// </summary>
 		private bool GetData(int chan, ChartCfg chartcfg, ref RMSCData rmscd)
 		{
-			string path = UserControl1.GetSitePath();
+			string path = SitePanel.GetSitePath();
 			if (!path.EndsWith(@"\"))
 				path += @"\";
 			if (chan == 7)

@@ -15,7 +15,7 @@ namespace SiteAnalyzer
         /// </summary>
         private bool GetVImbData(ChartCfg chartcfg, ref VImbData vimbd)
         {
-            String currpath = UserControl1.GetSitePath();
+            String currpath = SitePanel.GetSitePath();
             if (!currpath.EndsWith("\\"))
                 currpath += "\\";
 

@@ -487,7 +487,7 @@ namespace SiteAnalyzer
         /// the largest deviation from the mean of the three readings, as a percentage of that mean.
         /// </summary>
         private bool GetVImbDataBinary(ChartCfg chartcfg, ref VImbData vimbd) {
-            string dir = UserControl1.GetSitePath();
+            string dir = SitePanel.GetSitePath();
             if (!dir.EndsWith("\\")) dir += "\\";
 
             int[] VImbChans = new int[0];
@@ -724,7 +724,7 @@ namespace SiteAnalyzer
         }
 
         private bool GetVImbDataASCII(ChartCfg chartcfg, ref VImbData vimbd) {
-            string dir = UserControl1.GetSitePath();
+            string dir = SitePanel.GetSitePath();
             if (!dir.EndsWith("\\")) dir += "\\";
 
             int[] VImbChans = new int[0];

@@ -536,7 +536,7 @@ namespace SiteAnalyzer
 			// load annotations
 			m_c1Chart1Annot.Load(AnnotationFile.ChartID.RMSVolts);
 
-			String currdir = UserControl1.GetSitePath();
+			String currdir = SitePanel.GetSitePath();
 			if (!currdir.EndsWith("\\"))
 				currdir += "\\";
 
@@ -795,14 +795,14 @@ namespace SiteAnalyzer
 		private bool GetStartEnd()
 		{
 			int Chan = 1;
-			string path = UserControl1.GetSitePath() + "\\RMSV" + Chan.ToString() + ".log";
+			string path = SitePanel.GetSitePath() + "\\RMSV" + Chan.ToString() + ".log";
 
 			if (File.Exists(path))
 			{
 				return GetStartEndASCII(path);
 			}
 
-			path = UserControl1.GetSitePath() + "\\RMSV" + Chan.ToString() + ".lgd";
+			path = SitePanel.GetSitePath() + "\\RMSV" + Chan.ToString() + ".lgd";
 
 			if (File.Exists(path))
 			{
@@ -873,7 +873,7 @@ namespace SiteAnalyzer
 
 		private bool GetData(int chan, ChartCfg chartcfg, ref RMSVData rmsvd)
 		{
-			String path = UserControl1.GetSitePath();
+			String path = SitePanel.GetSitePath();
 			if (!path.EndsWith("\\"))
 				path += "\\";
 

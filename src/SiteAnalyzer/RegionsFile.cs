@@ -60,7 +60,7 @@ namespace SiteAnalyzer
 			//
 			// Open regions file
 			//
-			fname = UserControl1.GetSitePath () + "\\" + m_fname;
+			fname = SitePanel.GetSitePath () + "\\" + m_fname;
 
 			m_List.Clear ();
 			if (! File.Exists (fname))

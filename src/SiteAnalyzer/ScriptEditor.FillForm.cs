@@ -614,7 +614,7 @@ namespace SiteAnalyzer
 			cmbScriptFiles.Items.Clear();
 			// Lists the .RxScript files in the site folder by bare name. 9 is the length of
 			// ".RxScript", so "Site1.RxScript" is listed as "Site1".
-			string [] files = Directory.GetFiles(UserControl1.GetSitePath(), "*.RxScript");
+			string [] files = Directory.GetFiles(SitePanel.GetSitePath(), "*.RxScript");
 			foreach(string fname in files)
 			{
 				string s = Path.GetFileName(fname);
@@ -655,7 +655,7 @@ namespace SiteAnalyzer
 		{
 			SaveFileDialog fd = new SaveFileDialog();
 			
-			fd.InitialDirectory = UserControl1.GetSitePath();
+			fd.InitialDirectory = SitePanel.GetSitePath();
 
 			fd.Filter = "Rx Script|*.RxScript";
 			fd.CheckFileExists = false;
@@ -700,7 +700,7 @@ namespace SiteAnalyzer
 			if (fname == "")
 				return;
 			
-			string sitepath = UserControl1.GetSitePath();
+			string sitepath = SitePanel.GetSitePath();
 			if (!sitepath.EndsWith("\\"))
 				sitepath += "\\";
 			sitepath += fname;
@@ -711,7 +711,7 @@ namespace SiteAnalyzer
 		// load the specified script from the site report scripts directory
 		void LoadSiteScript(string fname)
 		{
-			string sitepath = UserControl1.GetSitePath();
+			string sitepath = SitePanel.GetSitePath();
 			if (!sitepath.EndsWith("\\"))
 				sitepath += "\\";
 			sitepath += fname;

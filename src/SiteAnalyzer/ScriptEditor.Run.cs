@@ -399,7 +399,7 @@ namespace SiteAnalyzer {
             myDialog.Multiselect=true;  //enable select multiple files
             if (myDialog.ShowDialog(this) != DialogResult.OK) return;
 
-            string destpath = UserControl1.GetSitePath();
+            string destpath = SitePanel.GetSitePath();
             // Source and destination are compared as plain strings.
             string sourcepath = Path.GetDirectoryName(myDialog.FileName);
             if (destpath == sourcepath)
@@ -851,7 +851,7 @@ namespace SiteAnalyzer {
             for (int i = 0; i < cmbScriptFiles.Items.Count; i++)
             {
                 string itm = (string)cmbScriptFiles.Items[i] + ".RxScript";
-                string loaddir = UserControl1.GetSitePath();
+                string loaddir = SitePanel.GetSitePath();
                 if (loaddir.EndsWith("\\") == false)
                 {
                     loaddir += "\\";

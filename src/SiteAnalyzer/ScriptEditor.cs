@@ -166,7 +166,7 @@ namespace SiteAnalyzer
                 cmbGetZoom.Items.Add(m_GetZoomList[i]);
             }
             // show the sitePath in the title line
-            Text = UserControl1.GetSitePath();
+            Text = SitePanel.GetSitePath();
             m_InitControls = false;
             Invalidate(true);
         }
@@ -178,7 +178,7 @@ namespace SiteAnalyzer
         /// </summary>
         static public bool TestLock()
         {
-            string username = UserControl1.GetSitePath();
+            string username = SitePanel.GetSitePath();
             // The lock file name is built the same way in TestLock, Lock and UnLock. All three
             // must stay in step.
             if (!username.EndsWith("\\")) username += "\\";
@@ -248,7 +248,7 @@ namespace SiteAnalyzer
         static private void Lock()
         {
             string username = System.Environment.UserName;
-            string fname = UserControl1.GetSitePath();
+            string fname = SitePanel.GetSitePath();
             if (!fname.EndsWith("\\")) fname += "\\";
             fname += "ScrptEditor.Lock";
             string outmsg;
@@ -297,7 +297,7 @@ namespace SiteAnalyzer
         private static void UnLock()
         {
             string username = System.Environment.UserName;
-            string fname = UserControl1.GetSitePath();
+            string fname = SitePanel.GetSitePath();
             if (!fname.EndsWith("\\")) fname += "\\";
             fname += "ScrptEditor.Lock";
             string outmsg;

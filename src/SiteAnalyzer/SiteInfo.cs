@@ -198,10 +198,10 @@ namespace SiteAnalyzer
         if (m_Site != "")
           MainForm.Get().Text = m_Site;
         else
-          MainForm.Get().Text = "U-View - " + UserControl1.SitePath;
+          MainForm.Get().Text = "U-View - " + SitePanel.SitePath;
       }
       else
-        MainForm.Get().Text = "U-View - " + UserControl1.SitePath;
+        MainForm.Get().Text = "U-View - " + SitePanel.SitePath;
 
       return 0;
     }

@@ -132,8 +132,8 @@ namespace SiteAnalyzer {
             if (VoltVals == null)
                 return;
 
-            bool single = m_PowerSource == UserControl1.PowerSourceType.SINGLE;
-            bool dd = m_PowerSource == UserControl1.PowerSourceType.DELTA;
+            bool single = m_PowerSource == SitePanel.PowerSourceType.SINGLE;
+            bool dd = m_PowerSource == SitePanel.PowerSourceType.DELTA;
             // Both voltage and current are reduced to 64 points from the first cycle. The stride
             // is samples-per-cycle / 64, for example 256 / 64 = 4, so every 4th sample is used.
             int    ptsper_plot = 64;

@@ -155,7 +155,7 @@ namespace SiteAnalyzer
 
             // Delta systems label phase-to-phase pairs. In a wye system the labels are reset only
             // while an info panel is shown.
-            if (m_PowerSource == UserControl1.PowerSourceType.DELTA)
+            if (m_PowerSource == SitePanel.PowerSourceType.DELTA)
             {
                 labL1Power.Text = "L1-L2";
                 labL2Power.Text = "L2-L3";

@@ -19,10 +19,10 @@ namespace SiteAnalyzer {
 			vptct=null;
 			cptct=null;
 			
-			string sn=UserControl1.GetSitePath() + "\\ES" + SnapshotID.ToString() + ".lgd";
+			string sn=SitePanel.GetSitePath() + "\\ES" + SnapshotID.ToString() + ".lgd";
 
 			//------COMTRADE
-			string snSnapfnm = UserControl1.GetSitePath() + "\\Snapshots.lgd";     //comtrade
+			string snSnapfnm = SitePanel.GetSitePath() + "\\Snapshots.lgd";     //comtrade
 
             int elements=0;
 			short evlogversion=0;
@@ -284,7 +284,7 @@ namespace SiteAnalyzer {
 			vptct=null;
 			cptct=null;
 			
-			string path = UserControl1.GetSitePath();
+			string path = SitePanel.GetSitePath();
 			if (ZBMode)
 				path += "\\ZBES";
 			else path += "\\ES";
@@ -414,8 +414,8 @@ namespace SiteAnalyzer {
 			cptct=null;
 			
 			int result=0;
-			string path=UserControl1.GetSitePath()+"\\ES"+SnapshotID.ToString()+".dat";
-			string ZBpath=UserControl1.GetSitePath()+"\\ZBES"+SnapshotID.ToString()+".dat";	//ZB
+			string path=SitePanel.GetSitePath()+"\\ES"+SnapshotID.ToString()+".dat";
+			string ZBpath=SitePanel.GetSitePath()+"\\ZBES"+SnapshotID.ToString()+".dat";	//ZB
 			DateTime dt = Convert.ToDateTime(this.labDateTime.Text);
 			m_DCAEnable = GetDCStatus(3, dt);
 			m_DCVEnable = GetDCStatus(4, dt);
@@ -811,7 +811,7 @@ namespace SiteAnalyzer {
 			VPtCt = null;
 			if (MainForm.m_InHouse)
 			{
-				string path = UserControl1.GetSitePath();
+				string path = SitePanel.GetSitePath();
 				if (!path.EndsWith("\\"))
 					path += "\\";
 				path += "Snapshots.lgd";

@@ -95,7 +95,7 @@ namespace SiteAnalyzer
 
         public void PowerSourceChanged()
         {
-            UserControl1.PowerSourceType type = UserControl1.GetPowerSource();
+            SitePanel.PowerSourceType type = SitePanel.GetPowerSource();
             // Nothing is recomputed unless the power source actually changed.
             if (type == m_PowerSource) return;
 

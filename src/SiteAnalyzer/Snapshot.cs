@@ -26,7 +26,7 @@ namespace SiteAnalyzer
         protected int m_FileVer;
         protected string m_Model;
         private InfoTypeEnum m_DisplayType = InfoTypeEnum.NONE;
-        private UserControl1.PowerSourceType m_PowerSource = UserControl1.PowerSourceType.WYE;
+        private SitePanel.PowerSourceType m_PowerSource = SitePanel.PowerSourceType.WYE;
         private int m_SymmCompMode = 0;
         private int m_SymmChans = 0;
         /// <summary>
@@ -556,7 +556,7 @@ namespace SiteAnalyzer
         /// </summary>
         public static bool ExistsInSnapshotsFile(uint eventid)
         {
-            if (File.Exists(UserControl1.GetSitePath() + "\\Snapshots.lgd"))
+            if (File.Exists(SitePanel.GetSitePath() + "\\Snapshots.lgd"))
             {
                 for (int i = 0; i < m_SnapshotsList.Count; i++)
                 {
@@ -573,12 +573,12 @@ namespace SiteAnalyzer
         /// </summary>
         public static bool Exists(uint eventid)
         {
-            string strDatFile = UserControl1.GetSitePath() + "\\ES" + eventid.ToString();
+            string strDatFile = SitePanel.GetSitePath() + "\\ES" + eventid.ToString();
             string strHdrFile = strDatFile + ".lgd";
 
             strDatFile = strDatFile + ".dat";
 
-            string zbdatfile = UserControl1.GetSitePath() + "\\ZBES" + eventid.ToString() + ".dat";
+            string zbdatfile = SitePanel.GetSitePath() + "\\ZBES" + eventid.ToString() + ".dat";
 
             if (File.Exists(strHdrFile) || File.Exists(strDatFile) || File.Exists(zbdatfile))
                 return true;
@@ -595,7 +595,7 @@ namespace SiteAnalyzer
             // not stale.
             m_SnapshotsList.Clear();
 
-            string strSnapFile = UserControl1.GetSitePath() + "\\Snapshots.lgd";
+            string strSnapFile = SitePanel.GetSitePath() + "\\Snapshots.lgd";
 
             // A missing combined file is not an error; this returns 0 with an empty index.
             if (!File.Exists(strSnapFile))
@@ -711,7 +711,7 @@ namespace SiteAnalyzer
 
         private void GetDCStatusList()
         {
-            string filename = UserControl1.GetSitePath() + "\\Setup.lgd";
+            string filename = SitePanel.GetSitePath() + "\\Setup.lgd";
 
             if (!File.Exists(filename))
                 return;

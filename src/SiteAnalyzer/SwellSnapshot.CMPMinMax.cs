@@ -39,7 +39,7 @@ namespace SiteAnalyzer
 			public float prebuff;
 			public bool dcvenable;
 			public bool dcaenable;
-			public UserControl1.PowerSourceType powersource;
+			public SitePanel.PowerSourceType powersource;
 			public bool freqsync;
 			public int spc;
 			public float[][] VoltVals;

@@ -735,7 +735,7 @@ namespace SiteAnalyzer
         /// </summary>
         private bool VChanActive(int chan)
         {
-            if (m_PowerSource == UserControl1.PowerSourceType.SINGLE)
+            if (m_PowerSource == SitePanel.PowerSourceType.SINGLE)
             {
                 if (chan == 1 || chan == 4
                         || chan == 7 || chan == 8)
@@ -748,7 +748,7 @@ namespace SiteAnalyzer
 
         private bool CChanActive(int chan)
         {
-            if (m_PowerSource == UserControl1.PowerSourceType.SINGLE)
+            if (m_PowerSource == SitePanel.PowerSourceType.SINGLE)
             {
                 // In single-phase mode current channel 2 is always inactive.
                 return chan != 2 && CChans[chan];

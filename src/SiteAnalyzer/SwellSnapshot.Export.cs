@@ -17,8 +17,8 @@ namespace SiteAnalyzer
         {
             List<ExportStatusDialog.XLSListEntry>[] CSVFile = { new List<ExportStatusDialog.XLSListEntry>() };
             List<string> CSVHeadings = new List<string>();
-            bool Is1Phase = m_PowerSource == UserControl1.PowerSourceType.SINGLE;
-            bool IsDelta = m_PowerSource == UserControl1.PowerSourceType.DELTA;
+            bool Is1Phase = m_PowerSource == SitePanel.PowerSourceType.SINGLE;
+            bool IsDelta = m_PowerSource == SitePanel.PowerSourceType.DELTA;
             string timeScale = "Time(ms)";
             if (m_TimeScaleMult < 0.9f)
                 timeScale = "Time(secs)";

@@ -22,8 +22,8 @@ namespace SiteAnalyzer
         /// </summary>
         private void FillSnapshotChart(C1Chart chart1, C1Chart chart2)
         {
-            bool isSingle = (m_PowerSource == UserControl1.PowerSourceType.SINGLE);
-            bool isDelta = (m_PowerSource == UserControl1.PowerSourceType.DELTA);
+            bool isSingle = (m_PowerSource == SitePanel.PowerSourceType.SINGLE);
+            bool isDelta = (m_PowerSource == SitePanel.PowerSourceType.DELTA);
 
             ClearChart(chart1);
             ClearChart(chart2);

@@ -18,8 +18,8 @@ namespace SiteAnalyzer
         /// </summary>
         private void RefreshCheckBoxes()
         {
-            bool isSingel = m_PowerSource == UserControl1.PowerSourceType.SINGLE;
-            bool isDelta = m_PowerSource == UserControl1.PowerSourceType.DELTA;
+            bool isSingel = m_PowerSource == SitePanel.PowerSourceType.SINGLE;
+            bool isDelta = m_PowerSource == SitePanel.PowerSourceType.DELTA;
             bool isPower = m_DisplayType == InfoTypeEnum.POWER;
 
             chkChan1.Checked = VChans[0];
@@ -142,7 +142,7 @@ namespace SiteAnalyzer
 
             if (MainForm.m_InHouse)
             {
-                string p = UserControl1.GetSitePath();
+                string p = SitePanel.GetSitePath();
                 if (!p.EndsWith("\\"))
                     p += "\\";
                 p += "SwellSnapshots.lgd";
@@ -435,7 +435,7 @@ namespace SiteAnalyzer
                     
             // Delta sources show line-to-line power labels, and other sources show per-line
             // labels.
-            if (m_PowerSource == UserControl1.PowerSourceType.DELTA)
+            if (m_PowerSource == SitePanel.PowerSourceType.DELTA)
             {
                 chkTopL1.Text = PowerSeriesLabels[3];   // L1 - L2 pwr
                 chkTopL2.Text = PowerSeriesLabels[4];   // L2 - L3 pwr

@@ -18,8 +18,8 @@ namespace SiteAnalyzer
 
         public static int ImportBinarySnapshot(int SnapshotID, float acfreq, ref float[][] voltvals, ref float[][] currvals, ref double[] vptct, ref double[] cptct, ref float prebuffdur, ref int spc)
         {
-            string SnapFileName = UserControl1.GetSitePath() + @"\ES" + SnapshotID.ToString() + ".lgd";
-            string SnapsFileName = UserControl1.GetSitePath() + @"\SwellSnapshots.lgd";
+            string SnapFileName = SitePanel.GetSitePath() + @"\ES" + SnapshotID.ToString() + ".lgd";
+            string SnapsFileName = SitePanel.GetSitePath() + @"\SwellSnapshots.lgd";
 
             int ctFromHeader = 0;           // Count read from binary file header
             short FType = 0;
@@ -242,7 +242,7 @@ namespace SiteAnalyzer
 
         public static int ImportASCIISnapshot(int SnapshotID, float acfreq, ref float[][] voltvals, ref float[][] currvals, ref double[] vptct, ref double[] cptct, ref float prebuffdur)
         {
-            string chartFName = UserControl1.GetSitePath() + @"\ES" + SnapshotID.ToString() + ".dat";
+            string chartFName = SitePanel.GetSitePath() + @"\ES" + SnapshotID.ToString() + ".dat";
             StreamReader SnapFile = null;
 
             // First parse the file to determine how many points it has
@@ -562,7 +562,7 @@ namespace SiteAnalyzer
             for (int chan = 0; chan < 3; chan++)
             {
                 int fchan = 0;
-                if (wd.powersource == UserControl1.PowerSourceType.DELTA) { fchan = FreqChans[1][chan]; }
+                if (wd.powersource == SitePanel.PowerSourceType.DELTA) { fchan = FreqChans[1][chan]; }
                 else { fchan = FreqChans[0][chan]; }
 
                 int datalen = wd.VoltVals[fchan].Length;
@@ -684,7 +684,7 @@ namespace SiteAnalyzer
             for (int spc_idx = 0; spc_idx < voltvals.Length; spc_idx++)
             {
                 float offset = 0;
-                if (wd.powersource == UserControl1.PowerSourceType.DELTA)
+                if (wd.powersource == SitePanel.PowerSourceType.DELTA)
                 {
                     // The same virtual neutral as in the power loop. It reads spc samples from
                     // idx, so idx + spc must stay within the data.
@@ -1022,7 +1022,7 @@ namespace SiteAnalyzer
 
                         if (chan < 4)
                         {
-                            if (wd.powersource == UserControl1.PowerSourceType.DELTA)
+                            if (wd.powersource == SitePanel.PowerSourceType.DELTA)
                             {
                                 // For a delta source, voltages are measured against the mean of
                                 // channels 3, 6 and 8, which serves as a virtual neutral.
@@ -1147,7 +1147,7 @@ namespace SiteAnalyzer
             int rv = 0;
 
             // The ASCII .dat file takes priority over binary data when both exist.
-            if (File.Exists(UserControl1.GetSitePath() + @"\ES" + SnapshotID.ToString() + ".dat"))
+            if (File.Exists(SitePanel.GetSitePath() + @"\ES" + SnapshotID.ToString() + ".dat"))
             {
                 rv = SwellSnapshot.ImportASCIISnapshot(SnapshotID, acfreq, ref wd.VoltVals, ref wd.CurrVals, ref wd.VPtCt, ref wd.CPtCt, ref wd.prebuff);
             }

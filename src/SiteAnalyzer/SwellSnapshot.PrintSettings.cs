@@ -300,7 +300,7 @@ namespace SiteAnalyzer
         }
         public void PowerSourceChanged()
         {
-            UserControl1.PowerSourceType powersource = UserControl1.GetPowerSource();
+            SitePanel.PowerSourceType powersource = SitePanel.GetPowerSource();
             if (powersource == m_PowerSource)
                 return;
 

@@ -112,7 +112,7 @@ namespace SiteAnalyzer
 			volt_seg_t = m_PowerChan;
 			current_seg_t = m_PowerChan;
 			seg = 0;
-			if(m_PowerSource == UserControl1.PowerSourceType.DELTA)
+			if(m_PowerSource == SitePanel.PowerSourceType.DELTA)
 			{
 				// On a delta source the RMS reading comes from the channel the user picked, while
 				// the waveform used for power is moved to the matching channel of the 3/6/8 set.
@@ -141,7 +141,7 @@ namespace SiteAnalyzer
 					seg = 2;
 				}
 			}
-			else if(m_PowerSource == UserControl1.PowerSourceType.SINGLE)
+			else if(m_PowerSource == SitePanel.PowerSourceType.SINGLE)
 			{
 				volt_seg_t = 0;
 				seg = 0;
@@ -188,7 +188,7 @@ namespace SiteAnalyzer
 
 				// On delta, the mean of channels 3, 6 and 8 is taken off each sample, which
 				// removes the part common to all three. Other sources subtract nothing.
-				if(m_PowerSource == UserControl1.PowerSourceType.DELTA)
+				if(m_PowerSource == SitePanel.PowerSourceType.DELTA)
 				{
 					avgv3 = (m_WD.VoltVals[3][idx + (i*timewindow)]
 						+ m_WD.VoltVals[6][idx  + (i*timewindow)]
@@ -417,7 +417,7 @@ namespace SiteAnalyzer
 			if(chan < 0)
 			{
 				chan = 3;
-				if(m_PowerSource != UserControl1.PowerSourceType.DELTA)
+				if(m_PowerSource != SitePanel.PowerSourceType.DELTA)
 				{
 					chan = 0;
 				}

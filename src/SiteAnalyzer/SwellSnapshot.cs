@@ -345,7 +345,7 @@ namespace SiteAnalyzer
         private System.Windows.Forms.Label labCtrl;
         private System.Windows.Forms.Button butViewData;
         private System.Windows.Forms.Button butPrint;
-        UserControl1.PowerSourceType m_PowerSource;
+        SitePanel.PowerSourceType m_PowerSource;
         bool m_VARelative;
         int m_PowerChan;
         int m_SymmCompMode;
@@ -648,14 +648,14 @@ namespace SiteAnalyzer
             // A separate per-event file (.lgd or .dat) is checked first and is enough on its own.
             // Only otherwise is the combined file's index consulted, which must already have been
             // built by IndexSnapshotsFile.
-            string path = UserControl1.GetSitePath() + "\\ES" + eventid.ToString();
+            string path = SitePanel.GetSitePath() + "\\ES" + eventid.ToString();
             string fpath = path + ".lgd";
             path += ".dat";
             if (File.Exists (fpath) || File.Exists (path))
                 return true;
             else
             {
-                if (File.Exists (UserControl1.GetSitePath() + "\\SwellSnapshots.lgd"))
+                if (File.Exists (SitePanel.GetSitePath() + "\\SwellSnapshots.lgd"))
                 {
                     // The index is searched linearly by event id. If an id appears more than once,
                     // the first match is enough to report true.
@@ -683,7 +683,7 @@ namespace SiteAnalyzer
             // The list is static and shared with Exists, so clearing it here changes what Exists
             // reports for events stored in the combined file until indexing finishes.
             m_SnapshotsList.Clear();
-            string fp = UserControl1.GetSitePath() + "\\SwellSnapshots.lgd";
+            string fp = SitePanel.GetSitePath() + "\\SwellSnapshots.lgd";
             // A missing combined file is not an error. The list is simply left empty and 0 is
             // returned.
             if (!File.Exists (fp))

@@ -391,7 +391,7 @@ namespace SiteAnalyzer
 		/// </summary>
 		private bool GetData(DateTime dtStart, DateTime dtEnd, bool compress, ref SymmCompData symmcompdata)
 		{
-			string siteFolder = UserControl1.GetSitePath();
+			string siteFolder = SitePanel.GetSitePath();
 			if (!siteFolder.EndsWith("\\")) siteFolder = siteFolder + "\\";
 			siteFolder = siteFolder + "SymmComp";
 
@@ -1201,7 +1201,7 @@ namespace SiteAnalyzer
 
         private bool GetStartEnd()
         {
-            string siteFolder = UserControl1.GetSitePath();
+            string siteFolder = SitePanel.GetSitePath();
             string fpath = siteFolder + "\\SymmComp.log";
             if (File.Exists(fpath))
             {
@@ -1298,12 +1298,12 @@ namespace SiteAnalyzer
         /// </summary>
         public bool NoData()
         {
-            string fpath = UserControl1.GetSitePath() + "\\SymmComp.lgd";
+            string fpath = SitePanel.GetSitePath() + "\\SymmComp.lgd";
             if (File.Exists(fpath))
             {
                 return false;
             }
-            fpath = UserControl1.GetSitePath() + "\\SymmComp.log";
+            fpath = SitePanel.GetSitePath() + "\\SymmComp.log";
             if (File.Exists(fpath))
             {
                 return false;

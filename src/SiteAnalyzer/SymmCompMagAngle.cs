@@ -683,11 +683,11 @@ namespace SiteAnalyzer
                 return;
 
             // The text log is used whenever it exists, even if a binary log is present too.
-            if ( File.Exists(UserControl1.GetSitePath() + "\\FundVect.log"))
+            if ( File.Exists(SitePanel.GetSitePath() + "\\FundVect.log"))
             {
                 FillChartASCII(chmag,changle,dtStart,dtEnd);
             }
-            else if ( File.Exists(UserControl1.GetSitePath() + "\\FundVect.lgd"))
+            else if ( File.Exists(SitePanel.GetSitePath() + "\\FundVect.lgd"))
             {
                 FillChartBinary(chmag,changle,dtStart,dtEnd);
             }
@@ -796,7 +796,7 @@ namespace SiteAnalyzer
         private bool ComputeDataBinary(DateTime dtStart, DateTime dtEnd, bool compress, 
             ref List<DateTime>[] dtlist, ref List<float>[] symmcompvals)
         {
-            string fname = UserControl1.GetSitePath() + "\\FundVect.lgd";
+            string fname = SitePanel.GetSitePath() + "\\FundVect.lgd";
 
             Stream fs = null;
             BinaryReader br = null;
@@ -1125,7 +1125,7 @@ namespace SiteAnalyzer
         private bool ComputeDataASCII(DateTime dtStart, DateTime dtEnd, bool compress, 
             ref List<DateTime>[] dtlist, ref List<float>[] symmcompvals)
         {
-            string fname = UserControl1.GetSitePath() + "\\FundVect.log";
+            string fname = SitePanel.GetSitePath() + "\\FundVect.log";
 
             // A missing or non-positive interval in the file gives 300 seconds. Comma lines met
             // during the walk may replace it.
@@ -1623,12 +1623,12 @@ namespace SiteAnalyzer
         {
             string fname;
 
-            fname = UserControl1.GetSitePath() + "\\FundVect.log";
+            fname = SitePanel.GetSitePath() + "\\FundVect.log";
             if ( File.Exists(fname))
             {
                 return GetStartEndASCII(fname);
             }
-            fname = UserControl1.GetSitePath() + "\\FundVect.lgd";
+            fname = SitePanel.GetSitePath() + "\\FundVect.lgd";
             if (File.Exists(fname))
             {
                 return GetStartEndBinary(fname);
@@ -1710,8 +1710,8 @@ namespace SiteAnalyzer
         //-----------------------------------------------------
         public bool NoData()
         {
-            if ( File.Exists(UserControl1.GetSitePath() + "\\FundVect.lgd") ||  
-                File.Exists((UserControl1.GetSitePath() + "\\FundVect.log")))
+            if ( File.Exists(SitePanel.GetSitePath() + "\\FundVect.lgd") ||  
+                File.Exists((SitePanel.GetSitePath() + "\\FundVect.log")))
                 return false;
             return true;
         }  
@@ -2522,7 +2522,7 @@ namespace SiteAnalyzer
 
             // The data is read again without compression, so every logged step in the window
             // becomes a row.
-            if (File.Exists(UserControl1.GetSitePath() + "\\FundVect.log"))
+            if (File.Exists(SitePanel.GetSitePath() + "\\FundVect.log"))
             {
                 ComputeDataASCII(dtstart,dtend,false, ref dtlist, ref symmcompvals);
             }

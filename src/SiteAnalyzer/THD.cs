@@ -290,7 +290,7 @@ namespace SiteAnalyzer
         }
         private string GetChanFileBase(int chan)
         {
-            string fname = UserControl1.GetSitePath() + "\\THD";
+            string fname = SitePanel.GetSitePath() + "\\THD";
             if (chan > 6)
                 return fname + "I" + (chan - 6).ToString();
             return fname + "V" + chan.ToString();

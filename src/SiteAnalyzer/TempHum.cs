@@ -621,7 +621,7 @@ namespace SiteAnalyzer
 			EndDate = DateTime.MinValue;
 			StartDate = DateTime.MaxValue;
 
-			string sitedir = UserControl1.GetSitePath();
+			string sitedir = SitePanel.GetSitePath();
 
 			// Channels 1 to 10. The text .Log pair is used when both files exist; the .lgd pair is
 			// tried only otherwise.

@@ -249,7 +249,7 @@ namespace SiteAnalyzer
 
             // These are stored in static fields because the static DoSplitSite reads them instead
             // of the controls.
-            m_SrcPath = UserControl1.SitePath.Trim();
+            m_SrcPath = SitePanel.SitePath.Trim();
             m_DestPath = edDestPath.Text.Trim();
 
             m_dtSplitStart = dtZoomStart.Value;

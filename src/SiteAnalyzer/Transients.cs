@@ -1259,7 +1259,7 @@ namespace SiteAnalyzer
         public bool Import()
         {
             bool ret = true;
-            string path = UserControl1.GetSitePath() + "\\";
+            string path = SitePanel.GetSitePath() + "\\";
 
             hfeh = new HFEHDataFile(path);
             hfel = new HFELDataFile(path);
@@ -1381,9 +1381,9 @@ namespace SiteAnalyzer
 
         public void ProcessShape()
         {
-            string filepath = UserControl1.GetSitePath();
+            string filepath = SitePanel.GetSitePath();
             filepath += "\\Event.log";
-            string newfilepath = UserControl1.GetSitePath();
+            string newfilepath = SitePanel.GetSitePath();
             newfilepath += "\\EventX.log";
 
             if (!File.Exists(filepath))

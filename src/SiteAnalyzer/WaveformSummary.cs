@@ -809,15 +809,15 @@ namespace SiteAnalyzer
                 // as Single.
                 if (m_Source == 0)
                 {
-                    wData.powersource = UserControl1.PowerSourceType.WYE;
+                    wData.powersource = SitePanel.PowerSourceType.WYE;
                 }
                 else if (m_Source == 1)
                 {
-                    wData.powersource = UserControl1.PowerSourceType.DELTA;
+                    wData.powersource = SitePanel.PowerSourceType.DELTA;
                 }
                 else
                 {
-                    wData.powersource = UserControl1.PowerSourceType.SINGLE;
+                    wData.powersource = SitePanel.PowerSourceType.SINGLE;
                 }
 
                 // Processing runs only when the import returned a snapshot number of 0 or more.
@@ -849,7 +849,7 @@ namespace SiteAnalyzer
                     // A single source takes series 3 of KVAVals in place of the total. It is
                     // indexed over the length of TotalKVAVals, so both series must have at least
                     // that many values.
-                    if (wData.powersource == UserControl1.PowerSourceType.SINGLE)
+                    if (wData.powersource == SitePanel.PowerSourceType.SINGLE)
                     {
                         v = wData.KVAVals[3][n];
                     }
@@ -899,7 +899,7 @@ namespace SiteAnalyzer
                 for (int n = 0; n < wData.TotalKWVals.Length; n++)
                 {
                     float v = 0.0f;
-                    if (wData.powersource == UserControl1.PowerSourceType.SINGLE)
+                    if (wData.powersource == SitePanel.PowerSourceType.SINGLE)
                     {
                         v = wData.KWVals[3][n];
                     }
@@ -969,7 +969,7 @@ namespace SiteAnalyzer
                 int ppdevCHANLen = PPDEV_CHANS.Length;
                 int pgdevCHANLen = PGDEV_CHANS.Length;
 
-                if (wData.powersource == UserControl1.PowerSourceType.SINGLE)
+                if (wData.powersource == SitePanel.PowerSourceType.SINGLE)
                 {
                     ppdevCHANLen = 1;
                     pgdevCHANLen = 2;
@@ -2103,7 +2103,7 @@ namespace SiteAnalyzer
             // Holds export marks in a site file rather than the registry, since the list can
             // exceed registry value limits. A missing file returns false and leaves m_ExportList
             // as it was.
-            String fpath = UserControl1.GetSitePath() + "\\" + "WCS.dat";           // Waveform Current Summaries
+            String fpath = SitePanel.GetSitePath() + "\\" + "WCS.dat";           // Waveform Current Summaries
             if (!File.Exists(fpath))
             {
                 return false;           // nothing saved.
@@ -2190,7 +2190,7 @@ namespace SiteAnalyzer
         private void SaveExportList()
         {
             // save to temp file, then move over to re-establish timestamp order.
-            String fpath = UserControl1.GetSitePath() + "\\" + "WCS_X.dat";           // Waveform Current Summaries
+            String fpath = SitePanel.GetSitePath() + "\\" + "WCS_X.dat";           // Waveform Current Summaries
 
             Stream outFile = null;
             BinaryWriter binWriter = null;
@@ -2259,7 +2259,7 @@ namespace SiteAnalyzer
                 outFile.Close();
             }
 
-            String fname = UserControl1.GetSitePath() + "\\" + "WCS.dat";
+            String fname = SitePanel.GetSitePath() + "\\" + "WCS.dat";
 
             // Writes go to WCS_X.dat and are then swapped in by delete and move. If the swap
             // fails, the temp file is left behind and m_LastDT is kept. On success, m_LastDT takes

@@ -15,8 +15,8 @@ namespace SiteAnalyzer
             XLSData[0] = new List<ExportStatusDialog.XLSListEntry>();
 
              List<string> CSVFields = new List<string>();
-            bool singlephase = (m_PowerSource == UserControl1.PowerSourceType.SINGLE);
-            bool deltaphase = (m_PowerSource == UserControl1.PowerSourceType.DELTA);
+            bool singlephase = (m_PowerSource == SitePanel.PowerSourceType.SINGLE);
+            bool deltaphase = (m_PowerSource == SitePanel.PowerSourceType.DELTA);
             int TimePrec = 3;
             string strTime = "Time(ms)";
             if (m_TimeScaleMult < 0.9f)

@@ -17,8 +17,8 @@ namespace SiteAnalyzer
 		/// </summary>
 		private void FillChart(ChartInfo chi,C1Chart ch,SwellSnapshot.WaveformData wd)
 		{
-			bool issinglesource = m_PowerSource==UserControl1.PowerSourceType.SINGLE;
-			bool isdeltasource = m_PowerSource==UserControl1.PowerSourceType.DELTA;
+			bool issinglesource = m_PowerSource==SitePanel.PowerSourceType.SINGLE;
+			bool isdeltasource = m_PowerSource==SitePanel.PowerSourceType.DELTA;
 
 			// Both groups are cleared before the null check, so a capture with no voltage data
 			// leaves an empty chart rather than stale series.

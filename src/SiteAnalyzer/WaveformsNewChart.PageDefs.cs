@@ -480,7 +480,7 @@ namespace SiteAnalyzer
 		{
 			Stream fs = null;
 			BinaryWriter br = null;
-			string fpath = UserControl1.GetSitePath() + @"\PageDefs.cfg";
+			string fpath = SitePanel.GetSitePath() + @"\PageDefs.cfg";
 			try
 			{
 				fs = Utils.MyFileOpen(fpath, FileMode.Create, FileAccess.Write, FileShare.Write);
@@ -545,7 +545,7 @@ namespace SiteAnalyzer
 		{
 			if(MainForm.Get().GetWaveshapePageList().Count == 0)
 			{
-				string fpath = UserControl1.GetSitePath();
+				string fpath = SitePanel.GetSitePath();
 				fpath += @"\PageDefs.cfg";
 				return LoadPageDefs(fpath, false);
 			}
@@ -983,7 +983,7 @@ namespace SiteAnalyzer
 
 		private void butImportPageDef_Click(object sender, System.EventArgs e)
 		{
-			string fpath = UserControl1.GetSitePath();
+			string fpath = SitePanel.GetSitePath();
 			PromptForImportPageDefs(ref fpath, true);
 		}
 

@@ -123,7 +123,7 @@ namespace SiteAnalyzer
 
     private float[][] CheckDataVals;
 
-    private UserControl1.PowerSourceType m_PowerSource;
+    private SitePanel.PowerSourceType m_PowerSource;
 
     #endregion
 
@@ -641,7 +641,7 @@ namespace SiteAnalyzer
     public void PowerSourceChanged()
     {
       // Recompute waveform data is power source has changed.
-      UserControl1.PowerSourceType powersrc = UserControl1.GetPowerSource();
+      SitePanel.PowerSourceType powersrc = SitePanel.GetPowerSource();
       // The waveform data is processed again and the page redrawn only when the power source
       // differs from the last one seen.
       if (powersrc == m_PowerSource)

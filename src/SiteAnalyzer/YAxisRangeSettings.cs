@@ -177,7 +177,7 @@ namespace SiteAnalyzer
             // ranges in memory.
             m_RangeList.Clear();
             string path;
-            path = UserControl1.GetSitePath() + "\\" + YAXISRANGE_FNAME;
+            path = SitePanel.GetSitePath() + "\\" + YAXISRANGE_FNAME;
             if (!File.Exists(path))
             {
                 return -1;
@@ -290,7 +290,7 @@ namespace SiteAnalyzer
         {
             Stream file = null;
             BinaryWriter bw = null;
-            string datapath = UserControl1.GetSitePath();
+            string datapath = SitePanel.GetSitePath();
             // An empty site path means there is nowhere to save, so nothing is written.
             if (datapath == "")
             {

@@ -211,7 +211,7 @@ namespace SiteAnalyzer
         public int Load()
         {
             string path;
-            path = UserControl1.GetSitePath() + "\\" + ZS_FNAME;
+            path = SitePanel.GetSitePath() + "\\" + ZS_FNAME;
             // The reload is skipped only when the write time equals the one recorded at the last
             // read or save. For a missing file the time returned never matches the initial
             // DateTime.MinValue.
@@ -319,7 +319,7 @@ namespace SiteAnalyzer
         {
             Stream file = null;
             BinaryWriter bw = null;
-            string datapath = UserControl1.GetSitePath(); 
+            string datapath = SitePanel.GetSitePath(); 
             if (datapath == "")
             {
                 return;

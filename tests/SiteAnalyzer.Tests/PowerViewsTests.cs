@@ -63,7 +63,7 @@ namespace SiteAnalyzer.Tests
         [Fact]
         public void PowerSourceChoosesTheLogsOfWyeDeltaOrSingle()
         {
-            UserControl1 uc = p.Main.UserControls;
+            SitePanel uc = p.Main.UserControls;
             ComboBox src = Reach.Field<ComboBox>(uc, "cmbSource");
             p.Ui(() =>
             {

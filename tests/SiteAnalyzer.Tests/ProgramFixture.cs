@@ -11,7 +11,7 @@ namespace SiteAnalyzer.Tests
 {
     /// <summary>
     /// Starts the program once for all UI tests: MainForm runs its own message loop on a UI thread,
-    /// as Program.Main runs it, and a site made by SiteMaker is loaded through UserControl1.LoadSite.
+    /// as Program.Main runs it, and a site made by SiteMaker is loaded through SitePanel.LoadSite.
     /// Message boxes the program shows are recorded and closed, so a test can read what it said.
     /// </summary>
     public class ProgramFixture : IDisposable

@@ -39,7 +39,7 @@ namespace SiteAnalyzer.Tests
         void WithEditor(Action<ScriptEditor> a)
         {
             // Without the site the editor would lock "\ScrptEditor.Lock" and every later test wait on its LocksDialog.
-            Assert.Equal(p.SitePath, UserControl1.GetSitePath());
+            Assert.Equal(p.SitePath, SitePanel.GetSitePath());
             ScriptEditor ed = p.Ui(() =>
             {
                 Reach.Click(p.Main.UserControls, "butScriptEditor_Click");

@@ -16,14 +16,14 @@ using Xunit;
 
 namespace SiteAnalyzer.Tests
 {
-    /// <summary>The site jobs of UserControl1 (JOBS.md 1-9) through the handlers the user starts them with.</summary>
+    /// <summary>The site jobs of SitePanel (JOBS.md 1-9) through the handlers the user starts them with.</summary>
     [Collection("Program")]
     public class SiteJobsTests
     {
         readonly ProgramFixture p;
         public SiteJobsTests(ProgramFixture p) { this.p = p; }
 
-        UserControl1 U { get { return p.Main.UserControls; } }
+        SitePanel U { get { return p.Main.UserControls; } }
         string[] Listed() { return p.Ui(() => Reach.Field<ListBox>(U, "listBox1").Items.Cast<string>().ToArray()); }
         bool Enabled(string item) { return p.Ui(() => Reach.Field<ToolStripItem>(U, item).Enabled); }
         int[] EventIDs() { return p.Ui(() => MainForm.GetDataTable("EventLogTable").Rows.Cast<DataRow>().Select(r => (int)r["EventID"]).OrderBy(i => i).ToArray()); }
@@ -196,7 +196,7 @@ namespace SiteAnalyzer.Tests
             try
             {
                 p.Ui(() => Reach.Field<ComboBox>(U, "cmbSource").Text = "Delta");
-                Assert.Equal(UserControl1.PowerSourceType.DELTA, UserControl1.GetPowerSource());
+                Assert.Equal(SitePanel.PowerSourceType.DELTA, SitePanel.GetPowerSource());
                 Assert.Contains("<PowerSource>Delta</PowerSource>", File.ReadAllText(Path.Combine(p.SitePath, "U-View.RxConfig")));
                 p.LoadSite(other);
                 Assert.Equal("Wye", source());
@@ -252,9 +252,9 @@ namespace SiteAnalyzer.Tests
             finally
             {
                 // The form stays open for the other tests: its data monitor starts again.
-                typeof(UserControl1).GetField("m_running", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-                Thread monitor = new Thread(UserControl1.DataMonitorThread);
-                typeof(UserControl1).GetField("m_DataMonitorThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, monitor);
+                typeof(SitePanel).GetField("m_running", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+                Thread monitor = new Thread(SitePanel.DataMonitorThread);
+                typeof(SitePanel).GetField("m_DataMonitorThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, monitor);
                 monitor.Start();
                 p.LoadSite(p.SitePath);
             }
@@ -308,7 +308,7 @@ namespace SiteAnalyzer.Tests
                 string merged = File.ReadAllText(Path.Combine(dest, "FieldNotes.lgd"));
                 Assert.Contains("Other sag note!", merged);
                 Assert.Contains(SiteMaker.FieldNote, merged);
-                Assert.Equal(dest, UserControl1.GetSitePath());
+                Assert.Equal(dest, SitePanel.GetSitePath());
                 Assert.Equal(SiteMaker.Events.Where(e => e.Id != SiteMaker.EvACFreq).Count(), EventIDs().Length);
             }
             finally

@@ -248,7 +248,7 @@ namespace SiteAnalyzer.Tests
                     pd.charts[0].vchans[2] = true;
                     defs.Clear();
                     defs.Add(pd);
-                    string site = UserControl1.GetSitePath();
+                    string site = SitePanel.GetSitePath();
                     Reach.Call(v, "SavePageDefsFile");
                     File.Move(Path.Combine(site, "PageDefs.cfg"), cfg);
                     defs.Clear();

@@ -1,6 +1,6 @@
 namespace SiteAnalyzer
 {
-    partial class UserControl1
+    partial class SitePanel
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -16,7 +16,7 @@ namespace SiteAnalyzer
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserControl1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SitePanel));
             this.label1 = new System.Windows.Forms.Label();
             this.listBox1 = new System.Windows.Forms.ListBox();
             this.txtVersion = new System.Windows.Forms.TextBox();
@@ -517,7 +517,7 @@ namespace SiteAnalyzer
             this.butTools.UseVisualStyleBackColor = true;
             this.butTools.Click += new System.EventHandler(this.butTools_Click);
             // 
-            // UserControl1
+            // SitePanel
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -533,7 +533,7 @@ namespace SiteAnalyzer
             this.Controls.Add(this.listBox1);
             this.Controls.Add(this.label1);
             this.DoubleBuffered = true;
-            this.Name = "UserControl1";
+            this.Name = "SitePanel";
             this.Size = new System.Drawing.Size(153, 706);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.toolStrip1.ResumeLayout(false);

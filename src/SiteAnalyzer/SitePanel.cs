@@ -18,13 +18,13 @@ using System.Linq;
 
 namespace SiteAnalyzer
 {
-    public partial class UserControl1 : UserControl
+    public partial class SitePanel : UserControl
     {
         /// <summary>
         /// The first instance created is kept here. The static SetDCWSnapshotMode acts on it, and
         /// later instances never replace it.
         /// </summary>
-        static UserControl1 m_this = null;
+        static SitePanel m_this = null;
 
         /// <summary>
         /// LoadSiteThread writes this, and LoadSite reads it after the status dialog closes.
@@ -53,7 +53,7 @@ namespace SiteAnalyzer
         /// Starts with every view button disabled until a site loads. It places the source combo,
         /// file list and buttons below the tool strip, then starts the data monitor thread.
         /// </summary>
-        public UserControl1()
+        public SitePanel()
         {
             InitializeComponent();
             if (m_this == null)
