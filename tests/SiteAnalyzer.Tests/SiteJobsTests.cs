@@ -102,20 +102,10 @@ namespace SiteAnalyzer.Tests
             string empty = p.Ui(() => (string)Reach.Call(U, "GenerateTempLogfile", dir, "Temp1.lgd"));
             Assert.EndsWith("Temp1.log", empty);
             Assert.True(File.Exists(empty));
-        }
-
-        [Fact]
-        public void TextDumpOfAFreqLogWithNoEntriesYetIsItsHeader()
-        {
-            // A log holding only its header, as the monitor has it before the first entry.
-            string dir = ProgramFixture.NewFolder("freqdump");
-            SitePrep.FileHeader fh = new SitePrep.FileHeader();
-            fh.m_EPAID = SiteMaker.EPAID; fh.m_SiteID = SiteMaker.SiteID; fh.m_EPAVersion = SiteMaker.Version; fh.m_Model = SiteMaker.Model;
-            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(dir, "Freq1.lgd"))))
-                fh.WriteBinaryHeader(bw);
-            string fname = "Freq1.lgd";
-            Assert.Equal(0, p.Ui(() => SitePrep.ACFreqLogFile.FileToASCII(dir, dir, ref fname)));
-            Assert.Equal(",,Date/Time\tMin\tMax\tAverage", File.ReadAllLines(Path.Combine(dir, "Freq1.log")).Last());
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(dir, "Freq1.lgd"))))   // and a frequency log
+                new SitePrep.FileHeader().WriteBinaryHeader(bw);
+            string freq = p.Ui(() => (string)Reach.Call(U, "GenerateTempLogfile", dir, "Freq1.lgd"));
+            Assert.Equal(",,Date/Time\tMin\tMax\tAverage", File.ReadAllLines(freq).Last());
         }
 
         [Fact]
