@@ -92,20 +92,16 @@ namespace SiteAnalyzer.Tests
                 p.Ui(() => Reach.Set(v, "m_ExportFile", folder));
                 p.Modal(() => Reach.Call(v, "ExportData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
                 Assert.True(p.WaitMessage("Unable to open file: " + folder, 5000));
+
+                // Without a zoom the day's records are exported, and the file ends at the last one.
+                string all = Path.Combine(Path.GetDirectoryName(csv), "all.csv");
+                p.Ui(() => { Reach.Click(v, "butResetZoom_Click"); Reach.Set(v, "m_ExportFile", all); });
+                p.Modal(() => Reach.Call(v, "ExportData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+                lines = File.ReadAllLines(all);
+                Assert.Equal(SiteMaker.Records + 1, lines.Length);
+                Assert.Equal(Reach.T(SiteMaker.Records - 1), DateTime.Parse(lines.Last().Split(',')[0], System.Globalization.CultureInfo.InvariantCulture));
             }
             finally { p.Ui(() => Reach.Click(v, "butResetZoom_Click")); }
-        }
-
-        /// <summary>Without a zoom the day's records are exported, and the file ends at the last one.</summary>
-        [Fact]
-        public void CsvExportWithoutZoomEndsAtTheLastRecord()
-        {
-            string csv = Path.Combine(ProgramFixture.NewFolder("csv"), "rmsv.csv");
-            p.Ui(() => { Reach.Click(v, "butResetZoom_Click"); Reach.Set(v, "m_ExportFile", csv); });
-            p.Modal(() => Reach.Call(v, "ExportData"), "ExportStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
-            string[] lines = File.ReadAllLines(csv);
-            Assert.Equal(SiteMaker.Records + 1, lines.Length);
-            Assert.Equal(Reach.T(SiteMaker.Records - 1), DateTime.Parse(lines.Last().Split(',')[0], System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>Capture to a file: the chart panel with its chart drawn in it.</summary>
