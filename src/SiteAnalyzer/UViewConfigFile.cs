@@ -32,11 +32,9 @@ namespace SiteAnalyzer
                     {
                         // serialize
                         m_Serializer.Serialize(fs, uviewconfig);
-                        // Flush(true) pushes the data through the OS cache to disk before the stream
-                        // is closed.
+                        // Flush(true) pushes the data through the OS cache to disk before the using
+                        // block closes the stream.
                         fs.Flush(true);
-                        fs.Close();
-                        fs.Dispose();
                     }
                 }
                 catch (IOException ex)
