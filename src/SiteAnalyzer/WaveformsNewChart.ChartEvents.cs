@@ -914,9 +914,9 @@ namespace SiteAnalyzer
                 if (m_Charts[idx].ChartGroups[0].CoordToDataIndex(e.X, e.Y, 
                     CoordinateFocusEnum.PlotArea, ref groupIndex, ref serIndex, ref pointIndex) == true)
                 {
-                    // The series X value is taken as milliseconds from the capture time m_dt and
-                    // is not divided by m_TimeScaleMult, unlike the tooltip.
-                    double dx = System.Convert.ToDouble(m_Charts[idx].ChartGroups.ChartGroupsCollection[0].ChartData.SeriesList[groupIndex].X[serIndex]);
+                    // The series X value divided by m_TimeScaleMult is milliseconds from the
+                    // capture time m_dt, as in the tooltip.
+                    double dx = System.Convert.ToDouble(m_Charts[idx].ChartGroups.ChartGroupsCollection[0].ChartData.SeriesList[groupIndex].X[serIndex]) / m_TimeScaleMult;
                     DateTime dt = m_dt.AddMilliseconds(dx);
 
                     //must sync the event and go back to a specific time
