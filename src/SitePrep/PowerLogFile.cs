@@ -189,15 +189,27 @@ namespace SitePrep
 
 						// read PF Min
 						f = binReader.ReadSingle();
-						ascwriter.Write(f.ToString("0.000\t"));
+						if (f != float.MaxValue)
+						{
+							ascwriter.Write(f.ToString("0.000"));
+						}
+						ascwriter.Write("\t");
 
 						// read PF Max
 						f = binReader.ReadSingle();
-						ascwriter.Write(f.ToString("0.000\t"));
+						if (f != float.MaxValue)
+						{
+							ascwriter.Write(f.ToString("0.000"));
+						}
+						ascwriter.Write("\t");
 
 						// read PF Avg
 						f = binReader.ReadSingle();
-						ascwriter.Write(f.ToString("0.000") + "\r\n");
+						if (f != float.MaxValue)
+						{
+							ascwriter.Write(f.ToString("0.000"));
+						}
+						ascwriter.Write("\r\n");
 					}
 				}
 				catch (EndOfStreamException)

@@ -106,6 +106,15 @@ namespace SiteAnalyzer.Tests
                 new SitePrep.FileHeader().WriteBinaryHeader(bw);
             string freq = p.Ui(() => (string)Reach.Call(U, "GenerateTempLogfile", dir, "Freq1.lgd"));
             Assert.Equal(",,Date/Time\tMin\tMax\tAverage", File.ReadAllLines(freq).Last());
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(dir, "PowerC1.lgd"))))   // a power record with no PF reading
+            {
+                new SitePrep.FileHeader().WriteBinaryHeader(bw);
+                bw.Write(Utils.DateTime2Time_T(SiteMaker.Start));
+                for (int k = 1; k <= 12; k++)
+                    bw.Write(k <= 9 ? k : float.MaxValue);
+            }
+            string power = p.Ui(() => (string)Reach.Call(U, "GenerateTempLogfile", dir, "PowerC1.lgd"));
+            Assert.EndsWith("\t1\t2\t3\t4\t5\t6\t7\t8\t9\t\t\t", File.ReadAllLines(power).Last());
         }
 
         [Fact]
