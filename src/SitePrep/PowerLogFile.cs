@@ -459,11 +459,11 @@ namespace SitePrep
 			return true;
 		}
 		/// <summary>
-		/// Splits PowerC1 to PowerC7 with the 52-byte record size.
+		/// Splits PowerC1 to PowerC9 with the 52-byte record size.
 		/// </summary>
 		public static int SplitBinaryLogFiles(string srcpath, string destpath, DateTime dtstart, DateTime dtend)
 		{
-			for (int i = 1; i <= 7; i++)
+			for (int i = 1; i <= 9; i++)
 			{
 				string fname = "PowerC" + i.ToString() + ".lgd";
 				int wSize = Marshal.SizeOf(typeof(PowerLogFile.PowerLogEntryType));
