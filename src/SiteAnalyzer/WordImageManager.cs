@@ -424,8 +424,7 @@ namespace SiteAnalyzer {
                 return false;
             }
             // Rows are cleared before Word opens the document, so a failure after this point
-            // leaves only the rows added so far. Unless Open returns null, the method still
-            // returns true.
+            // leaves only the rows added so far; it is shown and the method returns false.
             m_LinkedImagesTable.Rows.Clear();
             StartMSWord();
             try {
@@ -502,6 +501,9 @@ namespace SiteAnalyzer {
                 myDocument.Close(ref saveFormat, ref routingRecipients, ref originalFormat);
             } catch (Exception e) {
                 Console.WriteLine(e);
+                MessageBox.Show("Exception reading images from word doc.\n\n" + e.Message, "File Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                StopMSWord();
+                return false;
             }
             labStatus.Text = "Refresh Complete";
             StopMSWord();

@@ -301,6 +301,10 @@ namespace SiteAnalyzer.Tests
                         r["Select"] = true;
                     Reach.Click(wm, "butImportImages_Click");
                 });
+                File.WriteAllText(Path.Combine(dir, "B.png"), "not an image");   // a listed file that is no image fails the refresh
+                p.ClearMessages();
+                Assert.False((bool)p.Ui(() => Reach.Call(wm, "RefreshImageLinksTable")));
+                Assert.True(p.WaitMessage("Exception reading images from word doc."));
             }
             finally { p.Ui(() => wm.Dispose()); }
             using (WordprocessingDocument d = WordprocessingDocument.Open(docx, false))
