@@ -424,7 +424,7 @@ namespace SiteAnalyzer {
                 return false;
             }
             // Rows are cleared before Word opens the document, so a failure after this point
-            // leaves only the rows added so far; it is shown and the method returns false.
+            // leaves only the rows added so far; the error is shown and the method returns false.
             m_LinkedImagesTable.Rows.Clear();
             StartMSWord();
             try {

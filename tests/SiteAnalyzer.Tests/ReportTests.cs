@@ -303,8 +303,9 @@ namespace SiteAnalyzer.Tests
                 });
                 File.WriteAllText(Path.Combine(dir, "B.png"), "not an image");   // a listed file that is no image fails the refresh
                 p.ClearMessages();
-                Assert.False((bool)p.Ui(() => Reach.Call(wm, "RefreshImageLinksTable")));
+                p.Ui(() => Reach.Click(wm, "butRefreshImagePath_Click"));
                 Assert.True(p.WaitMessage("Exception reading images from word doc."));
+                Assert.Equal(0, p.CountMessages("Refresh Complete"));
             }
             finally { p.Ui(() => wm.Dispose()); }
             using (WordprocessingDocument d = WordprocessingDocument.Open(docx, false))

@@ -124,18 +124,15 @@ namespace SiteAnalyzer.Tests
             DateTime start = SiteMaker.Start.AddHours(6), end = SiteMaker.Start.AddHours(12);
             string power8 = Path.Combine(p.SitePath, "PowerC8.lgd");   // a power channel that the converters also handle
             File.Copy(Path.Combine(p.SitePath, "PowerC1.lgd"), power8);
-            try
+            p.Modal(() =>
             {
-                p.Modal(() =>
-                {
-                    ToolsDialog t = new ToolsDialog();
-                    Reach.Field<DateTimePicker>(t, "dtZoomStart").Value = start;
-                    Reach.Field<DateTimePicker>(t, "dtZoomEnd").Value = end;
-                    Reach.Field<TextBox>(t, "edDestPath").Text = dest;
-                    t.ButSplitSite_Click(null, EventArgs.Empty);
-                }, "SplitSiteStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
-            }
-            finally { File.Delete(power8); }
+                ToolsDialog t = new ToolsDialog();
+                Reach.Field<DateTimePicker>(t, "dtZoomStart").Value = start;
+                Reach.Field<DateTimePicker>(t, "dtZoomEnd").Value = end;
+                Reach.Field<TextBox>(t, "edDestPath").Text = dest;
+                t.ButSplitSite_Click(null, EventArgs.Empty);
+            }, "SplitSiteStatusDialog", f => f.Close(), f => Reach.Field<Button>(f, "butOK").Enabled);
+            File.Delete(power8);
             Assert.Equal(File.ReadAllBytes(Path.Combine(dest, "PowerC1.lgd")), File.ReadAllBytes(Path.Combine(dest, "PowerC8.lgd")));
 
             List<DateTime> times = new List<DateTime>();
